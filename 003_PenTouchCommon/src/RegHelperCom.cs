@@ -46,7 +46,7 @@ namespace PenTouchCommon {
         private static string strKey = "";
 
         /// <summary>
-        /// Only the first non-empty value is kept, and it is passed on once to RegiHelper and
+        /// Only the first non-empty value is kept, and it is passed on once to RegiHelperSrc and
         /// RegiHelperCtrl; later calls are ignored. An empty v leaves strKey empty, so a later call
         /// can still set it. Every registry-backed property in this class opens
         /// HKEY_CURRENT_USER\strKey, so this must run before any of them.
@@ -56,7 +56,7 @@ namespace PenTouchCommon {
             if (strKey == "")
             {
                 strKey = v;
-                RegiHelper.setStrkey(v);
+                RegiHelperSrc.setStrkey(v);
                 RegiHelperCtrl.setStrkey(v);
             }
         }
@@ -67,6 +67,17 @@ namespace PenTouchCommon {
             ,A01
             ,A02
             ,A03
+            ,PENLITE = Lite, PenLite = Lite
+            ,A03xxx, IWB_Touch, N, U, Free, Office, Smart, ConferencePen, FrontMode, SaleFrontMode, TiZen
+            ,MODE2, MODE3, MODE4, MODE5, MODE6, MODE7, MODE8
+            ,PENTOUCH, PENTOUCH2016, PENTOUCHA01, PENTOUCHA02, PENTOUCHA03, PENTOUCHPENMINI
+            ,PenTouchLite, PenTouchA01, PenTouchA02, PenTouchA03, PenTouchLiteA03
+            ,Pen2013, Pen2016, Pen2017, Pen2018, Powerclass, Penboard
+            ,PowerClass2016, PowerClass2017, PowerClassA01, PowerClassA02, PowerClassA03, PowerClassACE
+            ,PowerClassEDU, PowerClassFlex, PowerClassXMedia, PowerClassLite, PowerConference, PowerSign
+            ,PROD_ZENITH_A01, PROD_ZENITH_A02, PROD_ZENITH_A03, PROD_ZENITH_A04
+            ,ProspaceLite, ProspaceLite2017
+            ,DocMode, PptMode, PptMode_Neo, PresentationMode, BoardMateMode, UClassAgentMode, ZenithMode
         }
         private static enumProductMode ProductMode = enumProductMode.Ace;
         public static void setProductMode(enumProductMode pm)

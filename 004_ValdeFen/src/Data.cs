@@ -1,4 +1,3 @@
-using PowerCommonLib;
 
 using System.Windows.Controls;
 using System.Windows;
