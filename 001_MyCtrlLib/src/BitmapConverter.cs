@@ -87,7 +87,7 @@ namespace MyCtrlLib
                 { 
                     new JpegBitmapEncoder 
                     { 
-                        FlipHorizontal = true, 
+                        FlipHorizontal = false, 
                         FlipVertical = false, 
                         QualityLevel = 100, 
                         Frames = { BitmapFrame.Create(image) } 

@@ -61,6 +61,7 @@ namespace MyCtrlLib {
                 User32.ReleaseDC(hSrcWindow, hdcSrc);
                 GDI32.DeleteDC(hdcDest);
                 GDI32.DeleteObject(hBitmap);
+                hBitmap = 0;
             }
         }
 

@@ -249,7 +249,7 @@ namespace MyCtrlLib
             e.ExpansionBehavior = new InertiaExpansionBehavior()
             {
                 InitialVelocity = e.InitialVelocities.ExpansionVelocity,
-                DesiredDeceleration = 9.600000000000001
+                DesiredDeceleration = 0.1 * 96.0 / (1000.0 * 1000.0)
             };
 
             e.Handled = true;

@@ -162,7 +162,7 @@ namespace MyCtrlLib {
 
             Canvas.SetLeft(eyeball, origX + dx);
             Canvas.SetTop(eyeball, origY + dy);
-            highlightBrush.Viewbox = new Rect(origX + dx, origY + dy, eyeball.Width, eyeball.Height);
+            highlightBrush.Viewbox = new Rect(origX + dx + eyeball.Margin.Left, origY + dy + eyeball.Margin.Top, eyeball.Width, eyeball.Height);
         }
 
         private void zoomingMover_DragStarted(object sender, DragStartedEventArgs e) {
@@ -182,8 +182,7 @@ namespace MyCtrlLib {
 
             Canvas.SetLeft(zoomingBox, origX + dx);
             Canvas.SetTop(zoomingBox, origY + dy);
-            // The margin is added here, unlike the spotlight mover, so the Viewbox tracks the
-            // box's visible top-left corner.
+            // The margin is added so the Viewbox tracks the box's visible top-left corner.
             zoomingBrush.Viewbox = new Rect(origX + dx + zoomingBox.Margin.Left, origY + dy + zoomingBox.Margin.Top, zoomingBox.Width, zoomingBox.Height);
         }
 

@@ -2412,7 +2412,7 @@ if (RegHelperCom.Instance.DynamicColorMode)
             {
                 DoubleAnimation animation = new DoubleAnimation(latestOffset, movedPosition,
                                new Duration(TimeSpan.FromSeconds(.1)), FillBehavior.HoldEnd);
-                scrollViewer1.BeginAnimation(MyScrollViewer.MyHorizontalOffsetProperty, animation, HandoffBehavior.Compose);
+                scrollViewer1.BeginAnimation(ValdeFen.MyScrollViewer.MyHorizontalOffsetProperty, animation, HandoffBehavior.Compose);
 
             }
             else

@@ -12,7 +12,6 @@ namespace PenTouchA03
         /// Field initializers run before the constructor body. These defaults are therefore in
         /// place even when the constructor returns early on a product-mode mismatch.
         /// </summary>
-        private double m_subScale = 1.0;
         private bool IsBottomAlign = true;
         /// <summary>
         /// Starts as an empty anonymous method, so invoking it before any handler is added does
@@ -1296,7 +1295,7 @@ namespace PenTouchA03
                 switch (nProgramKind)
                 {
                     // Value 1 puts the menu on the right side: it begins the right-side
-                    // storyboard, sets AlignRight, then calls sbWingOff.
+                    // storyboard, sets AlignMode 1 (right), then calls sbWingOff.
                     case 1:
                         // The side storyboards are begun without the null check used for the
                         // start-mode ones. Both sbF6minedR and sbF6minedL must exist in Resources.
@@ -1311,13 +1310,13 @@ namespace PenTouchA03
                         // Both branches run the same three steps in the same order: begin the
                         // storyboard, set AlignMode, call sbWingOff. They differ only in the
                         // storyboard key and the side.
-                        AlignMode = AlignMode.AlignRight;
+                        AlignMode = 1; // right, collapsed (as showRightAlignSmall)
                         sbWingOff();
                         break;
                     default:
                         sb = (Storyboard)Resources["sbF6minedL"];
                         sb.Begin(this);
-                        AlignMode = AlignMode.AlignLeft;
+                        AlignMode = 4; // left, collapsed (as showLeftAlignSmall)
                         sbWingOff();
                         break;
                 }

@@ -22,7 +22,6 @@ using PowerInkLib;
 
 using PenTouchCommon;
 
-using PenTouchA03.Properties;
 
 namespace PenTouchA03
 {
@@ -46,9 +45,9 @@ namespace PenTouchA03
 
         public void invokeFirstView()
         {
-            if (firstViewAction != null)
+            if (firstViewHandlers != null)
             {
-                firstViewAction();
+                firstViewHandlers();
             }
         }
 
@@ -91,7 +90,7 @@ namespace PenTouchA03
                 // |3	フロートパレット表示・非表示|
                 case 14:
                     {// フロートパレットの設定
-                        on14 = true;
+                        stateFlag14 = true;
                         chkUCM03.IsThreeState = true;
                         SetUCMainLayerdState();
                         btnUCM01.IsEnabled = false;
@@ -100,7 +99,7 @@ namespace PenTouchA03
                     break;
                 case 15:
                     {// フロートパレットの解除
-                        on14 = false;
+                        stateFlag14 = false;
                         chkUCM03.IsThreeState = false;
                         SetUCMainLayerdState();
                         btnUCM01.IsEnabled = true;
@@ -110,39 +109,39 @@ namespace PenTouchA03
                 // |4	マジックペン|
                 case 17:
                     {// マジックペンの設定
-                        on17 = true;
+                        stateFlag17 = true;
                         SetUCMainLayerdState();
                     }
                     break;
                 case 18:
                     {// マジックペンの解除
-                        on17 = false;
+                        stateFlag17 = false;
                         SetUCMainLayerdState();
                     }
                     break;
                 // |9	パソコンのスクリーンセーバーを使う|
                 case 80:
                     {//スクリーンセーバー＋ＰＣのスクリーンセーバー
-                        on80 = true;
+                        stateFlag80 = true;
                         SetUCMainLayerdState();
                     }
                     break;
                 case 81:
                     {//スクリーンセーバー
-                        on80 = false;
+                        stateFlag80 = false;
                         SetUCMainLayerdState();
                     }
                     break;
                 // |10	画面をロックする|
                 case 82:
                     {//ロック＋ＰＣのシステムロック
-                        on82 = true;
+                        stateFlag82 = true;
                         SetUCMainLayerdState();
                     }
                     break;
                 case 83:
                     {//ロック
-                        on82 = false;
+                        stateFlag82 = false;
                         SetUCMainLayerdState();
                     }
                     break;
@@ -255,7 +254,7 @@ namespace PenTouchA03
                             // guarantees.
                             procName = procName.Substring(0, 6) + "~1";
                             uclassProcesses = Process.GetProcessesByName(procName);
-                            if (uclassProcesses == null && uclassProcesses.Count() == 0)
+                            if (uclassProcesses == null || uclassProcesses.Count() == 0)
                             {
                                 uclass_end_proc();
                                 bool? chkTmp2 = rdoUCMainMenu.IsChecked;
@@ -506,17 +505,17 @@ namespace PenTouchA03
             // check so the open panel stays consistent.
             if (!grdDC.IsVisible)
             {
-                this.rdoFuncPenNormal.IsThreeState = true;
+                this.rdoFuncPenNormal.IsChecked = true;
                 this.rdoFuncLineType.IsChecked = false;
             }
 
-            // eraseSelOff runs before penStateHandler and again after it, so any eraser selection
+            // eraseSelOff runs before latestPenBrushHandlers and again after it, so any eraser selection
             // re-set by the handler is cleared before returning.
             eraseSelOff();
 
-            if (penStateHandler != null)
+            if (latestPenBrushHandlers != null)
             {
-                penStateHandler(1);
+                latestPenBrushHandlers(1);
             }
 
             // IsThreeState marks which of the three pen buttons is the current pen. The click
@@ -560,9 +559,9 @@ namespace PenTouchA03
 
             eraseSelOff();
 
-            if (penStateHandler != null)
+            if (latestPenBrushHandlers != null)
             {
-                penStateHandler(2);
+                latestPenBrushHandlers(2);
             }
 
 			// ペン設定
@@ -604,9 +603,9 @@ namespace PenTouchA03
 
             eraseSelOff();
 
-            if (penStateHandler != null)
+            if (latestPenBrushHandlers != null)
             {
-                penStateHandler(3);
+                latestPenBrushHandlers(3);
             }
 
 			// ペン設定
@@ -634,9 +633,9 @@ namespace PenTouchA03
         }
 		private void rdoFuncLineType_Unchecked(object sender, RoutedEventArgs e)
 		{
-            if (lineTypeUncheckedHandler != null)
+            if (penTypeBtnActivateHandlers != null)
             {
-                lineTypeUncheckedHandler(false);
+                penTypeBtnActivateHandlers(false);
             }
 		}
         #endregion
@@ -645,16 +644,16 @@ namespace PenTouchA03
         #region ツールチップが外れたときの処理
         private void radioButton_ToolTipOpening(object sender, ToolTipEventArgs e)
         {
-            if (toolTipOpeningHandler != null)
+            if (tooltipStartHandlers != null)
             {
-                toolTipOpeningHandler(this, e);
+                tooltipStartHandlers(this, e);
             }
         }
         private void radioButton_ToolTipClosing(object sender, ToolTipEventArgs e)
         {
-            if (toolTipClosingHandler != null)
+            if (tooltipEndHandlers != null)
             {
-                toolTipClosingHandler(this, e);
+                tooltipEndHandlers(this, e);
             }
         }
 
@@ -823,14 +822,14 @@ namespace PenTouchA03
         }
 
         /// <summary>
-        /// eraserHandler runs first, so the editing mode read below reflects whatever that handler
+        /// preSelectedStrokeAndObjectRemoveHandlers runs first, so the editing mode read below reflects whatever that handler
         /// set.
         /// </summary>
         private void rdoFuncEraser_Checked(object sender, RoutedEventArgs e)
         {
-            if (eraserHandler != null)
+            if (preSelectedStrokeAndObjectRemoveHandlers != null)
             {
-                eraserHandler();
+                preSelectedStrokeAndObjectRemoveHandlers();
             }
 
 			bool beraseChange = false;
@@ -843,9 +842,9 @@ namespace PenTouchA03
             myStoryboardTmp = (Storyboard)this.Resources["sbLeft6"];
             myStoryboardTmp.Begin(this);
 
-            if (eraserShownHandler != null)
+            if (isEraserProcessFalseHandlers != null)
             {
-                eraserShownHandler();
+                isEraserProcessFalseHandlers();
             }
 
 			if (beraseChange || !rdoFuncEraser.IsThreeState)
@@ -891,16 +890,16 @@ namespace PenTouchA03
 
         private void rdoColorSelect_Click(object sender, RoutedEventArgs e)
         {
-            if (colorSelectHandler != null)
+            if (flushStrokesAllHandlers != null)
             {
-                colorSelectHandler();
+                flushStrokesAllHandlers();
             }
         }
         private void btnBGBoardRainbow_Click(object sender, RoutedEventArgs e)
         {
-            if (colorSelectHandler != null)
+            if (flushStrokesAllHandlers != null)
             {
-                colorSelectHandler();
+                flushStrokesAllHandlers();
             }
         }
         #endregion
@@ -937,12 +936,12 @@ namespace PenTouchA03
         private void rdoFuncEraser_Click(object sender, RoutedEventArgs e)
         {
             bool bdefineThree = false;
-            // The flag is read before eraserHandler runs, so it reflects the state at the moment
+            // The flag is read before preSelectedStrokeAndObjectRemoveHandlers runs, so it reflects the state at the moment
             // of the click.
             bdefineThree = this.rdoFuncEraser.IsThreeState;
-            if (eraserHandler != null)
+            if (preSelectedStrokeAndObjectRemoveHandlers != null)
             {
-                eraserHandler();
+                preSelectedStrokeAndObjectRemoveHandlers();
             }
             if (bdefineThree)
             {
@@ -987,7 +986,7 @@ namespace PenTouchA03
             TransformGroup transformGroup = (TransformGroup)this.RenderTransform;
             TranslateTransform myTransform = (TranslateTransform)transformGroup.Children[3];
 
-            float ratio = PenTouchCommon.RegHelperCom.Instance.MenuSizeRatio2018;
+            double ratio = PenTouchCommon.RegHelperCom.Instance.MenuSizeRatio2018;
             // Align modes 2 and 4 pin the menu to the left edge. Other modes place it against the
             // right edge.
             if ((AlignMode == 2) || (AlignMode == 4))

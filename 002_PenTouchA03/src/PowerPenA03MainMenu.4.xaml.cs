@@ -7,8 +7,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using PenTouchEditor;
-using PowerTouch;
 
 
 
@@ -20,9 +18,6 @@ namespace PenTouchA03
     /// </summary>
     public partial class PowerPenA03MainMenu : UserControl
     {
-        public delegate void ClickedF6Handler();
-        public delegate void ClickedF6MaxHandler();
-        public delegate void EvtApplyCustomBgColorHandler(System.Windows.Media.Color new_color);
 
         void dragThumb_DragDelta(object sender, System.Windows.Controls.Primitives.DragDeltaEventArgs e)
         {
@@ -529,7 +524,7 @@ namespace PenTouchA03
             }
             else if (p == "rdoFuncPenHighlight")
             {
-                this.rdoFuncPenHighlight.IsChecked = v;
+                this.rdoFuncPenHighlight.IsThreeState = v;
                 if (v)
                 {
                     this.eraseSelOff();
@@ -864,18 +859,6 @@ namespace PenTouchA03
             set
             {
                 this.m_AlignMode = value;
-            }
-        }
-
-        /// <summary>
-        /// Backed by a static field, so every instance of this menu shares one DrawingAttributes
-        /// object.
-        /// </summary>
-        public DrawingAttributes DrawingAttributes
-        {
-            get
-            {
-                return PowerPenA03MainMenu.m_drawingAttr;
             }
         }
 

@@ -311,7 +311,7 @@ namespace PenTouchA03
                     // On the first placement no storyboard runs, so only the position is set. On
                     // later calls the menu toggles between maximised and minimised, depending on
                     // which button is currently visible.
-                    if (!this.bFirstMoveTo)
+                    if (!bFirstMoveTo)
                     {
                         if (this.btnHideThisToLeft.IsVisible)
                         {
@@ -319,7 +319,7 @@ namespace PenTouchA03
                             s = (Storyboard)this.Resources["sbF6maxedR"];
                             s.Begin(this);
                             this.AlignMode = 3; //右
-                            this.doAlign(1);
+                            this.doAlign(2);
                         }
                         else if (this.btnF6.IsVisible)
                         {
@@ -345,9 +345,9 @@ namespace PenTouchA03
                     }
                     // Only the first placement centres the menu vertically. Later calls keep Y and
                     // rely on ShowAutoRange.
-                    if (this.bFirstMoveTo)
+                    if (bFirstMoveTo)
                     {
-                        this.bFirstMoveTo = false;
+                        bFirstMoveTo = false;
                         tt.Y = (PenTouchCommon.RegHelperCom.Instance.SHeight - this.ActualHeight * this.scaleFactorH 
                             * PenTouchCommon.RegHelperCom.Instance.MenuSizeRatio2018 * this.subScale) / 2d;
                     }
@@ -359,7 +359,7 @@ namespace PenTouchA03
                     this.bSetedArray_1or2 = true;
                     break;
                 default: // -- Left --
-                    if (!this.bFirstMoveTo)
+                    if (!bFirstMoveTo)
                     {
                         if (this.btnHideThisToLeft.IsVisible)
                         {
@@ -384,9 +384,9 @@ namespace PenTouchA03
                             - MAIN_BODY_WIDTH202 * this.scaleFactorH 
                             *  PenTouchCommon.RegHelperCom.Instance.MenuSizeRatio2018 * this.subScale;
                     }
-                    if (this.bFirstMoveTo)
+                    if (bFirstMoveTo)
                     {
-                        this.bFirstMoveTo = false;
+                        bFirstMoveTo = false;
                         //上下の中心に表示する
                         tt.Y = (PenTouchCommon.RegHelperCom.Instance.SHeight - this.ActualHeight * this.scaleFactorH 
                             * PenTouchCommon.RegHelperCom.Instance.MenuSizeRatio2018 * this.subScale) / 2d;
@@ -407,23 +407,23 @@ namespace PenTouchA03
         }
         public void setArrayPoint()
         {
-            if (this.arrayPointHandler != null) {
-                this.arrayPointHandler();
+            if (this.doMainArrayByPointHandlers != null) {
+                this.doMainArrayByPointHandlers();
             }
         }
         public void MoveTo(double x, double y)
         {
             // Passing (-1, -1) means use the default spot: the menu is centred at three quarters
             // of the screen width and at half its height. The +1 pushes it just past the
-            // centre-line test below, so the first call picks the sbF6maxedL branch.
+            // centre-line test below, so the first call picks the right-side (sbF6maxedR) branch.
             if (x == -1 && y == -1) {
                 x = (PenTouchCommon.RegHelperCom.Instance.SWidth * 3 / 4) 
                     - (this.this_ActualWidth() * PenTouchCommon.RegHelperCom.Instance.MenuSizeRatio2018 * this.scaleFactorH / 2) + 1;
                 y = (PenTouchCommon.RegHelperCom.Instance.SHeight / 2) 
                     - (this.this_ActualHeight() * PenTouchCommon.RegHelperCom.Instance.MenuSizeRatio2018 * this.scaleFactorH / 2);
             }
-            if (this.bFirstMoveTo) {
-                this.bFirstMoveTo = false;
+            if (bFirstMoveTo) {
+                bFirstMoveTo = false;
 		        // On the first move the menu opens toward the side decided by where its centre
 		        // falls. A centre past mid-screen gives AlignMode 3, otherwise AlignMode 2 with
 		        // doAlign(1).
@@ -431,13 +431,13 @@ namespace PenTouchA03
                     * PenTouchCommon.RegHelperCom.Instance.MenuSizeRatio2018 * this.scaleFactorH / 2))
                 {
                     // 少なくとも、左半分からは出ているので、展開する 
-                    this.myStoryboardTmp = (Storyboard)this.Resources["sbF6maxedL"];
-                    this.myStoryboardTmp.Begin(this);
+                    myStoryboardTmp = (Storyboard)this.Resources["sbF6maxedR"];
+                    myStoryboardTmp.Begin(this);
                     this.AlignMode = 3;
                 } else {
                     // 少なくとも、右半分からは出ているので、展開する 
-                    this.myStoryboardTmp = (Storyboard)this.Resources["sbF6maxedR"];
-                    this.myStoryboardTmp.Begin(this);
+                    myStoryboardTmp = (Storyboard)this.Resources["sbF6maxedL"];
+                    myStoryboardTmp.Begin(this);
                     this.AlignMode = 2;
                     this.doAlign(1);
 		        }
@@ -483,11 +483,11 @@ namespace PenTouchA03
         protected override void OnRender(DrawingContext drawingContext)
         {
             base.OnRender(drawingContext);
-            // firstRenderHandler runs once, on the first render pass only.
-            if (this.bFirst) {
-                this.bFirst = false;
-                if (this.firstRenderHandler != null) {
-                    this.firstRenderHandler();
+            // DoArrangeFirst runs once, on the first render pass only.
+            if (bFirst) {
+                bFirst = false;
+                if (this.doArrangeFirstHandlers != null) {
+                    this.doArrangeFirstHandlers();
                 }
             }
         }
@@ -538,7 +538,7 @@ namespace PenTouchA03
                 case 2:
                     x = PenTouchCommon.RegHelperCom.Instance.SWidth 
                         + (this_WingWidth() - this_ActualWidth()) * this.scaleFactorH 
-                        * PenTouchCommon.RegHelperCom.Instance.MenuSizeRatio2018 * -1;
+                        * PenTouchCommon.RegHelperCom.Instance.MenuSizeRatio2018;
                     break;
             }
             e = new Point(x, y);
@@ -571,8 +571,8 @@ namespace PenTouchA03
 
         private void pop_menu1_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            if (this.popMenuClickHandler != null) {
-                this.popMenuClickHandler(); // 親の関数処理(クリックボタン処理等)
+            if (this.showPopupHandlers != null) {
+                this.showPopupHandlers(); // 親の関数処理(クリックボタン処理等)
             }
         }
 
@@ -729,8 +729,8 @@ namespace PenTouchA03
 
         private void rdoUCMainMenu_Click(object sender, RoutedEventArgs e)
         {
-            if (this.lineTypeUncheckedHandler != null) {
-                this.lineTypeUncheckedHandler(true);
+            if (this.penTypeBtnActivateHandlers != null) {
+                this.penTypeBtnActivateHandlers(true);
             }
             // ここから他ModeのCheckクリア処理
             myStoryboardTmp = (Storyboard)this.Resources["sbLeft21"];

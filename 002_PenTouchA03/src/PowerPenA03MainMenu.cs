@@ -7,7 +7,6 @@ using System.Windows.Threading;
 
 using PenTouchCommon;
 using PowerInkLib;
-using Form1_Globals;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Windows.Ink;//180809 まだ筆圧対応には早い
@@ -45,7 +44,6 @@ namespace PenTouchA03
 		}
 		//--------------------------------------------------
 		// subのRadioButtonの切り替えイベント
-		public delegate void RdoCBoardCheckedHandler(object sender, MainMenuEventArgmentChangMode e);
 		private RdoCBoardCheckedHandler rdoCBoardCheckedHandlers;
 		public event RdoCBoardCheckedHandler RdoCBoardChecked
 		{
@@ -77,7 +75,6 @@ namespace PenTouchA03
 		}
 		//--------------------------------------------------
 		// インク切替イベント
-		public delegate void DoWindowModeHandler(object sender, EventArgs e);
 		private DoWindowModeHandler doWindowModeHandlers;
 		/// <summary>
 		/// Same compare-and-swap accessors as RdoCBoardChecked. Duplicate adds are kept, so a
@@ -100,7 +97,6 @@ namespace PenTouchA03
 		}
 		//--------------------------------------------------
 		// インク切替イベント
-		public delegate void DoWriteModeHandler(object sender, EventArgs e);
 		private DoWriteModeHandler doWriteModeHandlers;
 		/// <summary>
 		/// Same compare-and-swap accessors as RdoCBoardChecked.
@@ -122,7 +118,6 @@ namespace PenTouchA03
 		}
 		//--------------------------------------------------
 		// インク切替イベント
-		public delegate void DoPTModeHandler(object sender, EventArgs e);
 		private DoPTModeHandler doPTModeHandlers;
 		/// <summary>
 		/// Same compare-and-swap accessors as RdoCBoardChecked.
@@ -144,7 +139,6 @@ namespace PenTouchA03
 		}
 
 		//--------------------------------------------------
-		public delegate void SaveDocumentHandler(object sender, MainMenuEventArgment e);
 		private SaveDocumentHandler saveDocumentHandlers;
 		/// <summary>
 		/// Same compare-and-swap accessors as RdoCBoardChecked. The field is null until the first
@@ -167,7 +161,6 @@ namespace PenTouchA03
 		}
 		//--------------------------------------------------
 		// F6キーを押したら閉じる開く
-		public delegate void ClickedF6Handler(object sender, MainMenuEventArgment e);
 		private ClickedF6Handler f6ClickedCallback;
 		/// <summary>
 		/// Same compare-and-swap accessors as RdoCBoardChecked. The backing field is
@@ -190,7 +183,6 @@ namespace PenTouchA03
 		}
 		//--------------------------------------------------
 		// F6キーを押したら閉じる開く * 最大化状態
-		public delegate void ClickedF6MaxHandler(object sender, MainMenuEventArgment e);
 		private ClickedF6MaxHandler f6MaxClickedCallback;
 		/// <summary>
 		/// Same compare-and-swap accessors as RdoCBoardChecked, kept in f6MaxClickedCallback,
@@ -252,8 +244,8 @@ namespace PenTouchA03
 		// 色選択変更
 		private IntEventHandler latestPenBrushHandlers;
 		/// <summary>
-		/// IntEventHandler is the nested delegate declared further down. Declaration order inside a
-		/// class does not matter in C#. Its argument type is ChangeColorEventArgs.
+		/// IntEventHandler is the nested delegate declared in the .7 piece; its argument is the pen
+		/// that became current (1 normal, 2 pressure, 3 highlighter).
 		/// </summary>
 		public event IntEventHandler LatestPenBrush
 		{
@@ -280,7 +272,6 @@ namespace PenTouchA03
 		private static FrameworkElement implementationRoot;
 		//--------------------------------------------------
 		// 配列に対して処理するイベント
-		public delegate void DoMainArrayByPointHandler(object sender, MyStrokePointLib.SetMainArrayByPointEventArgs e);
 		private DoMainArrayByPointHandler doMainArrayByPointHandlers;
 		/// <summary>
 		/// Same compare-and-swap accessors as RdoCBoardChecked, laid out over more lines.
@@ -313,7 +304,6 @@ namespace PenTouchA03
 		//コードビハインドなので独自クラスを使わない工夫要る
 		//----------------------------------------------------
 		// 拡大倍率変更救助
-		public delegate void DoArrangeFirstHandler(object sender, EventArgs e);
 		/// <summary>
 		/// This field and the ones down to customBgColorCallback have no event accessors here. Only
 		/// code inside this class can assign or invoke them, and each is null until assigned.
@@ -321,27 +311,21 @@ namespace PenTouchA03
 		private DoArrangeFirstHandler doArrangeFirstHandlers;
 		//----------------------------------------------------
 		// PTボタン Activateイベント
-		public delegate void PenTypeBtnActivateHandler(object sender, EventArgs e);
 		private PenTypeBtnActivateHandler penTypeBtnActivateHandlers;
 		//----------------------------------------------------
 		// 全消去委譲
-		public delegate void EvtPreSelectedStrokeAndObjectRemoveHandler(object sender, EventArgs e);
 		private EvtPreSelectedStrokeAndObjectRemoveHandler preSelectedStrokeAndObjectRemoveHandlers;
 		//----------------------------------------------------
 		// 消しゴムイベント
-		public delegate void EvtFlushStrokesAllHandler(object sender, EventArgs e);
 		private EvtFlushStrokesAllHandler flushStrokesAllHandlers;
 		//--------------------------------------------------
 		// 消しゴムイベント
-		public delegate void EvtIsEraserProcessFalseHandler(object sender, EventArgs e);
 		private EvtIsEraserProcessFalseHandler isEraserProcessFalseHandlers;
 		//--------------------------------------------------
 		// 背景色変更
-		public delegate void EvtApplyCustomBgColorHandler(object sender, ApplyCustomBgColorEventArgs e);
 		private EvtApplyCustomBgColorHandler customBgColorCallback;
 		//--------------------------------------------------
 		//各種ボタンが初めて表示された
-		public delegate void EventFirstViewHandler(object sender, EventArgs e);
 		/// <summary>
 		/// Static, so one invocation list is shared by every PowerPenA03MainMenu. A subscriber
 		/// added here stays reachable for the life of the process unless it is removed.
@@ -357,14 +341,11 @@ namespace PenTouchA03
 		private bool bOnshowRighAlign = false;//API
 		private bool bOnShowLeftAlign = false;//API
 		//--------------------------------------------------
-		public delegate void EvtShowPopupHandler(object sender, System.Windows.DependencyPropertyChangedEventArgs e);
 		private EvtShowPopupHandler showPopupHandlers;
 		//--------------------------------------------------
 		// ダイアログを表示する委譲
-		public delegate void confModeHandler(object sender, EventArgs e);
 		private confModeHandler m_confMode = null;
 		//--------------------------------------------------
-		public delegate void IntEventHandler(object sender, ChangeColorEventArgs e);
 		//--------------------------------------------------
 		//mainから直接操作するのではなく間接的に操作するため，async使えない
 		private DispatcherTimer timer_long_click;
@@ -404,6 +385,8 @@ namespace PenTouchA03
 		private Process confPrc;
 		//-----------------------------------------------------------
 		private int sendBufferCount = 0;
+		// Codes 101-199 from main fold to this one (normal drawing mode).
+		private const int SendCodeLimit = 100;
 		//-----------------------------------------------------------
 		private int m_AlignMode = 0;//拡大時の整列モード変数
 
@@ -430,256 +413,6 @@ namespace PenTouchA03
 		private ArrayList arrColor_ja;
 		private ArrayList arrColor_zh;
 		//-----------------------------------------------------------
-		internal Grid grdLayoutRoot;
-		internal Grid grdDC;
-		internal StackPanel stpDC_sub;
-		internal Image image;
-		internal StackPanel stpDC12;
-		internal StackPanel stpDC1;
-		internal RadioButton rdoPenFree;
-		internal RadioButton rdoPenRectangle;
-		internal RadioButton rdoPenEllipse;
-		internal RadioButton rdoPenIndicate;
-		internal RadioButton rdoPenHorizontal;
-		internal RadioButton rdoPenStrait;
-		internal RadioButton rdoPenWave;
-		internal RadioButton rdoPenDottedLine;
-		internal RadioButton rdoPenTriangle;
-		internal RadioButton rdoPenRightAngleTriangle;
-		internal RadioButton rdoPenPolygon;
-		internal RadioButton rdoPenDiagramRevision;
-		internal Grid grdDC2;
-		internal Button btnCloseWingPanel6;
-		internal Grid grid2;
-		internal StackPanel left_pagelist6;
-		internal Image left_page_top_bg_bo6;
-		internal Image image6;
-		internal Grid grdPagePre6;
-		internal Button btnPagePre6;
-		internal Button btnPageList6;
-		internal Button btnPageList4WinMode6;
-		internal Grid grdPageNext6;
-		internal Button btnPageNext6;
-		internal Image image7;
-		internal Image left_page_bottom_bg_b6;
-		internal CheckBox chkWingFunctionFix6;
-		internal Image image1;
-		internal Grid grdDB;
-		internal Grid grdDB_sub;
-		internal StackPanel stpDB_sub;
-		internal StackPanel stpDB12;
-		internal StackPanel stpDB1;
-		internal RadioButton rdoEraserNormalHalf;
-		internal RadioButton rdoEraserNormal;
-		internal RadioButton rdoEraserNormalDouble;
-		internal RadioButton rdoEraserObject;
-		internal RadioButton rdoEraserSelect;
-		internal Button btnEraserGenuine;
-		internal Button btnEraserAll;
-		internal Button btnUndo2;
-		internal Button btnRedo2;
-		internal Grid grdDB2;
-		internal Button btnCloseWingPanel5;
-		internal Grid grid1;
-		internal StackPanel left_pagelist5;
-		internal Image left_page_top_bg_bo5;
-		internal Image image4;
-		internal Grid grdPagePre5;
-		internal Button btnPagePre5;
-		internal Button btnPageList5;
-		internal Button btnPageList4WinMode5;
-		internal Grid grdPageNext5;
-		internal Button btnPageNext5;
-		internal Image image5;
-		internal Image left_page_bottom_bg_b5;
-		internal CheckBox chkWingFunctionFix5;
-		internal Grid grdDA;
-		internal StackPanel stpDA_sub;
-		internal Image left_writing_pen_bg_top;
-		internal StackPanel stpDA12;
-		internal StackPanel stpDA1;
-		internal Image blit_1;
-		internal StackPanel stpColors;
-		internal StackPanel stpDefaultColors;
-		internal RadioButton rdoColorRed;
-		internal RadioButton rdoColorYellow;
-		internal RadioButton rdoColorBlue;
-		internal RadioButton rdoColorWhite;
-		internal RadioButton rdoColorBlack;
-		internal StackPanel stpUserColors;
-		internal RadioButton rdoColor1;
-		internal RadioButton rdoColor2;
-		internal RadioButton rdoColor3;
-		internal RadioButton rdoColor4;
-		internal RadioButton rdoColor5;
-		internal RadioButton rdoColorSelect;
-		internal RadioButton rdoThickness1;
-		internal RadioButton rdoThickness2;
-		internal RadioButton rdoThickness3;
-		internal RadioButton rdoThickness4;
-		internal RadioButton rdoThickness5;
-		internal RadioButton rdoThickness6;
-		internal CheckBox chkEffectInvert;
-		internal CheckBox chkEffectGrayscale;
-		internal Button btnUndo2a;
-		internal Button btnRedo2b;
-		internal CheckBox chkMultiTouch;
-		internal Grid grdDA2;
-		internal Button btnCloseWingPanel4;
-		internal Grid grdDA22;
-		internal StackPanel left_pagelist4;
-		internal Image left_page_top_bg_bo4;
-		internal Image image2;
-		internal Grid grdPagePre4;
-		internal Button btnPagePre4;
-		internal Button btnPageList4;
-		internal Button btnPageList4WinMode4;
-		internal Grid grdPageNext4;
-		internal Button btnPageNext4;
-		internal Image image3;
-		internal Image left_page_bottom_bg_b4;
-		internal CheckBox chkWingFunctionFix4;
-		internal Image left_writing_pen_bg_bottom;
-		internal Grid grdD;
-		internal StackPanel stpD_sub;
-		internal Image left_pen_top_bg;
-		internal RadioButton rdoFuncPenNormal;
-		internal RadioButton rdoFuncPenPressure;
-		internal RadioButton rdoFuncPenHighlight;
-		internal RadioButton rdoFuncEraser;
-		internal RadioButton rdoFuncLineType;
-		internal RadioButton rdoFuncSelect;
-		internal Image left_pen_bottom;
-		internal Grid grdBC;
-		internal StackPanel stpBC_sub;
-		internal StackPanel stpBC12;
-		internal StackPanel stpBC1;
-		internal Button btnPageInit;
-		internal Button btnFuncScreenBoard;
-		internal RadioButton rdoFuncBackgroundBoard;
-		internal Button btnFuncScreenNavi;
-		internal CheckBox chkFuncMagnify;
-		internal CheckBox chkScreenCapture;
-		internal Button btnScreenKeyboard;
-		internal Button btnPrinters;
-		internal RadioButton rdoPrintSave;
-		internal RadioButton rdoPrintOrigin;
-		internal Button btnConfigue;
-		internal Grid grdBCTCB;
-		internal StackPanel stpBC2T;
-		internal Button btnBGBoardWhite;
-		internal Button btnBGBoardBlue;
-		internal Button btnBGBoardGreen;
-		internal Button btnBGBoardOrange;
-		internal StackPanel stpFuncFunction2;
-		internal Button btnBGBoardBlack;
-		internal Button btnBGBoardRainbow;
-		internal Button btnBGBoardReserved;
-		internal Button btnBGBoardEducation;
-		internal Grid grdBC2C;
-		internal Button btnCloseWingPanel3;
-		internal Grid grid3;
-		internal StackPanel left_pagelist3;
-		internal Image left_page_top_bg_bo3;
-		internal Image image8;
-		internal Grid grdPagePre3;
-		internal Button btnPagePre3;
-		internal Button btnPageList3;
-		internal Button btnPageList4WinMode3;
-		internal Grid grdPageNext3;
-		internal Button btnPageNext3;
-		internal Image image9;
-		internal Image left_page_bottom_bg_b3;
-		internal CheckBox chkWingFunctionFix3;
-		internal StackPanel stpBC2BPrintsSave;
-		internal Button btnPrintPageSaveOne;
-		internal Button btnPrintPageSaveAll;
-		internal StackPanel stpBC2BPrintsOri;
-		internal Button btnPrintPageOriOne;
-		internal Button btnPrintPageOriAll;
-		internal Grid grdBB;
-		internal StackPanel stpBB_sub;
-		internal StackPanel stpBB12;
-		internal StackPanel stpBB1;
-		internal Button btnUCM01;
-		internal CheckBox chkUCM03;
-		internal Button btnUCM04;
-		internal Button btnUCM06;
-		internal Button btnUCC00;
-		internal Button btnUCC01;
-		internal Button btnUCC02;
-		internal Button btnUCC04;
-		internal Grid grdBB2;
-		internal Button btnCloseWingPanel2;
-		internal Grid grid4;
-		internal StackPanel left_pagelist2;
-		internal Image left_page_top_bg_bo2;
-		internal Image image10;
-		internal Grid grdPagePre2;
-		internal Button btnPagePre2;
-		internal Button btnPageList2;
-		internal Button btnPageList4WinMode2;
-		internal Grid grdPageNext2;
-		internal Button btnPageNext2;
-		internal Image image11;
-		internal Image left_page_bottom_bg_b2;
-		internal CheckBox chkWingFunctionFix2;
-		internal Grid grdBA;
-		internal StackPanel stpBA_sub;
-		internal Image left_doc_fun_bg_bottom;
-		internal StackPanel stpBA12;
-		internal StackPanel stpBA1;
-		internal Image blit_01;
-		internal Button btnOpenDocument;
-		internal Button btnOpenPPT;
-		internal Button btnPowerPPT;
-		internal Button btnOpenXPS;
-		internal Button btnOpenMov;
-		internal Button btnSaveIWB;
-		internal Button btnSaveJPG1;
-		internal Button btnSaveJPGAll;
-		internal Button btnSavePDF;
-		internal Button btnScreenRec;
-		internal Grid grdBA2;
-		internal Button btnCloseWingPanel1;
-		internal Grid grid5;
-		internal StackPanel left_pagelist;
-		internal Image left_page_top_bg_bo1;
-		internal Image left_page_top_bg;
-		internal Grid grdPagePre1;
-		internal Button btnPagePre1;
-		/// <summary>
-		/// Each wing panel has its own copy of the page-navigation controls. The first panel's list
-		/// buttons carry no numeric suffix, unlike panels 2 to 6. Any change to page navigation has
-		/// to be repeated on all six sets.
-		/// </summary>
-		internal Button btnPageList;
-		internal Button btnPageList4WinMode;
-		internal Grid grdPageNext1;
-		internal Button btnPageNext1;
-		internal Image left_page_bottom_bg;
-		internal Image left_page_bottom_bg_b1;
-		internal CheckBox chkWingFunctionFix1;
-		internal Image left_doc_fun_bg_top;
-		internal Grid grdB;
-		internal StackPanel stpB_sub;
-		internal Button btnHideThisToLeft;
-		internal Grid grid;
-		internal Grid grdImgLeft_writingmode;
-		internal Image imgLeft_writingmode;
-		internal Grid grdImgLeft_ptmode;
-		internal Image imgLeft_ptmode;
-		internal Grid grdImgLeft_windowmode;
-		internal Image imgLeft_windowmode;
-		internal RadioButton rdoFuncDocument;
-		internal RadioButton rdoPenEraseMenu;
-		internal RadioButton rdoUCMainMenu;
-		internal RadioButton rdoRunCBoard;
-		internal RadioButton rdoFunctionOpen;
-		internal Button btnClose4;
-		internal Image left_main_exit;
-		internal Grid stpA;
-		internal Button btnF6;
 		//-----------------------------------------------------------
 	}
 }

@@ -4,9 +4,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Ink;
 using PenTouchA03;
-using PenTouchClass;
-using PowerInkClass;
-using PowerInk;
 
 
 namespace PenTouchA03
@@ -20,98 +17,63 @@ namespace PenTouchA03
         /// Each event stores its handlers in a private delegate field. Raising it while no handler
         /// is attached leaves that field null.
         /// </summary>
-        public delegate void DoArrangeFirstHandler();
         public event DoArrangeFirstHandler DoArrangeFirst
         {
-            add { bf += value; }
-            remove { bf -= value; }
+            add { doArrangeFirstHandlers += value; }
+            remove { doArrangeFirstHandlers -= value; }
         }
 
-        /// <summary>ペンタイプ選択ラジオボタンが
-        /// アクティベートされた事を示すイベントデリゲートを定義します。
-        /// </summary>
-        public delegate void PenTypeBtnActivateHandler(
-                                System.Windows.Controls.RadioButton p_BtnClicked);
         /// <summary>ペンタイプ選択ラジオボタンがアクティベートされた事を
         /// 示すイベントハンドラを宣言します。
         /// </summary>
         public event PenTypeBtnActivateHandler PenTypeBtnActivate
         {
-            add { bg += value; }
-            remove { bg -= value; }
+            add { penTypeBtnActivateHandlers += value; }
+            remove { penTypeBtnActivateHandlers -= value; }
         }
 
-        /// <summary>消しゴムで処理する直前に、
-        /// 選択されたInkオブジェクトをハイライト状態解除にするイベントデリゲートを定義します。
-        /// </summary>
-        public delegate void EvtPreSelectedStrokeAndObjectRemoveHandler(MainDocument p_MainDoc);
         /// <summary>選択されたInkオブジェクトをハイライト状態解除
         /// にするイベントハンドラを宣言します。
         /// </summary>
         public event EvtPreSelectedStrokeAndObjectRemoveHandler EvtPreSelectedStrokeAndObjectRemove
         {
-            add { bh += value; }
-            remove { bh -= value; }
+            add { preSelectedStrokeAndObjectRemoveHandlers += value; }
+            remove { preSelectedStrokeAndObjectRemoveHandlers -= value; }
         }
 
-        /// <summary>ストロークを全て削除するイベントデリゲートを定義します。
-        /// </summary>
-        public delegate void EvtFlushStrokesAllHandler(MainDocument p_MainDoc);
         /// <summary>ストロークを全て削除するイベントハンドラを宣言します。
         /// </summary>
         public event EvtFlushStrokesAllHandler EvtFlushStrokesAll
         {
-            add { bi += value; }
-            remove { bi -= value; }
+            add { flushStrokesAllHandlers += value; }
+            remove { flushStrokesAllHandlers -= value; }
         }
 
-        /// <summary>消しゴムプロセス中フラグを解除するイベントデリゲートを定義します。
-        /// </summary>
-        public delegate void EvtIsEraserProcessFalseHandler(MainDocument p_MainDoc);
         /// <summary>消しゴムプロセス中フラグを解除
         /// するイベントハンドラを宣言します。
         /// </summary>
         public event EvtIsEraserProcessFalseHandler EvtIsEraserProcessFalse
         {
-            add { bj += value; }
-            remove { bj -= value; }
+            add { isEraserProcessFalseHandlers += value; }
+            remove { isEraserProcessFalseHandlers -= value; }
         }
 
-        /// <summary>カスタム背景色を適用するイベントデリゲートを定義します。
-        /// </summary>
-        public delegate void EvtApplyCustomBgColorHandler(System.Windows.Media.Color p_color, MainDocument p_MainDoc);
         /// <summary>カスタム背景色を適用するイベントハンドラを宣言します。
         /// </summary>
         public event EvtApplyCustomBgColorHandler EvtApplyCustomBgColor
         {
-            // Handlers receive the chosen colour and the document together, so one handler can
-            // serve several documents.
+            // Handlers receive the chosen colour.
             add { customBgColorCallback += value; }
             remove { customBgColorCallback -= value; }
         }
 
         /// <summary>コントロールボタンに対応したボタンイメージを
-        /// 表示するイベントデリゲートを定義します。
-        /// </summary>
-        public delegate void EvtShowPopupHandler(System.Windows.Controls.RadioButton p_BtnClicked);
-        /// <summary>コントロールボタンに対応したボタンイメージを
         /// 表示するイベントハンドラを宣言します。
         /// </summary>
         public event EvtShowPopupHandler ShowPopup
         {
-            add { bl += value; }
-            remove { bl -= value; }
-        }
-
-        /// <summary>メインメニューで使うページ設定モード値を表現する型</summary>
-        public enum confModeHandler
-        {
-            /// <summary>ForCliant&Server用モード</summary>
-            CONF_MODE_FOR_CS = 0,
-            /// <summary>スタンドアロンモード&プロジェクターモード共用</summary>
-            CONF_MODE_FOR_SA = 1,
-            /// <summary>電子黒板モード用</summary>
-            CONF_MODE_FOR_EB = 2
+            add { showPopupHandlers += value; }
+            remove { showPopupHandlers -= value; }
         }
 
         /// <summary>ページ設定でユーザの選択した動作モード値を取得/設定します。</summary>
@@ -124,15 +86,14 @@ namespace PenTouchA03
         }
 
         //2009/09/10 初登場（起動後の初回表示時だけ演出する為のイベント）
-        public delegate void EventFirstViewHandler();
         /// <summary>
         /// Raised only for the first display after start-up, so the opening effect is not repeated
         /// on later shows.
         /// </summary>
         public event EventFirstViewHandler EventFirstView
         {
-            add { bm += value; }
-            remove { bm -= value; }
+            add { firstViewHandlers += value; }
+            remove { firstViewHandlers -= value; }
         }
 
         /// <summary>
@@ -192,8 +153,8 @@ namespace PenTouchA03
         //2009/04/26 ソフトウェアキーボード対応
         public void changeACEBoard(int p_confMode)
         {
-            // These local constants mirror confModeHandler, so the int argument can be compared
-            // without casting.
+            // These local constants name the modes confMode returns, so the int argument can be
+            // compared without casting.
             const int CONF_MODE_FOR_CS = 0;
             const int CONF_MODE_FOR_SA = 1;
             const int CONF_MODE_FOR_EB = 2;

@@ -2,6 +2,7 @@ using System;
 using System.Net;
 using System.Net.Sockets;
 using System.Windows;
+using PenTouchCommon;
 
 using Localization;
 
@@ -113,7 +114,7 @@ namespace ValdeFen
 						if(serverHe == null)
 							serverIP = new IPAddress(Utils.Ip2Byetes(host));
 						else
-							serverIP = serverHe.AddressList[0];
+							serverIP = Array.Find(serverHe.AddressList, a => a.AddressFamily == AddressFamily.InterNetwork);
 						
 					    
 						IPEndPoint serverEP = new IPEndPoint(serverIP , 80);						

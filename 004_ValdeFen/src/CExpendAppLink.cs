@@ -6,8 +6,8 @@ using System.Runtime.InteropServices;
 using System.Diagnostics;
 using System.Windows;
 
-using Ini;
 using System.ComponentModel;
+using PenTouchCommon;
 
 namespace ValdeFen
 {
@@ -250,9 +250,9 @@ namespace ValdeFen
 
                 int hwnd2 = (int)FindWindow(null, szRun);
                 int ii = 0;
-                // FindWindow returns zero when nothing matches, so this test also passes for a
-                // zero handle, and the method returns here without reaching the polling loop.
-                if (hwnd2 >= 0)
+                // FindWindow returns zero when nothing matches; then the loop below polls for the
+                // board window.
+                if (hwnd2 > 0)
                 {
                     CExpendAppLink.COPYDATASTRUCT cp;
                     cp.dwData = (IntPtr)4888;
@@ -275,7 +275,7 @@ namespace ValdeFen
                     else
                     {
                         hwnd2 = (int)FindWindow(null, szRun);
-                        if (hwnd2 >= 0)
+                        if (hwnd2 > 0)
                         {
                             CExpendAppLink.COPYDATASTRUCT cp;
                             cp.dwData = (IntPtr)4888;
@@ -303,8 +303,7 @@ namespace ValdeFen
 
                 int hwnd = (int)FindWindow(null, szRun);
                 int iReplyCount = 0;
-                // hwnd is read once before the loop, so up to 12 WM_CLOSE posts go out 10 ms apart
-                // whether or not the window has already closed.
+                // WM_CLOSE is posted every 10 ms, at most 11 times, until the window is gone.
                 while (hwnd > 0)
                 {
                     if (iReplyCount > 10)
@@ -315,6 +314,7 @@ namespace ValdeFen
                     iReplyCount++;
 
                     System.Threading.Thread.Sleep(10);
+                    hwnd = (int)FindWindow(null, szRun);
                 }
             }
         }
@@ -324,6 +324,7 @@ namespace ValdeFen
         {
             PROCESS_INFORMATION pi;
             STARTUPINFO si = new STARTUPINFO();
+            si.cb = (uint)Marshal.SizeOf(typeof(STARTUPINFO));
 
             // With a null application name, CreateProcess takes the executable from the first
             // token of the command line, so a path with spaces must already be quoted by the
@@ -598,7 +599,7 @@ namespace ValdeFen
             string szExe = Utils.SEPA + "PowerCam.exe";
             string szCommandLine = string.Format("{0}{1}", szDir, szExe);
 
-            IntPtr hWnd = CNativeWIN32.FindWindowByTitle("PowerCam", "");
+            IntPtr hWnd = CNativeWIN32.FindWindowByTitle(null, "PowerCam");
 
             if (hWnd == IntPtr.Zero)
             {
@@ -758,7 +759,7 @@ namespace ValdeFen
             // 또는 부모 윈도우를 우선으로 함
             if (MainWindowHwnd == IntPtr.Zero)
             {
-                PowerInkWindow.Instance.Activate(0);
+                PowerInkWindow.Instance.Activate();
             }
             else
             {
@@ -793,7 +794,7 @@ namespace ValdeFen
             // path.
             isWindows = CheckMultiTouch();
 
-            StringBuilder sborp = new StringBuilder();
+            StringBuilder sborp = new StringBuilder(260);
 
             SHGetFolderPath(IntPtr.Zero,
                             (int)SpecialFolderType.Personal,
@@ -1033,13 +1034,12 @@ namespace ValdeFen
 
         private static string GetFontsDirectory()
         {
-            StringBuilder sb = new StringBuilder();
+            StringBuilder sb = new StringBuilder(260);
 
             // Font 디렉토리
             int nFolder = (int)CExpendAppLink.SpecialFolderCSIDL.CSIDL_FONTS; //20;
 
-            // A StringBuilder created with the default capacity is passed as the output buffer,
-            // although SHGetFolderPath writes up to MAX_PATH characters.
+            // SHGetFolderPath writes up to MAX_PATH (260) characters into the buffer.
             SHGetFolderPath(IntPtr.Zero, nFolder, IntPtr.Zero, 0, sb);
 
             return sb.ToString();
@@ -1047,7 +1047,7 @@ namespace ValdeFen
 
         public static string GetSpecialFolder(SpecialFolderCSIDL folder)
         {
-            StringBuilder sb = new StringBuilder();
+            StringBuilder sb = new StringBuilder(260);
 
             SHGetFolderPath(IntPtr.Zero, (int)folder, IntPtr.Zero, 0, sb);
 

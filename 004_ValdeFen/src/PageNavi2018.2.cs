@@ -15,18 +15,11 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using System.Windows.Media;
 using System.Xml.Linq;
-using Fluent;
 using Microsoft.Win32;
-using Microsoft.Windows.MultiTouch;
-using MWT;
 using PDFLibNet;
-using PenTouchA01;
-using PenTouchA02;
 using PenTouchA03;
 using PenTouchCommon;
-using PenTouchPenLite;
 using PowerInkLib;
-using Utilities;
 
 namespace ValdeFen
 {
@@ -1140,7 +1133,7 @@ namespace ValdeFen
 			/// joined path is returned only when its full form lies under iwb_dirfull. Every other
 			/// case, including an exception thrown by GetFullPath, yields an empty string.
 			/// </summary>
-			private string IwbHrefPath(string value)
+			internal string IwbHrefPath(string value)
 			{
 				string path = iwb_dirfull + Utils.SEPA + value.Replace("/", Utils.SEPA);
 				try

@@ -1,3 +1,5 @@
+using PenTouchCommon;
+using PowerInkLib;
 /*
  * Keeps the board's page list as thumbnails in a wrap panel inside a scroll viewer, saves the
  * whole list to a board data file, and imports converted office documents page by page. Thumbnails
@@ -28,7 +30,6 @@ namespace ValdeFen
 	using System.Linq;
 	using Timer = System.Threading.Timer;
 	using Localization;
-	using ToolsLib;
 
 	using Path = System.IO.Path;
 
@@ -456,12 +457,15 @@ namespace ValdeFen
 			{
 				if (dlg.ShowDialog(PowerInkWindow.Instance) != true)
 				{
+					this.Visibility = Visibility.Visible;
 					return;
 				}
 			}
 			catch (Exception ex)
 			{
 				Utils.MessageBoxShow("File Open Error : " + ex.Message);
+				this.Visibility = Visibility.Visible;
+				return;
 			}
 
 			// The working file name and the clip art file name are refused, and the dialog is
@@ -472,6 +476,7 @@ namespace ValdeFen
 				Utils.MessageBoxShow(tmp);
 				if (dlg.ShowDialog(PowerInkWindow.Instance) != true)
 				{
+					this.Visibility = Visibility.Visible;
 					return;
 				}
 			}
@@ -481,6 +486,7 @@ namespace ValdeFen
 				Utils.MessageBoxShow(tmp);
 				if (dlg.ShowDialog(PowerInkWindow.Instance) != true)
 				{
+					this.Visibility = Visibility.Visible;
 					return;
 				}
 			}
@@ -550,12 +556,12 @@ namespace ValdeFen
 		/// Handlers added to PageChanged are stored in cp, which the delete and save code invokes
 		/// with the page to show.
 		/// </summary>
-		public event PageNaviPopup.PageChangedHandler PageChanged
+		public event PageNavi2018.PageChangedHandler PageChanged
 		{
 			add { cp += value; }
 			remove { cp -= value; }
 		}
-		public event PageNaviPopup.PageImportHandler PageImporting
+		public event PageNavi2018.PageImportHandler PageImporting
 		{
 			add { cq += value; }
 			remove { cq -= value; }
@@ -712,7 +718,7 @@ namespace ValdeFen
 					myAniGif = PowerInkWindow.playAniGif(myAniGif);
 
 					xpsFilePath = xpsDocFile;
-					xpsDoc = new XpsDocument(xpsFilePath, FileAccess.Read);
+					xpsDoc = new XpsDocument(xpsFilePath, FileAccess.Read); docSeq = null;
 
 					bool bXpsRead = false;
 					try
@@ -809,7 +815,7 @@ namespace ValdeFen
 				if (fileexists == true)
 				{
 					int slashPos = docPath.LastIndexOf('.');
-					string fileDocPath = docPath.Substring(0, slashPos - 1);
+					string fileDocPath = slashPos < 0 ? docPath : docPath.Substring(0, slashPos);
 					if (e.Message.IndexOf(fileDocPath) == -1)
 					{
 						office2XpsErrorProcess(e.Message);

@@ -1,3 +1,5 @@
+using PenTouchCommon;
+using PowerInkLib;
 /*
  * Imports a word-processor document or a PDF by rendering every page to a JPEG in a new folder
  * under the data root, named by kind and tick count, and then building pages from those images.
@@ -171,6 +173,8 @@ namespace ValdeFen
                     FileInfo[] infoArray2 = enumerable.ThenBy(f => f.Name).ToArray<FileInfo>();
                     // In part mode the page count is PartTo itself, not the number of files found.
                     this.xpsPageCount = this.IsPdfPart ? this.PartTo : infoArray2.Count<FileInfo>();
+                    // Without a range the whole document is the range, not the one chosen last time.
+                    if (!this.IsPdfPart) { this.PartFrom = 1; this.PartTo = this.xpsPageCount; }
                     // Starts at -1 because it is incremented before each image is used, which
                     // makes it the zero-based page index inside the loop.
                     this.xpsPageIndex = -1;
@@ -502,7 +506,7 @@ namespace ValdeFen
                 {
                     // Any failure while building pages shows a single localized message, and pages
                     // already added stay in place.
-                    string str7 = (string)Localization.LocalizationManager.LocalizationProvider.GetValue("PageNaviWindow.imageFailed");
+                    string str7 = (string)global::Localization.LocalizationManager.LocalizationProvider.GetValue("PageNaviWindow.imageFailed");
                     Utils.MessageBoxShow(str7);
                 }
             }
@@ -510,7 +514,7 @@ namespace ValdeFen
             {
                 // Errors outside the inner handlers, such as creating folders, are passed to
                 // office2XpsErrorProcess with their message.
-                this.office2XpsErrorProcess(exception5.Message);
+                office2XpsErrorProcess(exception5.Message);
             }
             finally
             {
@@ -646,12 +650,12 @@ namespace ValdeFen
                             // on screens narrower than 1920 pixels and 4000 on wider ones.
                             if (RegiHelperSrc.Instance.DocConvertQuility789Pro > 8)
                             {
-                                dPI_ORIGINAL = PowerInkWindow.Instance.CurrentScreen.Bounds.Width < 1920 ? 4000.0f : 4000.0f;
+                                dPI_ORIGINAL = RegHelperCom.CurrentScreen.Bounds.Width < 1920 ? 4000.0f : 4000.0f;
 
                             }
                             else
                             {
-                                dPI_ORIGINAL = PowerInkWindow.Instance.CurrentScreen.Bounds.Width < 1920 ? 2000.0f : 4000.0f;
+                                dPI_ORIGINAL = RegHelperCom.CurrentScreen.Bounds.Width < 1920 ? 2000.0f : 4000.0f;
                             }
 
                             // Combine mode halves the limit, because all pages end up on one large

@@ -1,3 +1,4 @@
+using PowerInkLib;
 /*
  * Imports page pictures into the page list, either one image file at a time or a whole folder of
  * JPEG pages, and stores each page as a PageHolder whose canvas is saved as XAML text.
@@ -315,10 +316,9 @@ namespace ValdeFen
                             
                             #endregion
                         }
-                        // Selects the page whose zero-based index equals PartFrom - 1. With
-                        // PartFrom 1 the first file is selected; if PartFrom - 1 is outside the
-                        // file range, the loop changes no selection.
-                        if(xpsPageIndex == PartFrom - 1)
+                        // Selects the first page made: the folder holds only the pages of the
+                        // chosen range, so its first file is page PartFrom.
+                        if(xpsPageIndex == 0)
                         {
                             // Page選択、属性情報ウインドウを更新
                             if (null != m_selectedPageHolder)

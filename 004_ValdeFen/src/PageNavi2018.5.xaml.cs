@@ -1,3 +1,5 @@
+using PenTouchCommon;
+using PowerInkLib;
 /*
  * Turns image and slide files into pages of the navigator's page list and into backgrounds of the
  * ink canvas. isBigFile normalises a path and, when the picture is larger than a size limit,
@@ -26,7 +28,6 @@ using System.Threading;
 using System.Linq;
 using System.Xml.Linq;
 using System.Resources;
-using cwLockBitmap;
 using Microsoft.Win32;
 
 namespace ValdeFen
@@ -71,7 +72,7 @@ namespace ValdeFen
             float MAXSIZE = 2000;
             if (8 < RegiHelperSrc.Instance.DocConvertQuility789Pro)
             {
-                System.Drawing.Rectangle scr = PowerInkWindow.Instance.CurrentScreen.Bounds;
+                System.Drawing.Rectangle scr = RegHelperCom.CurrentScreen.Bounds;
 
                 if (scr.Width < 1920)
                 {
@@ -84,7 +85,7 @@ namespace ValdeFen
             }
             else
             {
-                MAXSIZE = PowerInkWindow.Instance.CurrentScreen.Bounds.Width < 1920 ? 2000 : 4000;
+                MAXSIZE = RegHelperCom.CurrentScreen.Bounds.Width < 1920 ? 2000 : 4000;
             }
 
             // Only images with a side over the limit are reduced; smaller ones return the bitmap
@@ -311,7 +312,7 @@ namespace ValdeFen
                             // to clear before the new one is added.
                             if (newInkCanvas.Children[i] is Image && (((Image)newInkCanvas.Children[i]).Tag == null || ((ItemDesc)((Image)newInkCanvas.Children[i]).Tag).ContentType == ItemDesc.CONTENT_TYPE.BACKGROUND))
                             {
-                                newInkCanvas.Children.Remove(newInkCanvas.Children[0]);
+                                newInkCanvas.Children.RemoveAt(i--);
                             }
                         }
 

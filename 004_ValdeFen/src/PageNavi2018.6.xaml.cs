@@ -1,3 +1,5 @@
+using PenTouchCommon;
+using PowerInkLib;
 /*
  * Adds pages to the current document from this navigation control. Inserting a page copies the
  * current canvas into a new page holder placed after the current slide. Word and XPS imports first
@@ -12,7 +14,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
-using Fluent;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
@@ -47,35 +48,35 @@ namespace ValdeFen
         /// each pass builds a new list from a snapshot and publishes it with
         /// Interlocked.CompareExchange, retrying when another thread changed cr in between.
         /// </summary>
-        public event PageNaviPopup.EventSaveCanvasAfterProcess SaveCanvasAfterProcess
+        public event PageNavi2018.EventSaveCanvasAfterProcess SaveCanvasAfterProcess
         {
             add
             {
-                PageNaviPopup.EventSaveCanvasAfterProcess SaveCanvasAfterProcess2;
-                PageNaviPopup.EventSaveCanvasAfterProcess SaveCanvasAfterProcess3 = this.cr;
+                PageNavi2018.EventSaveCanvasAfterProcess SaveCanvasAfterProcess2;
+                PageNavi2018.EventSaveCanvasAfterProcess SaveCanvasAfterProcess3 = this.cr;
                 do
                 {
                     SaveCanvasAfterProcess2 = SaveCanvasAfterProcess3;
                     // Delegate.Combine returns a new delegate and never changes the snapshot, so
                     // anyone reading cr sees either the old list or the new one.
-                    PageNaviPopup.EventSaveCanvasAfterProcess value2 = (PageNaviPopup.EventSaveCanvasAfterProcess)Delegate.Combine(SaveCanvasAfterProcess2, value);
+                    PageNavi2018.EventSaveCanvasAfterProcess value2 = (PageNavi2018.EventSaveCanvasAfterProcess)Delegate.Combine(SaveCanvasAfterProcess2, value);
                     // CompareExchange returns the value cr held; if that differs from the
                     // snapshot, the loop repeats with that fresher value.
-                    SaveCanvasAfterProcess3 = Interlocked.CompareExchange<PageNaviPopup.EventSaveCanvasAfterProcess>(ref this.cr, value2, SaveCanvasAfterProcess2);
+                    SaveCanvasAfterProcess3 = Interlocked.CompareExchange<PageNavi2018.EventSaveCanvasAfterProcess>(ref this.cr, value2, SaveCanvasAfterProcess2);
                 }
                 while ((object)SaveCanvasAfterProcess3 != SaveCanvasAfterProcess2);
             }
             remove
             {
-                PageNaviPopup.EventSaveCanvasAfterProcess SaveCanvasAfterProcess2;
-                PageNaviPopup.EventSaveCanvasAfterProcess SaveCanvasAfterProcess3 = this.cr;
+                PageNavi2018.EventSaveCanvasAfterProcess SaveCanvasAfterProcess2;
+                PageNavi2018.EventSaveCanvasAfterProcess SaveCanvasAfterProcess3 = this.cr;
                 do
                 {
                     SaveCanvasAfterProcess2 = SaveCanvasAfterProcess3;
                     // Delegate.Remove returns the list unchanged when the handler is absent, and
                     // null when it removes the last handler.
-                    PageNaviPopup.EventSaveCanvasAfterProcess value2 = (PageNaviPopup.EventSaveCanvasAfterProcess)Delegate.Remove(SaveCanvasAfterProcess2, value);
-                    SaveCanvasAfterProcess3 = Interlocked.CompareExchange<PageNaviPopup.EventSaveCanvasAfterProcess>(ref this.cr, value2, SaveCanvasAfterProcess2);
+                    PageNavi2018.EventSaveCanvasAfterProcess value2 = (PageNavi2018.EventSaveCanvasAfterProcess)Delegate.Remove(SaveCanvasAfterProcess2, value);
+                    SaveCanvasAfterProcess3 = Interlocked.CompareExchange<PageNavi2018.EventSaveCanvasAfterProcess>(ref this.cr, value2, SaveCanvasAfterProcess2);
                 }
                 while ((object)SaveCanvasAfterProcess3 != SaveCanvasAfterProcess2);
             }
@@ -260,7 +261,7 @@ namespace ValdeFen
                     xpsFilePath = strPath;
                     // Opened read-only; the XpsDocument stays in xpsDoc for the tick handler and
                     // is not closed here.
-                    xpsDoc = new System.Windows.Xps.Packaging.XpsDocument(xpsFilePath, System.IO.FileAccess.Read);
+                    xpsDoc = new System.Windows.Xps.Packaging.XpsDocument(xpsFilePath, System.IO.FileAccess.Read); docSeq = null;
                     bool isle6forimg = false;
                     // If reading the fixed document sequence fails for any reason, isle6forimg
                     // stays false and the file is imported as one page.
@@ -386,7 +387,7 @@ namespace ValdeFen
                 if (xpsTimerIsNullWaitWhile() == true)
                 {
                     xpsFilePath = docPath;
-                    xpsDoc = new System.Windows.Xps.Packaging.XpsDocument(docPath, System.IO.FileAccess.Read);
+                    xpsDoc = new System.Windows.Xps.Packaging.XpsDocument(docPath, System.IO.FileAccess.Read); docSeq = null;
                     bool isle6forimg = false;
                     try
                     {

@@ -21,22 +21,14 @@ using System.IO;
 using System.Windows.Markup;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using Fluent;
 
-using ToolsLib;
 using PenTouchCommon;
 using MyCtrlLib;
 using PowerInkLib;
-using PowerInkLib.Document;
 using LGMultiTouchController;
-using Fluent;
 using PDFLibNet;
-using PowerEdit.Converters;
-using PowerPen2015_SC1.WindowTools;
 using System.Windows.Media.Imaging;
-using PDFVectorSharp.Presentation.WPF;
 
-using ContentsLibLib;
 
 
 using System.Runtime.InteropServices;
@@ -170,9 +162,11 @@ namespace ValdeFen
                     }
 
                     // With no document the tick returns with the timer already stopped, so
-                    // conversion ends here; the finally block still raises PageCount.
+                    // conversion ends here and the next import may start; the finally block still
+                    // raises PageCount.
                     if (docSeq == null)
                     {
+                        xpsTimer_is_null = true;
                         return;
                     }
                     int nWidth = 0, nHeight = 0;
@@ -817,14 +811,17 @@ namespace ValdeFen
         }
         private void btnExportToImage_Click(object sender, RoutedEventArgs e)
         {
+            ExportToJpeg();
         }
 
         public void miExportToXps_Click(object sender, RoutedEventArgs e)
         {
+            ExportToXps();
         }
 
         public void miExportToJpg_Click(object sender, RoutedEventArgs e)
         {
+            ExportToJpeg();
         }
 
         private void miExitApp_Click(object sender, RoutedEventArgs e)
@@ -854,6 +851,7 @@ namespace ValdeFen
 
         private void btnExportToXps_Click(object sender, RoutedEventArgs e)
         {
+            ExportToXps();
         }
 
         /// <summary>

@@ -1,6 +1,4 @@
-using LocalsLib;
 using Microsoft.Win32;
-using PDFLib;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;

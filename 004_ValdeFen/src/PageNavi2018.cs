@@ -183,7 +183,7 @@ namespace ValdeFen
                     {
                         Utils.MessageBoxShow(exCOM.Message);
                     }
-
+                    return "";
                 }
 
 
@@ -330,14 +330,14 @@ namespace ValdeFen
                 {
                     // 문서를 닫는다.
                     objPres.Close();
-                    Marshal.ReleaseComObject(objPres);
+                    if (Marshal.IsComObject(objPres)) Marshal.ReleaseComObject(objPres);
 
                     // Quit only when no other presentation window is open, so presentations the
                     // user still has open are not closed.
                     if (objPPT.Windows.Count == 0)
                     {
                         objPPT.Quit();
-                        Marshal.ReleaseComObject(objPPT);
+                        if (Marshal.IsComObject(objPPT)) Marshal.ReleaseComObject(objPPT);
 
                         // Quit can leave a POWERPNT process behind. This ends the first one found.
                         Kill_Presentation2();
@@ -359,7 +359,7 @@ namespace ValdeFen
                     // Strokes for the last shown page are saved before the presentation reference
                     // is released.
                     PowerInkWindow.Instance.savePPTPageStroke(CPPTMake.nLatestPage);
-                    Marshal.ReleaseComObject(objPres);
+                    if (Marshal.IsComObject(objPres)) Marshal.ReleaseComObject(objPres);
                 }
 
                 // GC.Collect 안해주면 Application 인스턴스가 남아있어 파일 삭제 못함.

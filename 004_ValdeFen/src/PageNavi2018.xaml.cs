@@ -1,3 +1,5 @@
+using PenTouchCommon;
+using PowerInkLib;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -45,6 +47,7 @@ namespace ValdeFen
 
                 if (fi.Extension.ToLower() == ".iwb" || fi.Extension.ToLower() == ".zip")
                 {
+                    m_OnImportIWB = true;
                     PageHolder CurSli = null;
                     PowerInkCanvas canvas = null;
 
@@ -433,7 +436,7 @@ namespace ValdeFen
                                                      if (smap.ContainsKey("id")) image_id = (String)smap["id"];
                                                      if (smap.ContainsKey("fill-opacity")) image_fill_opacity = (String)smap["fill-opacity"];
                                                      if (smap.ContainsKey("height")) image_height = (String)smap["height"];
-                                                     if (smap.ContainsKey("href")) image_href = (String)smap["href"];
+                                                     if (smap.ContainsKey("href")) image_href = new k { iwb_dirfull = iwb_dirfull }.IwbHrefPath((String)smap["href"]);
                                                      if (smap.ContainsKey("requiredExtension")) image_requiredExtension = (String)smap["requiredExtension"];
                                                      if (smap.ContainsKey("transform")) image_transform = (String)smap["transform"];
                                                      if (smap.ContainsKey("width")) image_width = (String)smap["width"];
@@ -522,6 +525,10 @@ namespace ValdeFen
 
                                         m_selectedPageHolder.IsSelected = false;
                                         sliList.Add(m_selectedPageHolder);
+                                        // The page joins the page list after the pages already there.
+                                        ((WrapPanel)scrollview.Content).Children.Add(m_selectedPageHolder);
+                                        m_selectedPageHolder.MouseLeftButtonDown += new MouseButtonEventHandler(sli_MouseLeftButtonDown);
+                                        m_selectedPageHolder.MouseLeftButtonUp += new MouseButtonEventHandler(sli_MouseLeftButtonUp);
                                     }
                                     #endregion
                                 }
@@ -659,6 +666,7 @@ namespace ValdeFen
             }
             finally
             {
+                m_OnImportIWB = false;
                 if (gifPlayProcess != null) gifPlayProcess = PowerInkWindow.gifPlay_Program_Kill(gifPlayProcess);
             }
         }
@@ -825,8 +833,8 @@ namespace ValdeFen
 
                 double rect_x_d = CNativeWIN32.ToDouble(rect_x, 0) + ptranf.X;
                 double rect_y_d = CNativeWIN32.ToDouble(rect_y, 0) + ptranf.Y;
-                double rect_w_d = CNativeWIN32.ToDouble(rect_width, 10) + rect_x_d + ptranf.X;
-                double rect_h_d = CNativeWIN32.ToDouble(rect_height, 10) + rect_y_d + ptranf.Y;
+                double rect_w_d = CNativeWIN32.ToDouble(rect_width, 10) + rect_x_d;
+                double rect_h_d = CNativeWIN32.ToDouble(rect_height, 10) + rect_y_d;
 
 
                 spc.Add(new StylusPoint(rect_x_d, rect_y_d));

@@ -1,3 +1,5 @@
+using PenTouchCommon;
+using PowerInkLib;
 /*
  * Rebuilds ink on a PowerInkCanvas from saved shape records and moves between the pages of a
  * WrapPanel that is the content of scrollview. Circle records become ellipse strokes with an
@@ -347,27 +349,19 @@ namespace ValdeFen
         }
 
         /// <summary>
-        /// When a thumbnail is released, focus moves to the radio button of the first visible main
-        /// menu. Menus are checked in the order right, bottom, center, center-smart. If none is
+        /// When a thumbnail is released, focus moves to the pen button of the visible main menu:
+        /// the side menu, else the bottom bar (the edition builds one of them). If none is
         /// visible, focus stays where it is.
         /// </summary>
         private void sli_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            if (PowerInkWindow.Instance.mainRightMenu.Visibility == Visibility.Visible)
+            if (PowerInkWindow.Instance.mainCenterA03 != null && PowerInkWindow.Instance.mainCenterA03.Visibility == Visibility.Visible)
             {
-                PowerInkWindow.Instance.mainRightMenu.radioButton.Focus();
+                PowerInkWindow.Instance.mainCenterA03.rdoFuncPenNormal.Focus();
             }
-            else if (PowerInkWindow.Instance.mainBottomMenu.Visibility == Visibility.Visible)
+            else if (PowerInkWindow.Instance.mainBottomA03 != null && PowerInkWindow.Instance.mainBottomA03.Visibility == Visibility.Visible)
             {
-                PowerInkWindow.Instance.mainBottomMenu.radioButton.Focus();
-            }
-            else if (PowerInkWindow.Instance.mainCenterMenu.Visibility == Visibility.Visible)
-            {
-                PowerInkWindow.Instance.mainCenterMenu.radioButton.Focus();
-            }
-            else if (PowerInkWindow.Instance.mainCenterSmartMenu.Visibility == Visibility.Visible)
-            {
-                PowerInkWindow.Instance.mainCenterSmartMenu.radioButton.Focus();
+                PowerInkWindow.Instance.mainBottomA03.rdoFuncPenNormal.Focus();
             }
         }
 
@@ -956,21 +950,21 @@ namespace ValdeFen
         public void Shurink()
         {
             Storyboard storyboard = base.FindResource("sbCollapseToRight") as Storyboard;
-            storyboard.Begin();
+            storyboard.Begin(this);
         }
         public void ExpandToRight()
         {
            
         }
         /// <summary>
-        /// Asks for a .bdf path when there is none or the path starts with "tmp". The control is
+        /// Asks for a .bdf path when there is none or the path is the working file tmp.bdf. The control is
         /// hidden while the dialog is open. Cancelling makes it visible again and returns before
         /// anything is saved. After that, the current canvas is flushed and saved into its page,
         /// and the whole panel is written as XAML.
         /// </summary>
         public void miSave_Click(object sender, RoutedEventArgs e)
         {
-            if (string.IsNullOrEmpty(this.PageDocuFile) || PageDocuFile.StartsWith("tmp")) // 현재 문서가 저장되어 있지 않으면 
+            if (string.IsNullOrEmpty(this.PageDocuFile) || PageDocuFile.IndexOf("\\tmp.bdf") > -1) // 현재 문서가 저장되어 있지 않으면 
             {
                 Microsoft.Win32.SaveFileDialog sfd = new Microsoft.Win32.SaveFileDialog();
                 sfd.DefaultExt = "*.bdf";
@@ -1011,7 +1005,7 @@ namespace ValdeFen
             PageHolder pholder = new PageHolder();
             pholder.PageNumber = index + 1;
             pholder.prevPageHolder = this.FindSlide(index-1);
-            pholder.nextPageHolder = this.FindSlide(index+1);
+            pholder.nextPageHolder = this.FindSlide(index);
             pholder.CreateTime = DateTime.Now;
             pholder.Margin = new Thickness(1.0, 1.0, 1.0, 1.0);
             pholder.XamlCanvas = null;

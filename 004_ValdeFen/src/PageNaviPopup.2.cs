@@ -3,7 +3,6 @@ namespace ValdeFen
     using PenTouchCommon;
     using PowerInkLib;
     using ValdeFen.Effect;
-    using PresentationFrameWork.AbstractClass;
     using Localization;
     using Microsoft.Win32;
     using PdfSharp.Drawing;
@@ -27,7 +26,7 @@ namespace ValdeFen
     using System.Windows.Xps.Packaging;
     using System.Windows.Xps;
 
-    public partial class PageNaviPopup : UserControl, INotifyPropertyChanged, IPageNaviPopup
+    public partial class PageNavi2018 : UserControl, INotifyPropertyChanged, IPageNaviPopup
     {
         /// <summary>
         /// Writes one TIFF for each page that has saved XAML into a subfolder of the chosen folder,
@@ -874,7 +873,7 @@ namespace ValdeFen
 
         /// <summary>
         /// This getter has side effects. It matches m_PageCount to the number of WrapPanel children
-        /// and calls gq with the new count. m_PageCount only changes when gq is set.
+        /// and calls gq, when set, with the new count.
         /// </summary>
         public int PageCount
         {
@@ -885,9 +884,9 @@ namespace ValdeFen
                 {
                     WrapPanel content = this.scrollview.Content as WrapPanel;
                     int iCurPageCount = content.Children.Count;
-                    if ((iCurPageCount != m_PageCount) && (this.gq != null))
+                    if (iCurPageCount != m_PageCount)
                     {
-                        this.gq(iCurPageCount);
+                        if (this.gq != null) this.gq(iCurPageCount);
                         m_PageCount = iCurPageCount;
                     }
                 }
@@ -895,9 +894,9 @@ namespace ValdeFen
                 {
                     // Content that is not a WrapPanel counts as zero pages.
                     int iCurPageCount = 0;
-                    if ((iCurPageCount != m_PageCount) && (this.gq != null))
+                    if (iCurPageCount != m_PageCount)
                     {
-                        this.gq(iCurPageCount);
+                        if (this.gq != null) this.gq(iCurPageCount);
                         m_PageCount = iCurPageCount;
                     }
                 }

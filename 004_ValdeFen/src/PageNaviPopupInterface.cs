@@ -10,7 +10,7 @@ using System.Windows.Xps.Packaging;
 using System.Windows.Xps;
 using System.Windows.Xps.Serialization;
 using System.Printing;
-using Fluent;
+using PowerInkLib;
 
 namespace ValdeFen
 {
@@ -82,10 +82,10 @@ namespace ValdeFen
         void ImportPptToXps(string docPath);
 
         /// <summary>
-        /// Several event types are nested in PageNaviPopup, which ties this interface to that
+        /// Several event types are nested in PageNavi2018, which ties this interface to that
         /// class.
         /// </summary>
-        event PageNaviPopup.ImportPptToXpsEventHandler ImportPptToXpsEvent;
+        event PageNavi2018.ImportPptToXpsEventHandler ImportPptToXpsEvent;
 
         void ImportXps(string docPath);
         /// <summary>
@@ -95,8 +95,8 @@ namespace ValdeFen
         PageHolder InsertNewCanvas(PageHolder sli, PowerInkCanvas dc);
         int InspectPageNumber(PageHolder c);
         bool IsCombineDocument { get; set; }
-        event PageNaviPopup.EventIsFirstPage IsFirstPage;
-        event PageNaviPopup.EventIsLastPage IsLastPage;
+        event PageNavi2018.EventIsFirstPage IsFirstPage;
+        event PageNavi2018.EventIsLastPage IsLastPage;
         string MakePageIcon(PowerInkCanvas FilePath, double w, double h, string oldIconPath);
         string MakePageIcon(string FilePath, double w, double h, string oldIconPath);
         void miExportToJpg_Click(object sender, RoutedEventArgs e);
@@ -106,23 +106,23 @@ namespace ValdeFen
         void miSave_Click(object sender, RoutedEventArgs e);
         void miSaveAs_Click(object sender, RoutedEventArgs e);
         void OpenDocuFile(string fileName);
-        event PageNaviPopup.PageChangedHandler PageChanged;
+        event PageNavi2018.PageChangedHandler PageChanged;
         Int32 PageCount { get; }
-        event PageNaviPopup.PageCountChangedHandler PageCountChanged;
-        event PageNaviPopup.EventPageCounterViewer PageCounterViewer;
+        event PageNavi2018.PageCountChangedHandler PageCountChanged;
+        event PageNavi2018.EventPageCounterViewer PageCounterViewer;
         string PageDocuFile { get; set; }
-        event PageNaviPopup.PageImportHandler PageImporting;
+        event PageNavi2018.PageImportHandler PageImporting;
         string PptToXps(string docPath);
         /// <summary>
         /// curPage is optional and defaults to null.
         /// </summary>
         void PrintPages(Boolean bThriftPrint, Boolean bAllPagePrint, PageHolder curPage = null);
-        event PageNaviPopup.EventProgress Progressed;
+        event PageNavi2018.EventProgress Progressed;
         event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
-        event PageNaviPopup.removed_tail_ptscreenHangler removed_tail_ptscreen;
+        event PageNavi2018.removed_tail_ptscreenHangler removed_tail_ptscreen;
         void SaveAndAddNewPage(PageHolder CurSli, PowerInkCanvas canvas);
         void SaveCanvas(PageHolder curSli, PowerInkCanvas dc);
-        event PageNaviPopup.EventSaveCanvasAfterProcess SaveCanvasAfterProcess;
+        event PageNavi2018.EventSaveCanvasAfterProcess SaveCanvasAfterProcess;
         void SaveToFile();
         void SaveToNewFile();
         void ScrollToItem(System.Windows.FrameworkElement element);
@@ -192,9 +192,9 @@ namespace ValdeFen
         void addScrollviewScrollChanged(System.Windows.Controls.ScrollChangedEventHandler ev);
         bool getIsImportBottom();
         void setIsImportBottom(bool b);
-        void addPageImporting(PageNaviPopup.PageImportHandler ev);
-        void addPageChanged(PageNaviPopup.PageChangedHandler ev);
-        void addProgressed(PageNaviPopup.EventProgress ev);
+        void addPageImporting(PageNavi2018.PageImportHandler ev);
+        void addPageChanged(PageNavi2018.PageChangedHandler ev);
+        void addProgressed(PageNavi2018.EventProgress ev);
         System.Windows.UIElement getUIElement();
         void doMode(bool isPTMode);
         double getHeight();

@@ -6,6 +6,7 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Effects;
 using System.Windows.Controls.Primitives;
+using PowerInkLib;
 
 namespace ValdeFen
 {
@@ -122,8 +123,8 @@ namespace ValdeFen
 
 
         /// <summary>
-        /// Example: ScaleX 2, translate (10, 20), Margin.Top 5, thumb 30x40 gives Rect(20, 50, 60,
-        /// 80). ScaleX is used for both axes.
+        /// The eraser thumb's area: e.g. ScaleX 2, translate (10, 20), Margin.Top 5, thumb 30x40
+        /// gives Rect(20, 50, 60, 80). ScaleX is used for both axes.
         /// </summary>
         void PositionDelete(double deltaX, double deltaY)
         {
@@ -148,9 +149,9 @@ namespace ValdeFen
                             bOnJob = true;
 
                             myRect.X = dScale * positionTransfrom.X ;
-                            myRect.Y = dScale * (positionTransfrom.Y + dragThumb.Margin.Top);
-                            myRect.Width = dScale * dragThumb.ActualWidth;
-                            myRect.Height = dScale * dragThumb.ActualHeight;
+                            myRect.Y = dScale * (positionTransfrom.Y + eraseThumb.Margin.Top);
+                            myRect.Width = dScale * eraseThumb.ActualWidth;
+                            myRect.Height = dScale * eraseThumb.ActualHeight;
 
                             vee.Region = myRect;
                             PositionChanged(this, vee);
@@ -204,6 +205,17 @@ namespace ValdeFen
 
             positionTransfrom.X = x;
             positionTransfrom.Y = y;
+        }
+        /// <summary>
+        /// Sets an absolute position and the eraser's picture (a file under the program's folder;
+        /// kept as it is when the file is missing). Raises no events.
+        /// </summary>
+        public void Locate(double x, double y, string imagePath)
+        {
+            Locate(x, y);
+            string file = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, imagePath);
+            if (System.IO.File.Exists(file))
+                imgPath.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri(file));
         }
         public void MoveDelta(double x, double y)
         {

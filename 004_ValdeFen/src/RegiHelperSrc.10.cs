@@ -4,10 +4,8 @@ using System.Windows;
 using System.Windows.Media;
 using Microsoft.Win32;
 using PenTouchCommon;
-using Fluent;
 using System.Windows.Controls;
 using MyCtrlLib;
-using Locales;
 using System.Windows.Interop;
 using System.Windows.Forms;
 using System.Windows.Threading;
@@ -1070,16 +1068,14 @@ namespace ValdeFen
                     fAlpha = - fGrayScale;
                     fOldLevel -= fAlpha * fOldLevel;
                 }
-                // The level here is a 0..1 fraction, yet the upper bound is 255, so the multiply
-                // below is the step that turns the fraction into a byte value; Convert.ToByte
-                // throws OverflowException for results above 255.
+                // The level is a 0..1 fraction here; the multiply below turns it into a byte value.
                 if (fOldLevel < 0)
                 {
                     fOldLevel = 0;
                 }
-                else if (255.0f < fOldLevel)
+                else if (1.0f < fOldLevel)
                 {
-                    fOldLevel = 255.0f;
+                    fOldLevel = 1.0f;
                 }
                 byte bColor = Convert.ToByte(fOldLevel * 255);
                 Color t = Color.FromArgb(255, bColor, bColor, bColor);

@@ -4,7 +4,6 @@ using Microsoft.Win32;
 using PenTouchCommon;
 using System.IO;
 using System.Windows.Interop;
-using ToolsLib;
 using System.Windows;
 using System.Windows.Input;
 using PowerInkLib;

@@ -16,7 +16,6 @@ using System.Windows.Ink;
 using System.Windows.Input;
 using System.Windows.Markup;
 using Microsoft.Win32;
-using Fluent;
 using Application = System.Windows.Application;
 using Color = System.Windows.Media.Color;
 using Cursor = System.Windows.Input.Cursor;

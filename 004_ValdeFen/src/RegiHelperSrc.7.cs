@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
-using Fluent;
 using Microsoft.Win32;
 using Path = System.IO.Path;
 using PoSMTP;
@@ -17,7 +16,6 @@ using System.ComponentModel;
 using System.Procurios.Public;
 using System.Windows.Shapes;
 using ValdeFen.Properties;
-using ToolsLib;
 using System.Security.Principal;
 
 namespace ValdeFen {

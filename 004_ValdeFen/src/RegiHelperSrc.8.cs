@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using Microsoft.Win32;
+using PenTouchCommon;
 
 namespace ValdeFen
 {
@@ -19,7 +20,7 @@ namespace ValdeFen
                 // true, which keeps the three options acting like a radio group.
                 if (value == true)
                 {
-                    m_MathToolLengthUnit = 1;
+                    MathToolLengthUnit = 1;
                 }
             }
         }

@@ -8,7 +8,6 @@ using System.IO;
 using MyCtrlLib;
 using System.Windows.Controls;
 using PowerInkLib;
-using Fluent;
 using System.Drawing.Imaging;
 using System.Xml.Serialization;
 using System.Management;
@@ -29,7 +28,7 @@ namespace ValdeFen
             this.m_RGInfiniteBlackBoardDistanceSet = null;
             removeReg("RGInfiniteBlackBoardDistanceSet");
             NotifyPropertyChanged("RGInfiniteBlackBoardDistanceSet");
-            this.mLanguageIndex = null;
+            mLanguageIndex = null;
             removeReg("LanguageIndex");
             this.CheckedWndStarted = false;
             this.AlwaysTopMost = true;
@@ -94,7 +93,7 @@ namespace ValdeFen
                     ProductMode == PenTouchCommon.RegHelperCom.enumProductMode.PENTOUCHA02 ||
                     ProductMode == PenTouchCommon.RegHelperCom.enumProductMode.PENTOUCHA03)
             {
-                removeReg("ProgramMainArray_2016");
+                removeReg("ProgramMainArray");
                 removeReg("MenuSizeRatio");
             }
             else
@@ -132,7 +131,7 @@ namespace ValdeFen
                     ProductMode == PenTouchCommon.RegHelperCom.enumProductMode.PENTOUCHA02 ||
                     ProductMode == PenTouchCommon.RegHelperCom.enumProductMode.PENTOUCHA03)
                 {
-                    NotifyPropertyChanged("MenuSizeRatioPro_2016");
+                    NotifyPropertyChanged("MenuSizeRatioPro2016");
                 }
                 else
                 {
@@ -169,9 +168,9 @@ namespace ValdeFen
             this.m_AlwaysShowDesktopPTMODE = null;
             NotifyPropertyChanged("AlwaysShowDesktopPTMODE");
 
-            removeReg("mUsingTrayMode");
+            removeReg("UsingTrayMode");
             this.mUsingTrayMode = null;
-            NotifyPropertyChanged("mUsingTrayMode");
+            NotifyPropertyChanged("UsingTrayMode");
 
             removeReg("UsingTrayAlways");
             this.mUsingTrayAlways = null;
@@ -241,9 +240,7 @@ namespace ValdeFen
             NotifyPropertyChanged("SysDrvFreeWarningLimitMB");
 
             removeReg("UseMultiWebCamFirstCheck");
-            // The notification uses the name "SysDrvFreeWarningLimitMB", not the key removed just
-            // above.
-            NotifyPropertyChanged("SysDrvFreeWarningLimitMB");
+            NotifyPropertyChanged("UseMultiWebCamFirstCheck");
 
             removeReg("UseScreenFitControl");
             this.m_UseScreenFitControl = null;

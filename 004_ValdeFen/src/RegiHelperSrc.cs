@@ -47,7 +47,7 @@ namespace ValdeFen
 		#region UpdateSiteInfo
 		static internal void updateSiteInfoAction()
         {
-            updateSiteInfo = new UpdateSiteInfo(true, "http://update.example", "PowerclassPenUpdater.exe", false);
+            updateSiteInfo = new UpdateSiteInfo(true, Instance.UpdateSiteUri, "PowerclassPenUpdater.exe", false);
         }
 
         #endregion
@@ -786,7 +786,7 @@ namespace ValdeFen
 					string app_data = Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
 					// On Windows 7 and later, startup is detected by a shortcut named after
 					// OemShortcutName in the user's Startup folder.
-					string startup_link = Path.Combine(app_data, @"Microsoft\Windows\Start Menu\Programs\Startup", RegiHelper.Instance.OemShortcutName + ".lnk");
+					string startup_link = Path.Combine(app_data, @"Microsoft\Windows\Start Menu\Programs\Startup", RegiHelperSrc.Instance.OemShortcutName + ".lnk");
 					FileInfo link_file = new FileInfo(startup_link);
 					retVal = link_file.Exists;
 					if (!retVal && !CNativeWIN32.isWindows8)
@@ -794,7 +794,7 @@ namespace ValdeFen
 						RegistryKey startKey = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true);
 						if(startKey != null)
 						{
-							string values = startKey.GetValue(RegiHelper.Instance.OemShortcutName) as string;
+							string values = startKey.GetValue(RegiHelperSrc.Instance.OemShortcutName) as string;
 							if (values != null)
 							{
 								// Setting the property here re-enters the setter. On Windows 7 and
@@ -807,7 +807,7 @@ namespace ValdeFen
 								// This delete is a second removal of the same Run value. Passing
 								// false means no exception is thrown when the value is already
 								// gone.
-								startKey.DeleteValue(RegiHelper.Instance.OemShortcutName, false);
+								startKey.DeleteValue(RegiHelperSrc.Instance.OemShortcutName, false);
 							}
 						}
 					}
@@ -818,7 +818,7 @@ namespace ValdeFen
 
 					if (rk != null)
 					{
-						string values = (rk.GetValue(RegiHelper.Instance.OemShortcutName) as string);
+						string values = (rk.GetValue(RegiHelperSrc.Instance.OemShortcutName) as string);
 
 						if(values == null)
 						{
@@ -841,12 +841,12 @@ namespace ValdeFen
 			{
 				if (CNativeWIN32.isWindows7over)
 				{
-					string name = RegiHelper.Instance.OemShortcutName;
+					string name = RegiHelperSrc.Instance.OemShortcutName;
 					string app_data = Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
 					string startup_link = Path.Combine(app_data, @"Microsoft\Windows\Start Menu\Programs\Startup", name + ".lnk");
 					// The source shortcut ships under the app root. If it is absent, turning
 					// startup on does nothing and no error is raised.
-					string appS_link = Path.Combine(PowerInkLib.PowerInkConfig.AppRootPath, "shortscut", name + ".lnk");
+					string appS_link = Path.Combine(PowerInkConfig.AppRootPath, "shortscut", name + ".lnk");
 					FileInfo link_file = new FileInfo(startup_link);
 
 					if (value)
@@ -873,10 +873,10 @@ namespace ValdeFen
 					if (!CNativeWIN32.isWindows8)
 					{
 						RegistryKey startKey = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", false);
-						if (startKey.GetValue(RegiHelper.Instance.OemShortcutName) != null)
+						if (startKey.GetValue(RegiHelperSrc.Instance.OemShortcutName) != null)
 						{
 							RegistryKey startKey1 = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true);
-							startKey1.DeleteValue(RegiHelper.Instance.OemShortcutName, false);
+							startKey1.DeleteValue(RegiHelperSrc.Instance.OemShortcutName, false);
 						}
 					}
 				}
@@ -887,13 +887,13 @@ namespace ValdeFen
 					{					
 						// Before Windows 7 startup uses a Run value holding the assembly path,
 						// which the getter matches with IndexOf.
-						rk.SetValue(RegiHelper.Instance.OemShortcutName, Application.ResourceAssembly.Location);
+						rk.SetValue(RegiHelperSrc.Instance.OemShortcutName, Application.ResourceAssembly.Location);
 					}
 					else
 					{
-						if (rk.GetValue(RegiHelper.Instance.OemShortcutName) != null)
+						if (rk.GetValue(RegiHelperSrc.Instance.OemShortcutName) != null)
 						{
-							rk.DeleteValue(RegiHelper.Instance.OemShortcutName, false);
+							rk.DeleteValue(RegiHelperSrc.Instance.OemShortcutName, false);
 						}
 					}
 				}

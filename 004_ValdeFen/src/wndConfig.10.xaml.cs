@@ -9,7 +9,6 @@ using System.Windows.Ink;
 using System.Management;
 
 using System.Windows.Forms;
-using ScreenBoardLib;
 using Microsoft.Office.Interop.PowerPoint;
 using Window = System.Windows.Window;
 using Microsoft.Office.Interop.Excel;

@@ -149,7 +149,11 @@ namespace ValdeFen
                         strArrayResult[0] = temp[1];
 
                         // d.4. confirm_serial_number
-                        if (PowerInkWindow.ckeckSerialMode_K(RegiHelperSrc.ProductMode))
+                        if (PowerInkWindow.ckeckSerialMode_L(RegiHelperSrc.ProductMode))
+                        {
+                            chkSerial = PowerInkWindow.confirmSerialL(strSer);
+                        }
+                        else if (PowerInkWindow.ckeckSerialMode_K(RegiHelperSrc.ProductMode))
                         {
                             chkSerial = PowerInkWindow.confirmSerialK(strSer);
                         }
@@ -215,7 +219,6 @@ namespace ValdeFen
 
                         if (nRetHttpStatus == 200)
                         {
-                            btnWebBrowser_Click(null, null);
                             labelInfo.Visibility = Visibility.Collapsed;
                         }
 

@@ -20,9 +20,8 @@ using System.Windows.Interop;
 using System.Windows.Shell;
 using Excel = Microsoft.Office.Interop.Excel;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
-using RegiHelperSrc = Util.RegiHelperSrc;
 using Localization;
-using WinMan.Classes;
+using PenTouchCommon;
 
 
 namespace ValdeFen

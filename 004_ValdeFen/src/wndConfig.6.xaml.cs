@@ -11,14 +11,13 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Collections;
 using Microsoft.Windows.Controls;
-using Microsoft.Windows.Controls.Primitives;
-using Power_Pen_Server;
 using System.Windows.Resources;
 using System.Windows.Threading;
-using ValdeFen.HookDraw;
 using System.Net.Mail;
 using System.Security.Cryptography.X509Certificates;
-using ValdeFen.Resource;
+using System.Procurios.Public;
+using PenTouchCommon;
+using MessageBox = System.Windows.MessageBox;
 
 
 namespace ValdeFen
@@ -52,7 +51,7 @@ namespace ValdeFen
             {
                 // The password is only ever stored encrypted with Data.authCode.
                 RegiHelperSrc.Instance.SavedSolidOtherNotePasswd =
-                    Utils.UtilCrypto.EncryptStringAES(txtSolidOtherNotePasswd.Password, Data.authCode);
+                    UtilCrypto.EncryptStringAES(txtSolidOtherNotePasswd.Password, Data.authCode);
             }
             if (this.txtSolidOtherNoteID.Text == "")
                 return;
@@ -155,7 +154,7 @@ namespace ValdeFen
                 RegiHelperSrc.Instance.SavedSolidOtherNoteID2 =
                     this.txtSolidOtherNoteID.Text;
                 RegiHelperSrc.Instance.SavedSolidOtherNotePasswd2 =
-                    Utils.UtilCrypto.EncryptStringAES(txtSolidOtherNotePasswd.Password, Data.authCode);
+                    UtilCrypto.EncryptStringAES(txtSolidOtherNotePasswd.Password, Data.authCode);
             }
             else if (Response == "")
             {

@@ -18,24 +18,16 @@ using PenTouchCommon;
 using HWPCONTROLLib;
 using Microsoft.Win32;
 using MyCtrlLib;
-using Winista.Text.HtmlParser;
-using Winista.Text.HtmlParser.Filters;
-using Winista.Text.HtmlParser.Lex;
-using Winista.Text.HtmlParser.Tags;
-using Winista.Text.HtmlParser.Util;
 using System.Management;
 using System.Windows.Resources;
 using System.Windows.Interop;
 using System.Windows.Media.Animation;
-using ScreenBoardLib;
 using Microsoft.Office.Interop.PowerPoint;
-using WacomLib;
 using System.Drawing.Imaging;
 using System.Drawing;
-using PSmptMailLib;
-using XmlLib;
 using Microsoft.Windows.Controls;
 using PowerInkLib;
+using System.Procurios.Public;
 
 namespace ValdeFen
 {
@@ -263,8 +255,9 @@ namespace ValdeFen
 		{
 			base.OnContentRendered(e);
 
-			// The DataContext guard makes this setup run only once.
-			if (LayoutRoot.DataContext == null)
+			// The DataContext guard makes this setup run only once. LayoutRoot's own value is
+			// tested: the one it inherits is the menu item leftMenu_SelectionChanged has set.
+			if (LayoutRoot.ReadLocalValue(DataContextProperty) == DependencyProperty.UnsetValue)
 			{
 				LayoutRoot.DataContext = RegiHelperSrc.Instance;
 				checkSpinThickness();
@@ -528,9 +521,9 @@ namespace ValdeFen
 
 		private void chkDynamicColorMode_Click(object sender, RoutedEventArgs e)
 		{
-			// The colour pickers are shown only when the box is explicitly unchecked. A null state
-			// hides them.
-			if (chkDynamicColorMode.IsChecked == false)
+			// The colour pickers are shown while the dynamic colour mode is on, as when the window
+			// opens. A null state hides them.
+			if (chkDynamicColorMode.IsChecked == true)
 			{
 				stpDynamicColors.Visibility = System.Windows.Visibility.Visible;
 			}

@@ -8,18 +8,14 @@ using System.Windows.Shapes;
 using System.Diagnostics;
 using Microsoft.Win32;
 using System.Windows.Interop;
-using ScreenBoardLib;
 using PenTouchCommon;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using MyCtrlLib;
-using MessageBox = PenTouchCommon.MessageBox;
-using PenPointerUtil;
 using Color = System.Windows.Media.Color;
 using ColorConverter = System.Windows.Media.ColorConverter;
 using Point = System.Windows.Point;
 using System.Windows.Controls.Primitives;
-using PenTouchPen;
 
 namespace ValdeFen
 {

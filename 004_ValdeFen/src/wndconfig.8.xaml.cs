@@ -8,8 +8,6 @@ using System.Windows.Input;
 using MyCtrlLib;
 using PenTouchCommon;
 using System.Windows.Threading; //- TIME
-using ToolsLib;
-using Fluent;
 
 using Microsoft.Windows.Controls; //- 숫자 조절(Button Spinner Button)
 using System.Web;

@@ -5,9 +5,93 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Ink;
 using System.Reflection;
+using PowerInkLib;
 
 namespace ValdeFen
 {
+    /// <summary>
+    /// The undo/redo history of the live canvas. Enqueue folds a new item into the newest one when
+    /// Merge allows, else pushes it, and clears the redo stack. Undo and Redo take the item off its
+    /// stack before running it, so an item can look at the next one (erase-all chains); while an
+    /// item runs, IsUndoRedoing is set and the window records nothing.
+    /// </summary>
+    class CommandStack
+    {
+        public static CommandStack Instance;
+
+        public PowerInkCanvas bindedMainCanvas;
+        public System.Collections.Generic.Stack<CommandItem> _undoStack = new System.Collections.Generic.Stack<CommandItem>();
+        public System.Collections.Generic.Stack<CommandItem> _redoStack = new System.Collections.Generic.Stack<CommandItem>();
+        int _undoRedoDepth = 0;
+
+        public CommandStack(PowerInkCanvas canvas)
+        {
+            bindedMainCanvas = canvas;
+        }
+
+        public StrokeCollection Strokes
+        {
+            get { return bindedMainCanvas.Strokes; }
+        }
+
+        public bool IsUndoRedoing
+        {
+            get { return 0 < _undoRedoDepth; }
+        }
+
+        public bool CanUndo
+        {
+            get { return 0 < _undoStack.Count; }
+        }
+
+        public bool CanRedo
+        {
+            get { return 0 < _redoStack.Count; }
+        }
+
+        public void Enqueue(CommandItem item)
+        {
+            if (item == null || IsUndoRedoing)
+                return;
+            if (0 < _undoStack.Count && _undoStack.Peek().Merge(item))
+            {
+                _redoStack.Clear();
+                return;
+            }
+            _undoStack.Push(item);
+            _redoStack.Clear();
+        }
+
+        public void Undo()
+        {
+            if (!CanUndo)
+                return;
+            CommandItem item = _undoStack.Pop();
+            _redoStack.Push(item);
+            _undoRedoDepth++;
+            try { item.Undo(); }
+            finally { _undoRedoDepth--; }
+        }
+
+        public void Redo()
+        {
+            if (!CanRedo)
+                return;
+            CommandItem item = _redoStack.Pop();
+            _undoStack.Push(item);
+            _undoRedoDepth++;
+            try { item.Redo(); }
+            finally { _undoRedoDepth--; }
+        }
+
+        /// <summary>Forgets the history, e.g. when another page is loaded into the canvas.</summary>
+        public void Clear()
+        {
+            _undoStack.Clear();
+            _redoStack.Clear();
+        }
+    }
+
     abstract class CommandItem{
         protected CommandStack _commandStack;
         
@@ -149,9 +233,9 @@ namespace ValdeFen
     }
 
     /// <summary>
-    /// Stores each element's InkCanvas Left/Top before and after the move. For example, with
-    /// oldrect.Left 10 and newrect.Left 40, dx is 30, and an element at Left 100 is stored as 100
-    /// and 130.
+    /// Stores each element's InkCanvas Left/Top and size before and after the move or resize. For
+    /// example, with oldrect.Left 10 and newrect.Left 40 (same width), dx is 30, and an element at
+    /// Left 100 is stored as 100 and 130; a resize scales place and size by the rects' ratio.
     /// </summary>
     class SelectionMovedOrResizedEleCI : CommandItem
     {
@@ -159,6 +243,8 @@ namespace ValdeFen
         private int _editingOperationCount = 0;
         private System.Collections.Generic.Dictionary<UIElement, Point> _newDict = new System.Collections.Generic.Dictionary<UIElement, Point>();
         private System.Collections.Generic.Dictionary<UIElement, Point> _oldDict = new System.Collections.Generic.Dictionary<UIElement, Point>();
+        private System.Collections.Generic.Dictionary<UIElement, Size> _newSize = new System.Collections.Generic.Dictionary<UIElement, Size>();
+        private System.Collections.Generic.Dictionary<UIElement, Size> _oldSize = new System.Collections.Generic.Dictionary<UIElement, Size>();
 
         public SelectionMovedOrResizedEleCI(CommandStack commandStack, Collection<UIElement> selection, Rect newrect, Rect oldrect, int editingOperationCount)
             : base(commandStack)
@@ -168,6 +254,8 @@ namespace ValdeFen
 
             double dx = newrect.Left - oldrect.Left;
             double dy = newrect.Top - oldrect.Top;
+            double sx = oldrect.Width > 0 ? newrect.Width / oldrect.Width : 1.0;
+            double sy = oldrect.Height > 0 ? newrect.Height / oldrect.Height : 1.0;
 
             while (iter.MoveNext())
             {
@@ -186,10 +274,18 @@ namespace ValdeFen
                 // Dictionary.Add throws if the same element appears twice in the selection.
                 _oldDict.Add(element, new Point(oldx, oldy));   // save rects of elements before move or resize
 
-                oldx += dx;
-                oldy += dy;
+                oldx = newrect.Left + (oldx - oldrect.Left) * sx;
+                oldy = newrect.Top + (oldy - oldrect.Top) * sy;
 
                 _newDict.Add(element, new Point(oldx, oldy));   // save rects of elements after move or resize
+
+                FrameworkElement fe = element as FrameworkElement;
+                if (fe != null)
+                {
+                    Size size = new Size(double.IsNaN(fe.Width) ? fe.ActualWidth : fe.Width, double.IsNaN(fe.Height) ? fe.ActualHeight : fe.Height);
+                    _oldSize.Add(element, size);
+                    _newSize.Add(element, new Size(size.Width * sx, size.Height * sy));
+                }
 
                 element.InvalidateArrange();
                 element.InvalidateMeasure();
@@ -210,11 +306,22 @@ namespace ValdeFen
                 {
                     element.SetValue(InkCanvas.LeftProperty, _oldDict[element].X);
                     element.SetValue(InkCanvas.TopProperty, _oldDict[element].Y);
+                    SetSize(element, _oldSize);
 
                     element.InvalidateArrange();
                     element.InvalidateMeasure();
                     element.InvalidateVisual();
                 }
+            }
+        }
+
+        private static void SetSize(UIElement element, System.Collections.Generic.Dictionary<UIElement, Size> sizes)
+        {
+            FrameworkElement fe = element as FrameworkElement;
+            if (fe != null && sizes.ContainsKey(element))
+            {
+                fe.Width = sizes[element].Width;
+                fe.Height = sizes[element].Height;
             }
         }
 
@@ -237,6 +344,7 @@ namespace ValdeFen
                 {
                     element.SetValue(InkCanvas.LeftProperty, _newDict[element].X);
                     element.SetValue(InkCanvas.TopProperty, _newDict[element].Y);
+                    SetSize(element, _newSize);
 
                     element.InvalidateArrange();
                     element.InvalidateMeasure();

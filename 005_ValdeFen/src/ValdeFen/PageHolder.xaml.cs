@@ -9,6 +9,7 @@ using System.Windows.Shapes;
 using System.Windows.Threading;
 using System.Xml.Schema;
 using System.Windows.Media.Imaging;
+using PowerInkLib;
 
 namespace ValdeFen
 {
@@ -114,6 +115,18 @@ namespace ValdeFen
 		public PageHolder()
 		{
 			InitializeComponent();
+		}
+
+		/// <summary>
+		/// A page with a new, empty canvas of its own.
+		/// </summary>
+		public PageHolder(int pageNumber, string tag)
+			: this()
+		{
+			m_canvas = new PowerInkCanvas();
+			strTag = tag;
+			CreateTime = DateTime.Now;
+			PageNumber = pageNumber;
 		}
 
 		private  void chkUsage_Checked(object sender, RoutedEventArgs e) {

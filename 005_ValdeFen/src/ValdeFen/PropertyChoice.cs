@@ -9,6 +9,7 @@ using Sample4.CustomTypeEditors.MyEditors;
 using System.Resources;
 using WpfPropertyGrid;
 using Localization;
+using PowerInkLib;
 
 namespace ValdeFen
 {
@@ -40,21 +41,21 @@ namespace ValdeFen
     }
 
     /// <summary>
-    /// The category key is passed to nothing here; the base class calls GetLocalizedString with the
-    /// category text it holds, and this override looks that text up as a key.
+    /// The base class holds the category key and calls GetLocalizedString with it once; this
+    /// override looks it up.
     /// </summary>
     public class LocalizedCategoryAttribute : CategoryAttribute
     {
         private readonly string resourceName;
 
         public LocalizedCategoryAttribute(string resourceName)
+            : base(resourceName)
         {
             this.resourceName = resourceName;
         }
 
         protected override string GetLocalizedString(string value)
         {
-            // Uses the value passed in, not resourceName.
             return (string)LocalizationManager.LocalizationProvider.GetValue(value);
         }
     }
@@ -591,7 +592,7 @@ namespace ValdeFen
 
         [LocalizedDisplayName("Attr.DisplayName.BorderWidth")]
         [LocalizedCategory("Attr.Category.Effect")]
-        [LocalizedDescription("Attr.Description.BrrderWidth")]
+        [LocalizedDescription("Attr.Description.BorderWidth")]
         [Editor(typeof(WpfPropertyGrid.ValueEditors.SliderPropertyValueEditor), typeof(WpfPropertyGrid.PropertyValueEditor))]
         [NumberRange(0, 300, 1)]
         public double BorderWidth
@@ -607,7 +608,7 @@ namespace ValdeFen
         }
 
         [LocalizedCategory("Attr.Category.Brush")]
-        [LocalizedDescription("Attr.Description.BroderColor")]
+        [LocalizedDescription("Attr.Description.BorderColor")]
         [LocalizedDisplayName("Attr.DisplayName.BorderColor")]
         public Color StrokeBrush
         {

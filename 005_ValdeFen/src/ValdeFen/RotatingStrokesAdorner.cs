@@ -10,6 +10,7 @@ namespace ValdeFen {
     using System.Windows.Input;
     using System.Windows.Media;
     using System.Windows.Media.Imaging;
+    using PowerInkLib;
 
     /// <summary>
     /// Adorner class rotate selected filed or object for freehand drawing.
@@ -53,6 +54,7 @@ namespace ValdeFen {
                 adorner = new DrawingItemAdorner(this.AdornedStrokes, touchCenter);
                 adorner.Visibility = Visibility.Visible;
                 visualChildren.Add(adorner);
+                AttachManipulation(adorner);
             }
             foreach (FrameworkElement element in this.AdornedElements) {
                 // Elements with IsHitTestVisible false get no adorner and are not manipulated.
@@ -60,6 +62,7 @@ namespace ValdeFen {
                     adorner = new DrawingItemAdorner(element, touchCenter);
                     adorner.Visibility = Visibility.Visible;
                     visualChildren.Add(adorner);
+                    AttachManipulation(adorner);
                 }
             }
 
@@ -70,12 +73,33 @@ namespace ValdeFen {
         }
 
         /// <summary>
-        /// Draws a fixed 100×40 blue outline at the adorner origin, whatever the selection is.
+        /// Draws nothing of its own; each item adorner draws its frame.
         /// </summary>
         protected override void OnRender(DrawingContext drawingContext) {
-            // DEBUG
-            Rect adornedElementRect = new Rect(0, 0, 100, 40);
-            drawingContext.DrawRectangle(null, new Pen(Brushes.Blue, 2), adornedElementRect);
+        }
+
+        void AttachManipulation(DrawingItemAdorner adorner) {
+            adorner.ManipulationStarting += adorner_ManipulationStarting;
+            adorner.ManipulationDelta += adorner_ManipulationDelta;
+            adorner.ManipulationInertiaStarting += adorner_ManipulationInertiaStarting;
+            adorner.ManipulationCompleted += adorner_ManipulationCompleted;
+        }
+
+        /// <summary>
+        /// Each item adorner is laid out at the origin at its own size; its RenderTransform puts
+        /// it over its item.
+        /// </summary>
+        protected override Size ArrangeOverride(Size finalSize) {
+            if (null != visualChildren) {
+                foreach (Visual v in visualChildren) {
+                    FrameworkElement fe = v as FrameworkElement;
+                    if (fe != null) {
+                        fe.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
+                        fe.Arrange(new Rect(fe.DesiredSize));
+                    }
+                }
+            }
+            return finalSize;
         }
 
         /// <summary>

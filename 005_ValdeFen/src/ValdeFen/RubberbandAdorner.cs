@@ -7,6 +7,7 @@ namespace ValdeFen {
     using System.Windows.Input;
     using System.Windows.Documents;
     using System.Windows.Media;
+    using PowerInkLib;
 
 	/// <summary>
     /// Use an adorner to simulate a rubberband selection: that is, select a bunch of objects that are contained in a rectangle

@@ -66,10 +66,15 @@ namespace ValdeFen
 			{
 				_col.Remove(_older);
 			}
-			// Mirrors the chained undo by redoing the next item too.
-			if (_eraseAll)
+			// Mirrors the chained undo by redoing the next item too, while it is also erase-all.
+			if (_eraseAll && 0 < CommandStack.Instance._redoStack.Count)
 			{
-				CommandStack.Instance.Redo();
+				CommandItem commandItem = CommandStack.Instance._redoStack.Peek();
+				if ((commandItem is TextBoxAddOrRemovedCI && ((TextBoxAddOrRemovedCI)commandItem)._eraseAll)
+					|| (commandItem is StrokesAddedOrRemovedCI && ((StrokesAddedOrRemovedCI)commandItem)._eraseAll))
+				{
+					CommandStack.Instance.Redo();
+				}
 			}
 		}
 		public override bool Merge(CommandItem newitem)
