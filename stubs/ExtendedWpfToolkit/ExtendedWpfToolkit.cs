@@ -39,7 +39,12 @@ namespace Microsoft.Windows.Controls
             up.Click += (s, e) => OnSpin(new SpinEventArgs(SpinDirection.Increase));
             down.Click += (s, e) => OnSpin(new SpinEventArgs(SpinDirection.Decrease));
 
+            FrameworkElementFactory border = new FrameworkElementFactory(typeof(Border));
+            border.SetValue(Border.BackgroundProperty, new TemplateBindingExtension(BackgroundProperty));
+            border.SetValue(Border.BorderBrushProperty, new TemplateBindingExtension(BorderBrushProperty));
+            border.SetValue(Border.BorderThicknessProperty, new TemplateBindingExtension(BorderThicknessProperty));
             FrameworkElementFactory root = new FrameworkElementFactory(typeof(DockPanel));
+            border.AppendChild(root);
             FrameworkElementFactory buttons = new FrameworkElementFactory(typeof(ContentPresenter));
             buttons.SetValue(DockPanel.DockProperty, Dock.Right);
             buttons.SetValue(ContentPresenter.ContentProperty, new StackPanel { Children = { up, down } });
@@ -48,7 +53,7 @@ namespace Microsoft.Windows.Controls
             content.SetValue(MarginProperty, new Thickness(4, 0, 4, 0));
             root.AppendChild(buttons);
             root.AppendChild(content);
-            Template = new ControlTemplate(typeof(ButtonSpinner)) { VisualTree = root };
+            Template = new ControlTemplate(typeof(ButtonSpinner)) { VisualTree = border };
         }
 
         protected virtual void OnSpin(SpinEventArgs e)
