@@ -158,9 +158,10 @@ namespace ValdeFen
         }
 
         /// <summary>
-        /// Saves the board or exports its pages; the parameter names the format: bdf (the board
-        /// file, the default), saveas, iwb is not written by this program, pdf, tiff, jpg (current
-        /// page), jpgall, png, bmp, gif, xps.
+        /// Saves the board or exports its pages; the parameter (the menus' save buttons' Tag) names
+        /// the format: bdf or iwb (the board file, the default; this program reads IWB files but
+        /// keeps boards as .bdf), saveas, pdf, tiff, jpg (current page), jpgall (every page),
+        /// png, bmp, gif, xps.
         /// </summary>
         void cmdSaveDocument_Executed(object sender, ExecutedRoutedEventArgs e)
         {
@@ -174,7 +175,12 @@ namespace ValdeFen
                 case "jpg":
                 case "jpeg": pageExplorer.ExportToJpeg(); break;
                 case "jpgall":
-                    pageExplorer.ExportToJpegAll();
+                    // Every page as a JPEG in a new folder under the data folder, then shown.
+                    string[] files = pageExplorer.ExportToJPGAllForMail();
+                    if (files != null && files.Length > 0)
+                    {
+                        Process.Start("explorer.exe", "\"" + Path.GetDirectoryName(files[0]) + "\"");
+                    }
                     break;
                 case "png": pageExplorer.ExportToPng(); break;
                 case "bmp": pageExplorer.ExportToBmp(); break;
