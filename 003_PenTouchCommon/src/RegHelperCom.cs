@@ -67,17 +67,19 @@ namespace PenTouchCommon {
             ,A01
             ,A02
             ,A03
-            ,PENLITE = Lite, PenLite = Lite
             ,A03xxx, IWB_Touch, N, U, Free, Office, Smart, ConferencePen, FrontMode, SaleFrontMode, TiZen
             ,MODE2, MODE3, MODE4, MODE5, MODE6, MODE7, MODE8
             ,PENTOUCH, PENTOUCH2016, PENTOUCHA01, PENTOUCHA02, PENTOUCHA03, PENTOUCHPENMINI
-            ,PenTouchLite, PenTouchA01, PenTouchA02, PenTouchA03, PenTouchLiteA03
+            ,PenTouchLite, PenTouchLiteA03
             ,Pen2013, Pen2016, Pen2017, Pen2018, Powerclass, Penboard
             ,PowerClass2016, PowerClass2017, PowerClassA01, PowerClassA02, PowerClassA03, PowerClassACE
             ,PowerClassEDU, PowerClassFlex, PowerClassXMedia, PowerClassLite, PowerConference, PowerSign
             ,PROD_ZENITH_A01, PROD_ZENITH_A02, PROD_ZENITH_A03, PROD_ZENITH_A04
             ,ProspaceLite, ProspaceLite2017
             ,DocMode, PptMode, PptMode_Neo, PresentationMode, BoardMateMode, UClassAgentMode, ZenithMode
+            // Other names of the editions above.
+            ,PENLITE = Lite, PenLite = Lite
+            ,PenTouchA01 = PENTOUCHA01, PenTouchA02 = PENTOUCHA02, PenTouchA03 = PENTOUCHA03
         }
         private static enumProductMode ProductMode = enumProductMode.Ace;
         public static void setProductMode(enumProductMode pm)
