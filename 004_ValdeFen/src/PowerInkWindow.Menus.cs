@@ -81,6 +81,10 @@ namespace ValdeFen
             {
                 return;
             }
+            // The menus place themselves for their size ratio (MenuSizeRatio2018, the bottom bar's
+            // MenuSizeRatio2018Sft): their ScaleTransform draws them at that size.
+            ScaleTransform menuScale = (ScaleTransform)((TransformGroup)menu.RenderTransform).Children[0];
+            menuScale.ScaleX = menuScale.ScaleY = mainBottomA03 != null ? RegHelperCom.Instance.MenuSizeRatio2018Sft : RegHelperCom.Instance.MenuSizeRatio2018;
             menuWindow = new Window
             {
                 WindowStyle = WindowStyle.None,
