@@ -543,13 +543,12 @@ namespace PenTouchA03
 		/// </summary>
 		public void showMinMaxF6()
 		{
-			// AlignMode 2 or 3 maximises, 1 (right, collapsed) aligns right, and any other value
-			// aligns left.
+			// AlignMode 2 or 3 maximises, 4 aligns right, and any other value aligns left.
 			if ((2 == AlignMode) || 3 == AlignMode)
 			{
 				this.showMaxF6();
 			}
-			else if (1 == AlignMode)
+			else if (4 == AlignMode)
 			{
 				this.showRightAlign();
 			}

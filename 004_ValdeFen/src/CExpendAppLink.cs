@@ -303,7 +303,8 @@ namespace ValdeFen
 
                 int hwnd = (int)FindWindow(null, szRun);
                 int iReplyCount = 0;
-                // WM_CLOSE is posted every 10 ms, at most 11 times, until the window is gone.
+                // hwnd is read once before the loop, so up to 12 WM_CLOSE posts go out 10 ms apart
+                // whether or not the window has already closed.
                 while (hwnd > 0)
                 {
                     if (iReplyCount > 10)
@@ -314,7 +315,6 @@ namespace ValdeFen
                     iReplyCount++;
 
                     System.Threading.Thread.Sleep(10);
-                    hwnd = (int)FindWindow(null, szRun);
                 }
             }
         }

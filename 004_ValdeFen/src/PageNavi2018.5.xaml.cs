@@ -98,6 +98,7 @@ namespace ValdeFen
                 // once.
                 if (!File.Exists(ffmpegPath))
                 {
+                    Directory.CreateDirectory(App.DIR_PUBLIC_APP_CERTIFICATION + Utils.SEPA + "Effect");
                     using (Stream resourceStream = new MemoryStream(ValdeFen.Properties.Resources.ffmpeg))
                     {
                         if (resourceStream != null)

@@ -198,6 +198,9 @@ namespace ValdeFen
                 + "|Pictures|*.jpg;*.jpeg;*.png;*.bmp;*.gif;*.tif;*.tiff|All files|*.*";
             if (dlg.ShowDialog(this) == true)
             {
+                // The import shows its new pages: the shown page keeps what was written on it first.
+                flushStrokesAll(null, null);
+                pageExplorer.SaveCanvas(CurSli, canvas);
                 pageExplorer.ImportDocFile(dlg.FileName);
             }
         }
@@ -429,6 +432,8 @@ namespace ValdeFen
         /// <summary>Opens a library file: documents and pictures become pages; media files open in their player.</summary>
         public void fileViewer(object sender, string path)
         {
+            flushStrokesAll(null, null);
+            pageExplorer.SaveCanvas(CurSli, canvas);
             if (!pageExplorer.ImportDocFile(path))
             {
                 try

@@ -146,6 +146,8 @@ namespace ValdeFen
                 shot.ToWpfBitmap().ToPngFile(path);
             }
             WindowState = state;
+            flushStrokesAll(null, null);
+            pageExplorer.SaveCanvas(CurSli, canvas);
             pageExplorer.ImportImage(path, 0);
         }
 

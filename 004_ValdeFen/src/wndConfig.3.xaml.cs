@@ -149,11 +149,7 @@ namespace ValdeFen
                         strArrayResult[0] = temp[1];
 
                         // d.4. confirm_serial_number
-                        if (PowerInkWindow.ckeckSerialMode_L(RegiHelperSrc.ProductMode))
-                        {
-                            chkSerial = PowerInkWindow.confirmSerialL(strSer);
-                        }
-                        else if (PowerInkWindow.ckeckSerialMode_K(RegiHelperSrc.ProductMode))
+                        if (PowerInkWindow.ckeckSerialMode_K(RegiHelperSrc.ProductMode))
                         {
                             chkSerial = PowerInkWindow.confirmSerialK(strSer);
                         }

@@ -592,7 +592,7 @@ namespace ValdeFen
 
         [LocalizedDisplayName("Attr.DisplayName.BorderWidth")]
         [LocalizedCategory("Attr.Category.Effect")]
-        [LocalizedDescription("Attr.Description.BorderWidth")]
+        [LocalizedDescription("Attr.Description.BrrderWidth")]
         [Editor(typeof(WpfPropertyGrid.ValueEditors.SliderPropertyValueEditor), typeof(WpfPropertyGrid.PropertyValueEditor))]
         [NumberRange(0, 300, 1)]
         public double BorderWidth
@@ -608,7 +608,7 @@ namespace ValdeFen
         }
 
         [LocalizedCategory("Attr.Category.Brush")]
-        [LocalizedDescription("Attr.Description.BorderColor")]
+        [LocalizedDescription("Attr.Description.BroderColor")]
         [LocalizedDisplayName("Attr.DisplayName.BorderColor")]
         public Color StrokeBrush
         {

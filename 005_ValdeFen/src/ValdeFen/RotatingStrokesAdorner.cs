@@ -73,9 +73,12 @@ namespace ValdeFen {
         }
 
         /// <summary>
-        /// Draws nothing of its own; each item adorner draws its frame.
+        /// Draws a fixed 100×40 blue outline at the adorner origin, whatever the selection is.
         /// </summary>
         protected override void OnRender(DrawingContext drawingContext) {
+            // DEBUG
+            Rect adornedElementRect = new Rect(0, 0, 100, 40);
+            drawingContext.DrawRectangle(null, new Pen(Brushes.Blue, 2), adornedElementRect);
         }
 
         void AttachManipulation(DrawingItemAdorner adorner) {
