@@ -533,9 +533,26 @@ namespace ValdeFen
                                     #endregion
                                 }
                             }
+                            else
+                            {
+                                // The other layout (an svg element holding page elements) is read by the element walker.
+                                k walker = new k { sm = this, childList = new XElement[] { xele }, iwb_dirfull = iwb_dirfull,
+                                    CurSli = CurSli, canvas = canvas, pageIdx = pageIdx, pageCnt = pageCnt, sliList = sliList };
+                                walker.action = walker.sn;
+                                walker.sn();
+                                CurSli = walker.CurSli;
+                                canvas = walker.canvas;
+                                pageIdx = walker.pageIdx;
+                                pageCnt = walker.pageCnt;
+                            }
                         }
                     };
 
+                    // The page size where the file gives none (an svg element sets it): the screen's.
+                    canvasWidth = (int)PowerInkWindow.SWidth();
+                    canvasHeight = (int)PowerInkWindow.SHeight();
+                    first_page_width = canvasWidth;
+                    first_page_height = canvasHeight;
                     action.Invoke();
                     canvas.IsModified = true;
                     CurSli.XamlCanvas = XamlWriter.Save(canvas);
@@ -565,6 +582,12 @@ namespace ValdeFen
                     smartClear(sliList);
                     sliList = null;
                     #endregion//파싱
+
+                    // The first page read is shown; the page shown before keeps what was written on it.
+                    SaveCurPage();
+                    if (pi.CurSli != null) pi.CurSli.IsSelected = false;
+                    m_selectedPageHolder.IsSelected = true;
+                    cp(m_selectedPageHolder);
 
                     sp = (WrapPanel)scrollview.Content;
                     NotifyPropertyChanged("PageCount");
