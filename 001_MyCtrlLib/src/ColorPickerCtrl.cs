@@ -7,7 +7,8 @@ namespace MyCtrlLib
 {
     /// <summary>
     /// A grid of colour swatches. A click selects the swatch's colour and raises
-    /// SelectedColorChanged; Tag then holds the colour's text (#AARRGGBB).
+    /// SelectedColorChanged, also when it is the colour picked last; Tag then holds the colour's
+    /// text (#AARRGGBB).
     /// </summary>
     public class ColorPickerCtrl : ContentControl
     {
@@ -38,8 +39,7 @@ namespace MyCtrlLib
                 Color old = selectedColor;
                 selectedColor = value;
                 Tag = value.ToString();
-                if (old != value)
-                    RaiseEvent(new RoutedPropertyChangedEventArgs<Color>(old, value, SelectedColorChangedEvent));
+                RaiseEvent(new RoutedPropertyChangedEventArgs<Color>(old, value, SelectedColorChangedEvent));
             }
         }
 
