@@ -101,7 +101,6 @@ namespace WpfPropertyGrid
 
         static FrameworkElement MakeEditor(object obj, PropertyDescriptor pd)
         {
-            if (!pd.PropertyType.IsValueType && pd.PropertyType != typeof(string)) return null;
             Binding binding = new Binding(pd.Name) { Source = obj, Mode = pd.IsReadOnly ? BindingMode.OneWay : BindingMode.TwoWay };
             EditorAttribute ea = pd.Attributes[typeof(EditorAttribute)] as EditorAttribute;
             NumberRangeAttribute range = pd.Attributes[typeof(NumberRangeAttribute)] as NumberRangeAttribute;
@@ -118,7 +117,8 @@ namespace WpfPropertyGrid
                 return check;
             }
             // The TypeConverter of the property turns the text into its value (Rect "1,2,3,4",
-            // Color "#FF000000", enum names, numbers); text it cannot convert is left unapplied.
+            // Color "#FF000000", enum names, numbers, a Brush "#FFFFFF00", a FontFamily "Arial");
+            // text it cannot convert is left unapplied.
             binding.UpdateSourceTrigger = UpdateSourceTrigger.LostFocus;
             binding.Converter = new DescriptorTextConverter(pd);
             TextBox box = new TextBox { IsReadOnly = pd.IsReadOnly, Margin = new Thickness(2) };
