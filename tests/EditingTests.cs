@@ -46,6 +46,8 @@ namespace ValdeFen.Tests
             AssertColour(new[] { 0.3505f, 0.3505f, 0.3505f, 1f }, Run("GrayscaleAndNegative2", red, new[] { -0.5f, -0.5f, -0.5f, -0.5f }));
             // grey only
             AssertColour(new[] { 0.587f, 0.587f, 0.587f, 1f }, Run("Grayscale", new[] { 0f, 1f, 0f, 1f }, new float[4]));
+            // grey only at factor 0.5: half way to white, not inverted
+            AssertColour(new[] { 0.7935f, 0.7935f, 0.7935f, 1f }, Run("Grayscale", new[] { 0f, 1f, 0f, 1f }, new[] { 0.5f, 0.5f, 0.5f, 0.5f }));
         }
 
         static void AssertColour(float[] expected, float[] actual)

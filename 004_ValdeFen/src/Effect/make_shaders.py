@@ -8,7 +8,8 @@
 # GrayscaleAndNegative2.ps (c0.x = DesaturationFactor, the settings' WhiteFactor, -1..2):
 #     gray = dot(rgb, (0.299, 0.587, 0.114)); neg = a - gray
 #     f in 0..1 lightens neg toward white (neg + f*(a - neg)); f < 0 darkens it (times 1 + f)
-# Grayscale.ps: rgb = dot(rgb, (0.299, 0.587, 0.114)), alpha kept.
+# Grayscale.ps (c0.x = DesaturationFactor, 0 by default): gray = dot(rgb, (0.299, 0.587, 0.114)),
+#     alpha kept; f lightens or darkens gray as above (f = 0: plain grey)
 import os, struct
 
 def dst(reg_type, num, mask=0xF, sat=False):
@@ -40,12 +41,8 @@ negative = (HEAD
     + ins(MOV, dst(COLOROUT, 0), src(TEMP, 1))                               # mov oC0, r1
     + END)
 
-gray_neg = ([0xFFFF0200]
-    + ins(DEF, dst(CONST, 1), f(0.299), f(0.587), f(0.114), f(0.0))          # def c1, luma
-    + HEAD[1:]
-    + ins(DP3, dst(TEMP, 1, 0x1), src(TEMP, 0), src(CONST, 1))               # dp3 r1.x, r0, c1
-    + ins(ADD, dst(TEMP, 1, 0x2), src(TEMP, 0, W), src(TEMP, 1, X, neg=True))  # add r1.y, r0.w, -r1.x
-    + ins(MOV, dst(TEMP, 2, 0x1, sat=True), src(CONST, 0, X))                # mov_sat r2.x, c0.x
+# r1.y lightened (0 < c0.x) or darkened (c0.x < 0) into a grey of alpha r0.w, written to oC0
+LEVEL = (ins(MOV, dst(TEMP, 2, 0x1, sat=True), src(CONST, 0, X))          # mov_sat r2.x, c0.x
     + ins(MOV, dst(TEMP, 2, 0x2, sat=True), src(CONST, 0, X, neg=True))      # mov_sat r2.y, -c0.x
     + ins(ADD, dst(TEMP, 1, 0x4), src(TEMP, 0, W), src(TEMP, 1, Y, neg=True))  # add r1.z, r0.w, -r1.y
     + ins(MAD, dst(TEMP, 1, 0x8), src(TEMP, 2, X), src(TEMP, 1, Z), src(TEMP, 1, Y))  # mad r1.w, r2.x, r1.z, r1.y
@@ -55,13 +52,18 @@ gray_neg = ([0xFFFF0200]
     + ins(MOV, dst(COLOROUT, 0), src(TEMP, 4))                               # mov oC0, r4
     + END)
 
+gray_neg = ([0xFFFF0200]
+    + ins(DEF, dst(CONST, 1), f(0.299), f(0.587), f(0.114), f(0.0))          # def c1, luma
+    + HEAD[1:]
+    + ins(DP3, dst(TEMP, 1, 0x1), src(TEMP, 0), src(CONST, 1))               # dp3 r1.x, r0, c1
+    + ins(ADD, dst(TEMP, 1, 0x2), src(TEMP, 0, W), src(TEMP, 1, X, neg=True))  # add r1.y, r0.w, -r1.x
+    + LEVEL)
+
 grayscale = ([0xFFFF0200]
     + ins(DEF, dst(CONST, 1), f(0.299), f(0.587), f(0.114), f(0.0))          # def c1, luma
     + HEAD[1:]
-    + ins(DP3, dst(TEMP, 1, 0x7), src(TEMP, 0), src(CONST, 1))               # dp3 r1.xyz, r0, c1
-    + ins(MOV, dst(TEMP, 1, 0x8), src(TEMP, 0, W))                           # mov r1.w, r0.w
-    + ins(MOV, dst(COLOROUT, 0), src(TEMP, 1))                               # mov oC0, r1
-    + END)
+    + ins(DP3, dst(TEMP, 1, 0x2), src(TEMP, 0), src(CONST, 1))               # dp3 r1.y, r0, c1
+    + LEVEL)
 
 here = os.path.dirname(os.path.abspath(__file__))
 for name, toks in (("Negative.ps", negative), ("GrayscaleAndNegative2.ps", gray_neg), ("Grayscale.ps", grayscale)):
