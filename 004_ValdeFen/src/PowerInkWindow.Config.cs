@@ -1,8 +1,11 @@
 using System;
+using System.Globalization;
+using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Interop;
+using System.Windows.Threading;
 using PenTouchCommon;
 
 namespace ValdeFen
@@ -20,10 +23,18 @@ namespace ValdeFen
         public EducationBG pEducationBG;
         /// <summary>1: PowerPoint by remote control (M1), 2: by the slide show (M2), 0: not set.</summary>
         public static int PowerPointPPTMethod;
+        /// <summary>The 10-minute slot (yyyyMMddHHm) of the last usage record written.</summary>
+        private long usedTimeSlot;
 
         partial void InitConfig()
         {
             App.SetupLanguage(RegiHelperSrc.LanguageIndex);
+            // The usage file the settings' usage report reads: one record a 10-minute slot of use.
+            Data.USEDTIMEDB = PowerInkConfig.DataRootPath + Utils.SEPA + "UsedTime.db";
+            RecordUsedTime();
+            DispatcherTimer usedTimeTimer = new DispatcherTimer { Interval = TimeSpan.FromMinutes(1) };
+            usedTimeTimer.Tick += (s, e) => RecordUsedTime();
+            usedTimeTimer.Start();
             SourceInitialized += (s, e) => HWND = new WindowInteropHelper(this).Handle;
             CommandBindings.Add(new CommandBinding(Commands.ShowConfigWindowCmd, (s, e) => ShowConfigWindow()));
             CommandBindings.Add(new CommandBinding(Commands.wndConfigCmd, (s, e) => ShowConfigWindow()));
@@ -57,6 +68,30 @@ namespace ValdeFen
                 };
             }
             wnd.ShowDialog();
+        }
+
+        /// <summary>
+        /// Appends the time (yyyyMMddHHmm as an Int64, 8 bytes) to the usage file once in each
+        /// 10-minute slot the program runs; the usage report counts 10 minutes a slot.
+        /// </summary>
+        void RecordUsedTime()
+        {
+            long now = long.Parse(DateTime.Now.ToString("yyyyMMddHHmm", CultureInfo.InvariantCulture));
+            if (now / 10 == usedTimeSlot)
+                return;
+            try
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(Data.USEDTIMEDB));
+                using (FileStream fs = new FileStream(Data.USEDTIMEDB, FileMode.Append, FileAccess.Write))
+                {
+                    fs.Write(BitConverter.GetBytes(now), 0, 8);
+                }
+                usedTimeSlot = now / 10;
+            }
+            catch (IOException)
+            {
+                // The next tick tries the slot again.
+            }
         }
 
         /// <summary>True while the program has finished starting.</summary>
