@@ -217,7 +217,7 @@ namespace ValdeFen
         // in the finally block.
         byteCount = ns.Read(readBuffer, 0, readBuffer.Length);
         strReadedAll = Encoding.ASCII.GetString(readBuffer, 0, byteCount);
-        readBuffer = Encoding.ASCII.GetBytes("EHLO" + "\r\n");
+        readBuffer = Encoding.ASCII.GetBytes("EHLO " + System.Net.Dns.GetHostName() + "\r\n");
         ns.Write(readBuffer, 0, readBuffer.Length);
 
         readBuffer = new Byte[tcp.ReceiveBufferSize];
@@ -225,9 +225,14 @@ namespace ValdeFen
         // finally block reports it once and stores nothing.
         try
         {
-
-          byteCount = ns.Read(readBuffer, 0, readBuffer.Length);
-          strReadedAll = Encoding.ASCII.GetString(readBuffer, 0, byteCount).ToString().Clone().ToString();
+          // The reply may come in several reads; it ends with its last line, whose code is
+          // followed by a space ("250 ") where the lines before it have a dash ("250-").
+          strReadedAll = string.Empty;
+          do
+          {
+            byteCount = ns.Read(readBuffer, 0, readBuffer.Length);
+            strReadedAll += Encoding.ASCII.GetString(readBuffer, 0, byteCount);
+          } while (byteCount > 0 && !System.Text.RegularExpressions.Regex.IsMatch(strReadedAll, "(^|\n)\\d{3} [^\n]*\r\n$"));
         }
         catch (Exception ex)
         {
