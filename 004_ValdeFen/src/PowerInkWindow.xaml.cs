@@ -95,6 +95,8 @@ namespace ValdeFen
                     break;
             }
             bSkipCapture = false;
+            // The screen boards are written on in their own mode, over the board.
+            screenBoard.Visibility = mode == MYBOARD_MODE.WINDOW_SCREENBOARD ? Visibility.Visible : Visibility.Collapsed;
             inkCanvas.EditingMode = InkCanvasEditingMode.Ink;
             Activate();
         }

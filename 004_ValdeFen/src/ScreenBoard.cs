@@ -10,7 +10,8 @@ namespace ValdeFen
     /// <summary>
     /// The main window's screen boards: seven boards to write on (as many as the helper program's
     /// screenboard0..6), the first six with the picture the settings give their colour
-    /// (ScreenBoardOrange … ScreenBoardPurple) or else that colour, the seventh white. The settings
+    /// (ScreenBoardOrange … ScreenBoardPurple) or else that colour, the seventh white. They lie
+    /// side by side in two rows over the board while it is in the screen-board mode. The settings
     /// window takes their strokes into pages (getInkCanvas0..6).
     /// </summary>
     public class ScreenBoard : Grid
@@ -19,9 +20,16 @@ namespace ValdeFen
 
         public ScreenBoard()
         {
+            const int columns = 4;
+            for (int i = 0; i < columns; i++)
+                ColumnDefinitions.Add(new ColumnDefinition());
+            RowDefinitions.Add(new RowDefinition());
+            RowDefinitions.Add(new RowDefinition());
             for (int i = 0; i < boards.Length; i++)
             {
-                boards[i] = new InkCanvas();
+                boards[i] = new InkCanvas { Margin = new Thickness(4) };
+                SetRow(boards[i], i / columns);
+                SetColumn(boards[i], i % columns);
                 Children.Add(boards[i]);
             }
             InitBoardBackground();
