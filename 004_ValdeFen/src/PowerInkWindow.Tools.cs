@@ -82,6 +82,9 @@ namespace ValdeFen
             CommandBindings.Add(new CommandBinding(Commands.WebcamViewerCmd, (s, e) => RunHelper(() => CExpendAppLink.Instance.StartCam())));
             CommandBindings.Add(new CommandBinding(Commands.CamcorderCmd, (s, e) => RunHelper(() => CExpendAppLink.Instance.StartCam())));
             CommandBindings.Add(new CommandBinding(Commands.ScreenKeyboardCmd, cmdScreenKeyboard_Executed));
+            // The program chosen on the settings' path page (CustomProgramPath), by Ctrl+Alt+F.
+            CommandBindings.Add(new CommandBinding(Commands.UserDefineAppCmd, cmdUserDefineApp_Executed));
+            InputBindings.Add(new KeyBinding(Commands.UserDefineAppCmd, Key.F, ModifierKeys.Control | ModifierKeys.Alt));
 
             // The helper programs go with the board.
             Closed += (s, e) =>
@@ -199,6 +202,14 @@ namespace ValdeFen
             {
                 CNativeWIN32.ShowWindow(link.oskWindow, CNativeWIN32.SW.SW_SHOW);
             }
+        }
+
+        /// <summary>Starts the program chosen on the settings' path page, when one is chosen.</summary>
+        void cmdUserDefineApp_Executed(object sender, ExecutedRoutedEventArgs e)
+        {
+            string path = RegiHelperSrc.Instance.CustomProgramPath;
+            if (path != "")
+                RunHelper(() => Process.Start(path));
         }
 
         /// <summary>Runs a helper program's job; a program that is not installed is reported.</summary>
