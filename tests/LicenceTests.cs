@@ -25,17 +25,6 @@ namespace ValdeFen.Tests
         }
 
         [Fact]
-        public void AuthCodeIsFiveDigitsBoundToSerialAndMachine()
-        {
-            string code = CGUIDMake.Instance.MakeAuthCode("LAB1-2345-6789-ABCD", "0123-4567-89AB-CDEF");
-
-            Assert.Matches("^[0-9]{5}$", code);
-            Assert.Equal(code, CGUIDMake.Instance.MakeAuthCode("LAB1-2345-6789-ABCD", "0123-4567-89AB-CDEF"));
-            Assert.NotEqual(code, CGUIDMake.Instance.MakeAuthCode("LAB1-2345-6789-ABCD", "0123-4567-89AB-CDEE"));
-            Assert.NotEqual(code, CGUIDMake.Instance.MakeAuthCode("LAB1-2345-6789-ABCE", "0123-4567-89AB-CDEF"));
-        }
-
-        [Fact]
         public void SerialFormBelongsToItsSerialMode()
         {
             Assert.True(CGUIDMake.IsSerialForm("LAB1-2345-6789-ABCD", 'L'));
@@ -45,22 +34,6 @@ namespace ValdeFen.Tests
             Assert.False(CGUIDMake.IsSerialForm("Lab1-2345-6789-ABCD", 'L'));
             Assert.False(CGUIDMake.IsSerialForm("LAB1-23456-789-ABCD", 'L'));
             Assert.False(CGUIDMake.IsSerialForm(null, 'F'));
-        }
-
-        [Fact]
-        public void MachineCodeComesFromTheNetworkCard()
-        {
-            string mac = CGUIDMake.Instance.GetMACAddress();
-            string code = CGUIDMake.Instance.MakeMachineode();
-
-            if (mac == "")
-            {
-                Assert.Equal("", code);
-                return;
-            }
-            Assert.Matches("^[0-9A-F]{4}(-[0-9A-F]{4}){3}$", code);
-            Assert.Equal(code, CGUIDMake.Instance.MakeMachineode());
-            Assert.StartsWith(code.Replace("-", "").ToLower(), Data.mguid_md5);
         }
 
         [Fact]

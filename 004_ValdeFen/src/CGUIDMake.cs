@@ -7,9 +7,10 @@ using PenTouchCommon;
 namespace ValdeFen
 {
     /// <summary>
-    /// The machine code (from the network card's MAC address), the auth code the licence server
-    /// answers for a serial and a machine code, the form of a serial per serial mode, the hash of
-    /// the usage report's rows, and the auth file that keeps the registered serial and code.
+    /// The machine code (from the network card's MAC address), the form of a serial per serial
+    /// mode, the hash of the usage report's rows, and the auth file that keeps the registered serial
+    /// and code. MakeAuthCode stands in for the licence issuer's auth-code algorithm, which is not in
+    /// this source: like the licence-server stand-in it refuses, so no auth code matches.
     /// </summary>
     public class CGUIDMake
     {
@@ -68,14 +69,14 @@ namespace ValdeFen
         }
 
         /// <summary>
-        /// The 5-digit auth code that belongs to a serial on one machine (the code the licence
-        /// server answers and the user may type in by hand).
+        /// Stands in for the licence issuer's algorithm of the auth code that belongs to a serial on
+        /// one machine; that algorithm is not in this source, so this stand-in refuses: it yields
+        /// null, which no code equals. Every caller compares it with a code that is there (the typed
+        /// code, the auth file's line, the server's reply), so none of them matches it.
         /// </summary>
         public string MakeAuthCode(string serial, string machineCode)
         {
-            string md5 = CNativeWIN32.GetMD5(serial + "|" + machineCode);
-            uint n = Convert.ToUInt32(md5.Substring(0, 8), 16);
-            return (n % 100000).ToString("D5");
+            return null;
         }
 
         /// <summary>
