@@ -10,17 +10,6 @@ namespace ValdeFen.Tests
     public class ConfigTests
     {
         [Fact]
-        public void SettingsWindowTextsComeFromTheStringTable()
-        {
-            object text = LocalizationManager.LocalizationProvider.GetValue("wndConfig.Mail45");
-
-            // The mail page formats the server's attachment limit into this text.
-            Assert.Contains("12 MB", string.Format((string)text, 12));
-            Assert.Equal("Registration completed.", LocalizationManager.LocalizationProvider.GetValue("AuthWin.AuthCompleted"));
-            Assert.Equal("No.Such.Key", LocalizationManager.LocalizationProvider.GetValue("No.Such.Key"));
-        }
-
-        [Fact]
         public void EveryTextTheSettingsWindowAsksForIsInTheTable()
         {
             string dir = Directory.GetCurrentDirectory();

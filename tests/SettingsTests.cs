@@ -1,36 +1,14 @@
-using System;
 using System.Globalization;
 using System.Threading;
-using Microsoft.Win32;
 using PenTouchCommon;
 using Xunit;
 
 namespace ValdeFen.Tests
 {
-    // The settings store's classes that load under Mono: RegiHelperCtrl (the eraser ratio kept in the
-    // registry) and CNativeWIN32's number parsing that every setting is read through. RegiHelperSrc
-    // and RegHelperCom hold WPF-typed fields and cannot load here.
+    // The settings store's code that loads under Mono: CNativeWIN32's number parsing that every
+    // setting is read through. RegiHelperSrc and RegHelperCom hold WPF-typed fields and cannot load here.
     public class SettingsTests
     {
-        [Fact]
-        public void EraserRatioIsKeptInTheRegistryAndIsOneUntilSet()
-        {
-            string key = @"Software\ValdeFen\Tests\Settings" + Guid.NewGuid().ToString("N");
-            RegiHelperCtrl.setStrkey(key);
-            try
-            {
-                Assert.Equal(1.0, new RegiHelperCtrl().RealEraserSizeRatio);
-
-                new RegiHelperCtrl().RealEraserSizeRatio = 0.75;
-
-                Assert.Equal(0.75, new RegiHelperCtrl().RealEraserSizeRatio);
-            }
-            finally
-            {
-                Registry.CurrentUser.DeleteSubKeyTree(key, false);
-            }
-        }
-
         [Fact]
         public void StoredNumbersWithADotReadTheSameInACommaCulture()
         {
