@@ -9,17 +9,11 @@ namespace SomeTools.Utils
     {
         public string SelectedPath { get; set; }
 
-        public string Description { get; set; }
-
-        public bool ShowNewFolderButton { get; set; } = true;
-
         public DialogResult ShowDialog()
         {
             using (FolderBrowserDialog dialog = new FolderBrowserDialog())
             {
                 dialog.SelectedPath = SelectedPath ?? "";
-                dialog.Description = Description ?? "";
-                dialog.ShowNewFolderButton = ShowNewFolderButton;
                 DialogResult result = dialog.ShowDialog();
                 if (result == DialogResult.OK)
                     SelectedPath = dialog.SelectedPath;

@@ -93,14 +93,11 @@ namespace AxHWPCONTROLLib
     /// <summary>The control as the form hosts it.</summary>
     public class AxHwpCtrl : System.Windows.Forms.Control
     {
-        readonly Dictionary<string, string> modules = new Dictionary<string, string>();
-
         /// <summary>The document opened last (null before Open).</summary>
         public string Path { get; private set; }
 
         public bool RegisterModule(string ModuleType, object ModuleData)
         {
-            modules[ModuleType] = Convert.ToString(ModuleData);
             return true;
         }
 

@@ -1,15 +1,13 @@
 // Stand-in for the LG multi-touch panel driver SDK (namespace LGMultiTouchController), a vendor
 // device library not served by any registry. The program suspends the panel's own touch handling
 // while a page is dragged and resumes it after; with no such panel attached there is nothing to
-// suspend, so both calls only keep the state.
+// suspend, so both calls do nothing.
 namespace LGMultiTouchController
 {
     public static class LGMultiTouchDriverAPI
     {
-        public static bool IsSuspended { get; private set; }
+        public static void Suspend() { }
 
-        public static void Suspend() { IsSuspended = true; }
-
-        public static void Resume() { IsSuspended = false; }
+        public static void Resume() { }
     }
 }

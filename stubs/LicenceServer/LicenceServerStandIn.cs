@@ -8,7 +8,6 @@
 // starting it, e.g. from PowerShell:
 //   Add-Type -Path Stubs.dll; $s = New-Object LicenceServer.LicenceServerStandIn 80
 using System;
-using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -23,7 +22,6 @@ namespace LicenceServer
 
         private readonly TcpListener listener;
         private readonly Thread thread;
-        private readonly List<string> requests = new List<string>();
 
         public LicenceServerStandIn(int port)
         {
@@ -31,17 +29,6 @@ namespace LicenceServer
             listener.Start();
             thread = new Thread(Serve) { IsBackground = true };
             thread.Start();
-        }
-
-        public int Port
-        {
-            get { return ((IPEndPoint)listener.LocalEndpoint).Port; }
-        }
-
-        /// <summary>The request lines received so far ("GET http://... HTTP/1.1").</summary>
-        public string[] Requests
-        {
-            get { lock (requests) return requests.ToArray(); }
         }
 
         private void Serve()
@@ -54,8 +41,7 @@ namespace LicenceServer
                     try
                     {
                         NetworkStream stream = client.GetStream();
-                        string request = ReadHeaders(stream);
-                        lock (requests) requests.Add(request.Split('\r')[0]);
+                        ReadHeaders(stream);
                         string reply = "HTTP/1.1 200 OK\r\nContent-Type: text/html\r\nContent-Length: " + REFUSAL.Length
                             + "\r\nConnection: close\r\n\r\n" + REFUSAL;
                         byte[] bytes = Encoding.ASCII.GetBytes(reply);

@@ -24,7 +24,6 @@ namespace Microsoft.Office.Interop.Excel
     [ComImport, Guid("366C6834-FC81-461D-8386-074E22E8B9E2")]
     public interface Workbooks
     {
-        int Count { get; }
         Workbook Open(string Filename, [Optional] object UpdateLinks, [Optional] object ReadOnly, [Optional] object Format, [Optional] object Password,
             [Optional] object WriteResPassword, [Optional] object IgnoreReadOnlyRecommended, [Optional] object Origin, [Optional] object Delimiter,
             [Optional] object Editable, [Optional] object Notify, [Optional] object Converter, [Optional] object AddToMru, [Optional] object Local,
@@ -35,8 +34,6 @@ namespace Microsoft.Office.Interop.Excel
     public interface _Application
     {
         Workbooks Workbooks { get; }
-        bool Visible { get; set; }
-        bool DisplayAlerts { get; set; }
         void Quit();
     }
 
@@ -45,12 +42,7 @@ namespace Microsoft.Office.Interop.Excel
 
     public class ApplicationClass : Application, Workbooks
     {
-        int count;
-
         public Workbooks Workbooks { get { return this; } }
-        public bool Visible { get; set; }
-        public bool DisplayAlerts { get; set; }
-        int Workbooks.Count { get { return count; } }
 
         public Workbook Open(string Filename, [Optional] object UpdateLinks, [Optional] object ReadOnly, [Optional] object Format, [Optional] object Password,
             [Optional] object WriteResPassword, [Optional] object IgnoreReadOnlyRecommended, [Optional] object Origin, [Optional] object Delimiter,
@@ -59,22 +51,16 @@ namespace Microsoft.Office.Interop.Excel
         {
             if (!File.Exists(Filename))
                 throw new COMException("Excel could not open the file: " + Filename, unchecked((int)0x800A03EC));
-            count++;
-            return new WorkbookClass(this, Filename);
+            return new WorkbookClass(Filename);
         }
 
-        public void Quit() { count = 0; }
-
-        internal void Closed() { if (count > 0) count--; }
+        public void Quit() { }
     }
 
     internal class WorkbookClass : Workbook
     {
-        readonly ApplicationClass app;
-
-        internal WorkbookClass(ApplicationClass app, string fullName)
+        internal WorkbookClass(string fullName)
         {
-            this.app = app;
             FullName = fullName;
         }
 
@@ -91,6 +77,6 @@ namespace Microsoft.Office.Interop.Excel
                 Stubs.HostOutputFiles.WriteXps(path, FullName, 1122.5, 793.7);
         }
 
-        public void Close([Optional] object SaveChanges, [Optional] object Filename, [Optional] object RouteWorkbook) { app.Closed(); }
+        public void Close([Optional] object SaveChanges, [Optional] object Filename, [Optional] object RouteWorkbook) { }
     }
 }

@@ -118,20 +118,6 @@ namespace Stubs
             }
         }
 
-        /// <summary>Writes the document's pages as JPEG images: the first to firstImagePath, the
-        /// others beside it as name_2.jpg, name_3.jpg …, in page order.</summary>
-        internal static void WriteJpegPages(string firstImagePath, string docPath, int width, int height)
-        {
-            int count = CountPages(docPath);
-            string dir = Path.GetDirectoryName(firstImagePath);
-            string name = Path.GetFileNameWithoutExtension(firstImagePath);
-            for (int i = 1; i <= count; i++)
-            {
-                string path = i == 1 ? firstImagePath : Path.Combine(dir, name + "_" + i + Path.GetExtension(firstImagePath));
-                WritePageImage(path, PageText(docPath, i, count), width, height, ImageFormat.Jpeg);
-            }
-        }
-
         internal static void WritePageImage(string path, string text, int width, int height, ImageFormat format)
         {
             using (Bitmap bmp = new Bitmap(Math.Max(1, width), Math.Max(1, height)))

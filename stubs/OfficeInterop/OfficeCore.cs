@@ -20,19 +20,15 @@ namespace Microsoft.Office.Core
         bool Connect { get; set; }
         string Description { get; set; }
         string Guid { get; }
-        string ProgId { get; }
     }
 
     public interface COMAddIns : IEnumerable
     {
-        int Count { get; }
     }
 
     internal class COMAddInList : COMAddIns
     {
         readonly List<COMAddIn> items = new List<COMAddIn>();
-
-        public int Count { get { return items.Count; } }
 
         public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
     }

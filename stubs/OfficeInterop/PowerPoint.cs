@@ -36,7 +36,6 @@ namespace Microsoft.Office.Interop.PowerPoint
 
     public interface Presentations
     {
-        int Count { get; }
         Presentation Open(string FileName, MsoTriState ReadOnly = MsoTriState.msoFalse, MsoTriState Untitled = MsoTriState.msoFalse, MsoTriState WithWindow = MsoTriState.msoTrue);
     }
 
@@ -62,7 +61,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         // Presentations opened WithWindow count as windows until they are closed.
         public DocumentWindows Windows { get { return this; } }
         int DocumentWindows.Count { get { return open.Count; } }
-        int Presentations.Count { get { return open.Count; } }
 
         public Presentation Open(string FileName, MsoTriState ReadOnly = MsoTriState.msoFalse, MsoTriState Untitled = MsoTriState.msoFalse, MsoTriState WithWindow = MsoTriState.msoTrue)
         {

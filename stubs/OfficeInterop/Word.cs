@@ -24,18 +24,12 @@ namespace Microsoft.Office.Interop.Word
             WdExportOptimizeFor OptimizeFor, WdExportRange Range, int From, int To, WdExportItem Item, bool IncludeDocProps,
             bool KeepIRM, WdExportCreateBookmarks CreateBookmarks, bool DocStructureTags, bool BitmapMissingFonts, bool UseISO19005_1,
             ref object FixedFormatExtClassPtr);
-        void ExportAsFixedFormat(string OutputFileName, WdExportFormat ExportFormat, bool OpenAfterExport = false,
-            WdExportOptimizeFor OptimizeFor = WdExportOptimizeFor.wdExportOptimizeForPrint, WdExportRange Range = WdExportRange.wdExportAllDocument,
-            int From = 1, int To = 1, WdExportItem Item = WdExportItem.wdExportDocumentContent, bool IncludeDocProps = false,
-            bool KeepIRM = true, WdExportCreateBookmarks CreateBookmarks = WdExportCreateBookmarks.wdExportCreateNoBookmarks,
-            bool DocStructureTags = true, bool BitmapMissingFonts = true, bool UseISO19005_1 = false);
         void Close([Optional] ref object SaveChanges, [Optional] ref object OriginalFormat, [Optional] ref object RouteDocument);
     }
 
     [ComImport, Guid("B64720F5-2D90-420F-823D-7250CD32664C")]
     public interface Documents
     {
-        int Count { get; }
         Document Open(ref object FileName, [Optional] ref object ConfirmConversions, [Optional] ref object ReadOnly, [Optional] ref object AddToRecentFiles,
             [Optional] ref object PasswordDocument, [Optional] ref object PasswordTemplate, [Optional] ref object Revert, [Optional] ref object WritePasswordDocument,
             [Optional] ref object WritePasswordTemplate, [Optional] ref object Format, [Optional] ref object Encoding, [Optional] ref object Visible,
@@ -47,7 +41,6 @@ namespace Microsoft.Office.Interop.Word
     {
         Documents Documents { get; }
         WdWindowState WindowState { get; set; }
-        bool Visible { get; set; }
         void Quit([Optional] ref object SaveChanges, [Optional] ref object OriginalFormat, [Optional] ref object RouteDocument);
     }
 
@@ -56,12 +49,8 @@ namespace Microsoft.Office.Interop.Word
 
     public class ApplicationClass : Application, Documents
     {
-        int count;
-
         public Documents Documents { get { return this; } }
         public WdWindowState WindowState { get; set; }
-        public bool Visible { get; set; }
-        int Documents.Count { get { return count; } }
 
         public Document Open(ref object FileName, [Optional] ref object ConfirmConversions, [Optional] ref object ReadOnly, [Optional] ref object AddToRecentFiles,
             [Optional] ref object PasswordDocument, [Optional] ref object PasswordTemplate, [Optional] ref object Revert, [Optional] ref object WritePasswordDocument,
@@ -71,22 +60,16 @@ namespace Microsoft.Office.Interop.Word
             string path = Convert.ToString(FileName);
             if (!File.Exists(path))
                 throw new COMException("Word could not open the file: " + path, unchecked((int)0x800A1066));
-            count++;
-            return new DocumentClass(this, path);
+            return new DocumentClass(path);
         }
 
-        public void Quit([Optional] ref object SaveChanges, [Optional] ref object OriginalFormat, [Optional] ref object RouteDocument) { count = 0; }
-
-        internal void Closed() { if (count > 0) count--; }
+        public void Quit([Optional] ref object SaveChanges, [Optional] ref object OriginalFormat, [Optional] ref object RouteDocument) { }
     }
 
     internal class DocumentClass : Document
     {
-        readonly ApplicationClass app;
-
-        internal DocumentClass(ApplicationClass app, string fullName)
+        internal DocumentClass(string fullName)
         {
-            this.app = app;
             FullName = fullName;
         }
 
@@ -104,17 +87,6 @@ namespace Microsoft.Office.Interop.Word
                 Stubs.HostOutputFiles.WriteXps(OutputFileName, FullName, 793.7, 1122.5);
         }
 
-        public void ExportAsFixedFormat(string OutputFileName, WdExportFormat ExportFormat, bool OpenAfterExport = false,
-            WdExportOptimizeFor OptimizeFor = WdExportOptimizeFor.wdExportOptimizeForPrint, WdExportRange Range = WdExportRange.wdExportAllDocument,
-            int From = 1, int To = 1, WdExportItem Item = WdExportItem.wdExportDocumentContent, bool IncludeDocProps = false,
-            bool KeepIRM = true, WdExportCreateBookmarks CreateBookmarks = WdExportCreateBookmarks.wdExportCreateNoBookmarks,
-            bool DocStructureTags = true, bool BitmapMissingFonts = true, bool UseISO19005_1 = false)
-        {
-            object missing = Type.Missing;
-            ExportAsFixedFormat(OutputFileName, ExportFormat, OpenAfterExport, OptimizeFor, Range, From, To, Item, IncludeDocProps,
-                KeepIRM, CreateBookmarks, DocStructureTags, BitmapMissingFonts, UseISO19005_1, ref missing);
-        }
-
-        public void Close([Optional] ref object SaveChanges, [Optional] ref object OriginalFormat, [Optional] ref object RouteDocument) { app.Closed(); }
+        public void Close([Optional] ref object SaveChanges, [Optional] ref object OriginalFormat, [Optional] ref object RouteDocument) { }
     }
 }

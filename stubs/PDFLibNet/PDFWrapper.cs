@@ -2,8 +2,7 @@
 // PDFLibNet.PDFWrapper, with only the members the program calls. It hands the work on to served
 // packages: PDFsharp reads the document (page count, page sizes; Docnet.Core when PDFsharp cannot
 // parse the file), and Docnet.Core (PDFium) renders pages to JPEG. Where PDFium's native library
-// cannot be loaded (it ships for Windows x86/x64, Linux and macOS), a page is rendered plainly as a
-// blank white image of the page's size.
+// cannot be loaded (it ships for Windows x86/x64, Linux and macOS), ExportJpg reports the failure.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -95,7 +94,7 @@ namespace PDFLibNet
         /// Renders pages fromPage..toPage (one-based) at renderDPI to JPEG with the given quality
         /// (0-100): one page to fileName, several to fileName with the page number before the
         /// extension. Returns 0 when done, -1 when no document is loaded or a page is out of range,
-        /// -2 when writing failed.
+        /// -2 when rendering (PDFium cannot be loaded) or writing failed.
         /// </summary>
         public int ExportJpg(string fileName, int fromPage, int toPage, double renderDPI, int quality)
         {
@@ -122,29 +121,17 @@ namespace PDFLibNet
         Bitmap RenderPage(int page, double dpi)
         {
             double scale = dpi / 72.0;
-            try
+            lock (pdfiumLock)
+            using (IDocReader doc = DocLib.Instance.GetDocReader(path, new PageDimensions(scale)))
+            using (IPageReader reader = doc.GetPageReader(page - 1))
             {
-                lock (pdfiumLock)
-                using (IDocReader doc = DocLib.Instance.GetDocReader(path, new PageDimensions(scale)))
-                using (IPageReader reader = doc.GetPageReader(page - 1))
-                {
-                    int w = reader.GetPageWidth(), h = reader.GetPageHeight();
-                    byte[] bgra = reader.GetImage(new NaiveTransparencyRemover(255, 255, 255));
-                    Bitmap bmp = new Bitmap(w, h, PixelFormat.Format32bppArgb);
-                    BitmapData data = bmp.LockBits(new Rectangle(0, 0, w, h), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
-                    for (int y = 0; y < h; y++)
-                        Marshal.Copy(bgra, y * w * 4, data.Scan0 + y * data.Stride, w * 4);
-                    bmp.UnlockBits(data);
-                    return bmp;
-                }
-            }
-            catch (Exception e) when (e is DllNotFoundException || e is BadImageFormatException || e is EntryPointNotFoundException || e is TypeInitializationException)
-            {
-                Console.Error.WriteLine("PDFWrapper: PDFium cannot be loaded here (" + e.Message + "); page " + page + " is rendered blank.");
-                SizeF size = pageSizes[page - 1];
-                Bitmap bmp = new Bitmap(Math.Max(1, (int)Math.Round(size.Width * scale)), Math.Max(1, (int)Math.Round(size.Height * scale)));
-                using (Graphics g = Graphics.FromImage(bmp))
-                    g.Clear(Color.White);
+                int w = reader.GetPageWidth(), h = reader.GetPageHeight();
+                byte[] bgra = reader.GetImage(new NaiveTransparencyRemover(255, 255, 255));
+                Bitmap bmp = new Bitmap(w, h, PixelFormat.Format32bppArgb);
+                BitmapData data = bmp.LockBits(new Rectangle(0, 0, w, h), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
+                for (int y = 0; y < h; y++)
+                    Marshal.Copy(bgra, y * w * 4, data.Scan0 + y * data.Stride, w * 4);
+                bmp.UnlockBits(data);
                 return bmp;
             }
         }

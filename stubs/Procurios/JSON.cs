@@ -31,12 +31,6 @@ namespace System.Procurios.Public
             }
         }
 
-        public static object JsonDecode(string json)
-        {
-            bool success = true;
-            return JsonDecode(json, ref success);
-        }
-
         private static object ToValue(JToken token)
         {
             switch (token.Type)

@@ -15,11 +15,7 @@ namespace WpfPropertyGrid
     /// <summary>Base class of the editors named in [Editor(editor, typeof(PropertyValueEditor))].</summary>
     public class PropertyValueEditor
     {
-        public DataTemplate InlineTemplate { get; set; }
-
         public PropertyValueEditor() { }
-
-        public PropertyValueEditor(DataTemplate inlineTemplate) { InlineTemplate = inlineTemplate; }
     }
 
     /// <summary>Range and step of a number edited with a slider.</summary>
