@@ -12,13 +12,10 @@ namespace PenTouchCommon
         [return: MarshalAs(UnmanagedType.Bool)]
         public static extern bool SetForegroundWindow(IntPtr hWnd);
 
-        [DllImport("kernel32.dll", EntryPoint = "GetTickCount64")]
-        private static extern ulong NativeGetTickCount64();
-
-        /// <summary>Milliseconds since the system started.</summary>
+        /// <summary>Milliseconds since the system started (RegHelperCom.TickMillis).</summary>
         public static long GetTickCount64()
         {
-            return (long)NativeGetTickCount64();
+            return RegHelperCom.TickMillis();
         }
 
         /// <summary>True on Windows 7 (NT 6.1) and later.</summary>

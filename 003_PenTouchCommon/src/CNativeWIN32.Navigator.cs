@@ -11,10 +11,10 @@ namespace PenTouchCommon
     // Members of CNativeWIN32 that only the page navigator uses (board files, IWB files, thumbnails).
     public static partial class CNativeWIN32
     {
-        /// <summary>Milliseconds since the system started; also makes file names unique.</summary>
+        /// <summary>Milliseconds since the system started (RegHelperCom.TickMillis); also makes file names unique.</summary>
         public static long TickMillis()
         {
-            return Environment.TickCount & int.MaxValue;
+            return RegHelperCom.TickMillis();
         }
 
         /// <summary>Yields the processor for a moment inside long loops.</summary>

@@ -95,66 +95,7 @@ namespace ValdeFen
                 if (!Directory.Exists(dir))
                     Directory.CreateDirectory(dir);
 
-                try
-                {
-                    PenTouchCommon.CNativeWIN32.getModuleList();
-                    using (frmHwpCtrl ctrl = new frmHwpCtrl())
-                    {
-                        string currentDirectory = Directory.GetCurrentDirectory();
-                        // Registry.GetValue gives null when the key is absent and "Not Exist" when
-                        // the key exists without the value. The first case writes the module path
-                        // directly. In the second, FileInfo("Not Exist") does not exist, so the
-                        // path is rewritten as well, as it is when the stored file has gone.
-                        object currentUserModule = Registry.GetValue(@"HKEY_Current_User\Software\HNC\HwpCtrl\Modules", "FilePathCheckerModuleExample", "Not Exist");
-                        if (currentUserModule == null)
-                        {
-                            Registry.SetValue(@"HKEY_Current_User\Software\HNC\HwpCtrl\Modules", "FilePathCheckerModuleExample", currentDirectory + Utils.SEPA + "FilePathCheckerModuleExample.dll");
-                        }
-                        else
-                        {
-                            try
-                            {
-                                FileInfo fileInfo = new FileInfo(currentUserModule.ToString());
-                                if (!fileInfo.Exists)
-                                    Registry.SetValue(@"HKEY_Current_User\Software\HNC\HwpCtrl\Modules", "FilePathCheckerModuleExample", currentDirectory + Utils.SEPA + "FilePathCheckerModuleExample.dll");
-                            }
-                            catch (Exception) { }
-                        }
-
-
-                        // The module has to be registered under the name written to the registry
-                        // before Open is called on the document.
-                        ctrl.axHwpCtrl1.RegisterModule("FilePathCheckDLL", "FilePathCheckerModuleExample");
-                        ctrl.axHwpCtrl1.Open(docPath);
-                        // The PrintToImage action starts from its default parameters, and only
-                        // Format and FileName are overridden. The control writes its JPEG output
-                        // into dir, using 0.jpg as the given file name.
-                        HWPCONTROLLib.DHwpAction action = ctrl.axHwpCtrl1.CreateAction("PrintToImage") as HWPCONTROLLib.DHwpAction;
-                        HWPCONTROLLib.DHwpParameterSet p = action.CreateSet() as HWPCONTROLLib.DHwpParameterSet;
-
-                        action.GetDefault(p);
-                        object obj2 = "JPG";
-                        object obj3 = dir + Utils.SEPA + "0.jpg";
-                        p.SetItem("Format", obj2);
-                        p.SetItem("FileName", obj3);
-                        action.Execute(p);
-
-
-
-                        // Removing from the last index down keeps the remaining indices valid
-                        // while the collection shrinks.
-                        for (int i = ctrl.Controls.Count - 1; -1 < i; i--)
-                        {
-                            if (ctrl.Controls[i] != null)
-                                ctrl.Controls.RemoveAt(i);
-                        }
-                        ctrl.Close();
-                    }
-                }
-                catch (Exception exception1)
-                {
-                    Utils.MessageBoxShowError(exception1);
-                }
+                HwpToImages(docPath, dir);
 
 
                 // Forces a full collection after the ActiveX control has been disposed and before
@@ -530,6 +471,74 @@ namespace ValdeFen
                 this.ci(this, Convert.ToInt32(this.GetValue(currentPageProperty).ToString()) == this.PageCount);
             if (this.cl != null)
                 this.cl(this, Convert.ToInt32(this.GetValue(currentPageProperty).ToString()) <= 1);
+        }
+
+        /// <summary>
+        /// Prints the HWP document through the HwpCtrl ActiveX control to JPEGs in dir (0.jpg and
+        /// the pages beside it). An error while printing is shown.
+        /// </summary>
+        private void HwpToImages(string docPath, string dir)
+        {
+            try
+            {
+                PenTouchCommon.CNativeWIN32.getModuleList();
+                using (frmHwpCtrl ctrl = new frmHwpCtrl())
+                {
+                    string currentDirectory = Directory.GetCurrentDirectory();
+                    // Registry.GetValue gives null when the key is absent and "Not Exist" when
+                    // the key exists without the value. The first case writes the module path
+                    // directly. In the second, FileInfo("Not Exist") does not exist, so the
+                    // path is rewritten as well, as it is when the stored file has gone.
+                    object currentUserModule = Registry.GetValue(@"HKEY_Current_User\Software\HNC\HwpCtrl\Modules", "FilePathCheckerModuleExample", "Not Exist");
+                    if (currentUserModule == null)
+                    {
+                        Registry.SetValue(@"HKEY_Current_User\Software\HNC\HwpCtrl\Modules", "FilePathCheckerModuleExample", currentDirectory + Utils.SEPA + "FilePathCheckerModuleExample.dll");
+                    }
+                    else
+                    {
+                        try
+                        {
+                            FileInfo fileInfo = new FileInfo(currentUserModule.ToString());
+                            if (!fileInfo.Exists)
+                                Registry.SetValue(@"HKEY_Current_User\Software\HNC\HwpCtrl\Modules", "FilePathCheckerModuleExample", currentDirectory + Utils.SEPA + "FilePathCheckerModuleExample.dll");
+                        }
+                        catch (Exception) { }
+                    }
+
+
+                    // The module has to be registered under the name written to the registry
+                    // before Open is called on the document.
+                    ctrl.axHwpCtrl1.RegisterModule("FilePathCheckDLL", "FilePathCheckerModuleExample");
+                    ctrl.axHwpCtrl1.Open(docPath);
+                    // The PrintToImage action starts from its default parameters, and only
+                    // Format and FileName are overridden. The control writes its JPEG output
+                    // into dir, using 0.jpg as the given file name.
+                    HWPCONTROLLib.DHwpAction action = ctrl.axHwpCtrl1.CreateAction("PrintToImage") as HWPCONTROLLib.DHwpAction;
+                    HWPCONTROLLib.DHwpParameterSet p = action.CreateSet() as HWPCONTROLLib.DHwpParameterSet;
+
+                    action.GetDefault(p);
+                    object obj2 = "JPG";
+                    object obj3 = dir + Utils.SEPA + "0.jpg";
+                    p.SetItem("Format", obj2);
+                    p.SetItem("FileName", obj3);
+                    action.Execute(p);
+
+
+
+                    // Removing from the last index down keeps the remaining indices valid
+                    // while the collection shrinks.
+                    for (int i = ctrl.Controls.Count - 1; -1 < i; i--)
+                    {
+                        if (ctrl.Controls[i] != null)
+                            ctrl.Controls.RemoveAt(i);
+                    }
+                    ctrl.Close();
+                }
+            }
+            catch (Exception exception1)
+            {
+                Utils.MessageBoxShowError(exception1);
+            }
         }
 
         /// <summary>

@@ -205,54 +205,7 @@ namespace ValdeFen
                 // different files.
                 string strPath = string.Format(@"{0}" + Utils.SEPA + @"{1}_{2}.xps", officeSubFolder, "doc", baseTime);
 
-                Word._Application oWord = null;
-                oWord = new Word.ApplicationClass();		// 워드를 볼볼 수 있게 엑셀이 아닌 워드를 바탕으로 한다
-                // Type.Missing passed by ref lets Word use its defaults for the optional COM
-                // parameters.
-                object missingValue = Type.Missing;
-                object fileName = docPath;
-                object readOnly = false;
-
-                try
-                {
-                    // Any failure to minimize is ignored so conversion continues.
-                    oWord.WindowState = Word.WdWindowState.wdWindowStateMinimize;
-                }
-                catch (System.Exception) { }
-
-                // The source is opened with readOnly false, but it is later closed with
-                // SaveChanges false.
-                Word.Document oWordDoc = oWord.Documents.Open(ref fileName, ref missingValue, ref readOnly,
-                    ref missingValue, ref missingValue, ref missingValue, ref missingValue,
-                    ref missingValue, ref missingValue, ref missingValue, ref missingValue,
-                    ref missingValue, ref missingValue, ref missingValue, ref missingValue, ref missingValue);
-
-                if (oWordDoc != null)
-                {
-                    // Exports the whole document to strPath as XPS; a COMException raised here is
-                    // reported through office2XpsErrorProcess.
-                    oWordDoc.ExportAsFixedFormat(
-                        strPath, // Exported File Name
-                        Microsoft.Office.Interop.Word.WdExportFormat.wdExportFormatXPS,
-                        false, // Open After Export? : no!
-                        Microsoft.Office.Interop.Word.WdExportOptimizeFor.wdExportOptimizeForPrint, // for print. Options : ForOnScreen or ForPrint
-                        Microsoft.Office.Interop.Word.WdExportRange.wdExportAllDocument, // Export Range. Options : AllDocument CurrentPage CurrentView FromTo Selection SendToBack 
-                        0, 0, // 0, 0 : start from at first to end. 
-                        Microsoft.Office.Interop.Word.WdExportItem.wdExportDocumentContent,
-                        true, // IncludeDocProps
-                        true, // KeepIRM
-                        Microsoft.Office.Interop.Word.WdExportCreateBookmarks.wdExportCreateWordBookmarks,
-                        true, // DocStructureTags
-                        true, // BitmapMissingFonts
-                        false, // UseISO19005_1 
-                        ref missingValue); // FixedFormatExtClassPtr 
-                    object SaveChanges = false;
-                    oWordDoc.Close(ref SaveChanges, ref missingValue, ref missingValue);
-                }
-
-                object format = false;
-                // Quit runs even when Open returned null, with saving turned off.
-                oWord.Quit(ref format, ref missingValue, ref missingValue);
+                WordToXps(docPath, strPath);
 
                 // Proceeds only once xpsTimerIsNullWaitWhile returns true, so the shared fields of
                 // an import still in progress are not replaced.
@@ -323,6 +276,61 @@ namespace ValdeFen
             {
                 if (gifTask != null) gifTask = PowerInkWindow.gifPlay_Program_Kill(gifTask);
             }
+        }
+
+        /// <summary>
+        /// Converts a Word document to XPS at strPath through a Word instance and closes Word.
+        /// </summary>
+        private void WordToXps(string docPath, string strPath)
+        {
+            Word._Application oWord = null;
+            oWord = new Word.ApplicationClass();		// 워드를 볼볼 수 있게 엑셀이 아닌 워드를 바탕으로 한다
+            // Type.Missing passed by ref lets Word use its defaults for the optional COM
+            // parameters.
+            object missingValue = Type.Missing;
+            object fileName = docPath;
+            object readOnly = false;
+
+            try
+            {
+                // Any failure to minimize is ignored so conversion continues.
+                oWord.WindowState = Word.WdWindowState.wdWindowStateMinimize;
+            }
+            catch (System.Exception) { }
+
+            // The source is opened with readOnly false, but it is later closed with
+            // SaveChanges false.
+            Word.Document oWordDoc = oWord.Documents.Open(ref fileName, ref missingValue, ref readOnly,
+                ref missingValue, ref missingValue, ref missingValue, ref missingValue,
+                ref missingValue, ref missingValue, ref missingValue, ref missingValue,
+                ref missingValue, ref missingValue, ref missingValue, ref missingValue, ref missingValue);
+
+            if (oWordDoc != null)
+            {
+                // Exports the whole document to strPath as XPS; a COMException raised here is
+                // reported through office2XpsErrorProcess.
+                oWordDoc.ExportAsFixedFormat(
+                    strPath, // Exported File Name
+                    Microsoft.Office.Interop.Word.WdExportFormat.wdExportFormatXPS,
+                    false, // Open After Export? : no!
+                    Microsoft.Office.Interop.Word.WdExportOptimizeFor.wdExportOptimizeForPrint, // for print. Options : ForOnScreen or ForPrint
+                    Microsoft.Office.Interop.Word.WdExportRange.wdExportAllDocument, // Export Range. Options : AllDocument CurrentPage CurrentView FromTo Selection SendToBack 
+                    0, 0, // 0, 0 : start from at first to end. 
+                    Microsoft.Office.Interop.Word.WdExportItem.wdExportDocumentContent,
+                    true, // IncludeDocProps
+                    true, // KeepIRM
+                    Microsoft.Office.Interop.Word.WdExportCreateBookmarks.wdExportCreateWordBookmarks,
+                    true, // DocStructureTags
+                    true, // BitmapMissingFonts
+                    false, // UseISO19005_1 
+                    ref missingValue); // FixedFormatExtClassPtr 
+                object SaveChanges = false;
+                oWordDoc.Close(ref SaveChanges, ref missingValue, ref missingValue);
+            }
+
+            object format = false;
+            // Quit runs even when Open returned null, with saving turned off.
+            oWord.Quit(ref format, ref missingValue, ref missingValue);
         }
 
         /// <summary>

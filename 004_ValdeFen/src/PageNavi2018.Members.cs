@@ -20,7 +20,6 @@ using System.Windows.Threading;
 using System.Windows.Xps;
 using System.Windows.Xps.Packaging;
 using Excel = Microsoft.Office.Interop.Excel;
-using Word = Microsoft.Office.Interop.Word;
 
 namespace ValdeFen
 {
@@ -362,36 +361,18 @@ namespace ValdeFen
             return path;
         }
 
-        /// <summary>Converts a Word document to XPS through Word and returns the XPS path ("" on failure).</summary>
+        /// <summary>Converts a Word document to XPS through Word (WordToXps) and returns the XPS path ("" on failure).</summary>
         public string DocToXps(string docPath)
         {
             string strPath = officeFolder() + Utils.SEPA + "doc_" + DateTime.Now.Ticks + ".xps";
-            Word._Application oWord = new Word.ApplicationClass();
-            object missingValue = Type.Missing;
-            object fileName = docPath;
-            object readOnly = true;
             try
             {
-                Word.Document oWordDoc = oWord.Documents.Open(ref fileName, ref missingValue, ref readOnly,
-                    ref missingValue, ref missingValue, ref missingValue, ref missingValue,
-                    ref missingValue, ref missingValue, ref missingValue, ref missingValue,
-                    ref missingValue, ref missingValue, ref missingValue, ref missingValue, ref missingValue);
-                oWordDoc.ExportAsFixedFormat(strPath, Word.WdExportFormat.wdExportFormatXPS,
-                    false, Word.WdExportOptimizeFor.wdExportOptimizeForPrint, Word.WdExportRange.wdExportAllDocument,
-                    0, 0, Word.WdExportItem.wdExportDocumentContent, true, true,
-                    Word.WdExportCreateBookmarks.wdExportCreateWordBookmarks, true, true, false, ref missingValue);
-                object saveChanges = false;
-                oWordDoc.Close(ref saveChanges, ref missingValue, ref missingValue);
+                WordToXps(docPath, strPath);
             }
             catch (Exception ex)
             {
                 office2XpsErrorProcess(ex.Message);
                 strPath = "";
-            }
-            finally
-            {
-                object format = false;
-                oWord.Quit(ref format, ref missingValue, ref missingValue);
             }
             return strPath;
         }
@@ -457,22 +438,12 @@ namespace ValdeFen
             return ImportPdf(fileName, true);
         }
 
-        /// <summary>The HWP document's pages printed to JPEG files by the HWP control, in page order.</summary>
+        /// <summary>The HWP document's pages printed to JPEG files by the HWP control (HwpToImages), in page order.</summary>
         public string[] HwpToXps(string docPath)
         {
             string dir = officeFolder() + Utils.SEPA + "hwp_" + DateTime.Now.Ticks;
             Directory.CreateDirectory(dir);
-            using (frmHwpCtrl ctrl = new frmHwpCtrl())
-            {
-                ctrl.axHwpCtrl1.Open(docPath);
-                HWPCONTROLLib.DHwpAction action = ctrl.axHwpCtrl1.CreateAction("PrintToImage") as HWPCONTROLLib.DHwpAction;
-                HWPCONTROLLib.DHwpParameterSet p = action.CreateSet() as HWPCONTROLLib.DHwpParameterSet;
-                action.GetDefault(p);
-                p.SetItem("Format", "JPG");
-                p.SetItem("FileName", dir + Utils.SEPA + "0.jpg");
-                action.Execute(p);
-                ctrl.Close();
-            }
+            HwpToImages(docPath, dir);
             return new DirectoryInfo(dir).GetFiles("*.jpg").OrderBy(f => f.CreationTime).ThenBy(f => f.Name)
                 .Select(f => f.FullName).ToArray();
         }

@@ -8,7 +8,7 @@ namespace ValdeFen
     /// <summary>
     /// Small helpers of the program: the path separator, number and point parsing, and the message
     /// boxes (titled with the product's name). The members that only one part uses are in
-    /// Utils.Part.cs beside this file.
+    /// Utils.Auth.cs and Utils.Config.cs beside this file.
     /// </summary>
     public static partial class Utils
     {
@@ -23,20 +23,10 @@ namespace ValdeFen
             return CNativeWIN32.ToDouble(strValue, p);
         }
 
-        /// <summary>
-        /// A point from its text: "X;Y" (as MainMenuLocation stores it) or Point.ToString()'s
-        /// "X,Y". Throws FormatException when the text holds no two numbers.
-        /// </summary>
+        /// <summary>A point from its text, "X;Y" (as MainMenuLocation stores it) or "X,Y" (SubUtils.toPoint).</summary>
         public static Point toPoint(string s)
         {
-            string[] xy = s.Split(s.IndexOf(';') >= 0 ? ';' : ',');
-            if (xy.Length != 2)
-                throw new FormatException("Not a point: " + s);
-            double x = ToDouble(xy[0].Trim(), double.NaN);
-            double y = ToDouble(xy[1].Trim(), double.NaN);
-            if (double.IsNaN(x) || double.IsNaN(y))
-                throw new FormatException("Not a point: " + s);
-            return new Point(x, y);
+            return SubUtils.toPoint(s);
         }
 
         /// <summary>A random whole number from min up to (not including) max.</summary>
