@@ -25,6 +25,9 @@ using System.IO;
 using System.Windows.Markup;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
+// The canvas's brush type goes by two names (PI_BRUSH_TYPE where a page sets it, MyBrushTypes in
+// the settings and menus); they are one enum.
+using PI_BRUSH_TYPE = ValdeFen.MyBrushTypes;
 
 namespace ValdeFen
 {

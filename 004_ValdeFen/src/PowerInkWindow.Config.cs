@@ -8,7 +8,7 @@ using PenTouchCommon;
 namespace ValdeFen
 {
     /// <summary>
-    /// The settings part of the main window (issue 7): opens the settings and registration window
+    /// The settings part of the main window: opens the settings and registration window
     /// wndConfig at the start while the program is not registered and from the settings commands,
     /// and holds the main-window members the settings window uses.
     /// </summary>

@@ -16,7 +16,7 @@ using PenTouchCommon;
 namespace ValdeFen
 {
     /// <summary>
-    /// The menus part of the main window (issue 6): the side menu PowerPenA03MainMenu of the
+    /// The menus part of the main window: the side menu PowerPenA03MainMenu of the
     /// IWB_Touch edition or the bottom bar PowerPenA03BottomMenu of the A03xxx edition, in a
     /// see-through topmost window over the screen (so it stays while the board is minimised in
     /// window mode), and the jobs of their events: the window, board and presentation modes, the

@@ -14,7 +14,7 @@ using System.Windows.Media.Imaging;
 namespace ValdeFen
 {
     /// <summary>
-    /// The pages part of the main window (issue 5): the page navigator PageNavi2018 (pages, board
+    /// The pages part of the main window: the page navigator PageNavi2018 (pages, board
     /// files, document import, export, print and the contents library), the current page, and
     /// the page commands.
     /// </summary>

@@ -4,7 +4,7 @@ using PenTouchCommon;
 
 namespace ValdeFen
 {
-    // The settings' part of the main window (issue 3).
+    // The settings' part of the main window.
     public partial class PowerInkWindow
     {
         /// <summary>The window's Topmost as the settings last asked for it; AlwaysTopMost clears it after each change.</summary>

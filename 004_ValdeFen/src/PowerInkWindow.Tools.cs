@@ -13,7 +13,7 @@ using PenTouchCommon;
 namespace ValdeFen
 {
     /// <summary>
-    /// The main window's screen tools (issue 8): the screen shade (cover box), the spotlight and
+    /// The main window's screen tools: the screen shade (cover box), the spotlight and
     /// magnifier, the desktop snapshot, and the helper programs of CExpendAppLink (screen boards,
     /// screen recorder, web cam, on-screen keyboard).
     /// </summary>

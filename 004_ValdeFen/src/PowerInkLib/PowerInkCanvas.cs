@@ -1,7 +1,3 @@
-// The canvas's brush type goes by two names in the code (PI_BRUSH_TYPE where a page sets it,
-// MyBrushTypes in the settings and menus); they are one enum.
-global using PI_BRUSH_TYPE = ValdeFen.MyBrushTypes;
-
 using System;
 using System.Collections.Generic;
 using System.Linq;
