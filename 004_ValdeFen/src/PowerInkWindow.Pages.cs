@@ -509,10 +509,18 @@ namespace ValdeFen
             if (path != null) fileViewer_Clip(sender, path);
         }
 
+        /// <summary>
+        /// A touch on a tile does what a press of the mouse on it does (a clip-art tile puts the
+        /// picture on the page), once: the touch is handled, so it is not also promoted to that press.
+        /// </summary>
         public void myButton_PreviewTouchDown(object sender, TouchEventArgs e)
         {
             string path = libraryPath(sender);
-            if (path != null) fileViewer(sender, path);
+            if (path == null) return;
+            ListView clip = ((IContentsLibControl)pageExplorer).getListView_Clip();
+            if (clip.IsAncestorOf((DependencyObject)sender)) fileViewer_Clip(sender, path);
+            else fileViewer(sender, path);
+            e.Handled = true;
         }
 
         public void myImage_StylusLeave(object sender, StylusEventArgs e)
