@@ -181,6 +181,7 @@ namespace ValdeFen
                     // The current page becomes the pivot, so new pages are inserted after it
                     // rather than at the end.
                     PowerInkWindow.Instance.PivotSli = PowerInkWindow.Instance.CurSli;
+                    PageHolder firstPage = null;
                     IEnumerator<FileInfo> enumerator = infoArray2.Cast<FileInfo>().GetEnumerator();
                     while (enumerator.MoveNext())
                     {
@@ -490,9 +491,16 @@ namespace ValdeFen
                                     this.m_selectedPageHolder = newHolder;
                                     this.cp(this.m_selectedPageHolder);
                                     this.m_selectedPageHolder.IsSelected = true;
+                                    firstPage = newHolder;
                                 }
                             }
                         }
+                    }
+                    // As after an XPS import: ImportImageNoMove2 points the selection at each page
+                    // it makes, so the first page is selected again.
+                    if (firstPage != null)
+                    {
+                        this.sli_MouseLeftButtonDown(firstPage, null);
                     }
                     // Once all pages are added, the zoom call time is recorded, the canvas and
                     // inkPresenter sizes are synced, and the zoom view is reset before PageCount

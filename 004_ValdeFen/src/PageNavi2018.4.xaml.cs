@@ -52,6 +52,7 @@ namespace ValdeFen
                 // Anchors insertion at the page currently shown, so the first imported page lands
                 // directly after it.
                 PowerInkWindow.Instance.PivotSli = PowerInkWindow.Instance.CurSli;
+                PageHolder firstPage = null;
 
                 foreach (var docfile in files)
                 {
@@ -326,6 +327,7 @@ namespace ValdeFen
                             m_selectedPageHolder = pageHolder;
                             cp(m_selectedPageHolder);
                             m_selectedPageHolder.IsSelected = true;
+                            firstPage = pageHolder;
                         }
                     }
                     if (!IsCombineDocument)
@@ -337,6 +339,12 @@ namespace ValdeFen
                     // Forces a collection after each page so decoded bitmaps from earlier pages
                     // can be released before the next file is loaded.
                     System.GC.Collect();
+                }
+                // As after an XPS import: ImportImageNoMove2 points the selection at each page it
+                // makes, so the first page is selected again.
+                if (firstPage != null)
+                {
+                    sli_MouseLeftButtonDown(firstPage, null);
                 }
                 NotifyPropertyChanged("PageCount");
             }
