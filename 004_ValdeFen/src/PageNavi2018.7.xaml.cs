@@ -759,6 +759,10 @@ namespace ValdeFen
             PageDocuFile = theSaveFileDialog.FileName;
             this.Visibility = Visibility.Visible;
 
+            // As in miSave_Click, the shown page's writing is put into its page first.
+            PowerInkWindow.Instance.flushStrokesAll(null, null);
+            SaveCanvas(PowerInkWindow.Instance.CurSli, PowerInkWindow.Instance.canvas);
+
             // The writer is created at the chosen path and closed once XamlWriter has written the
             // panel content.
             StreamWriter streamwriter = new StreamWriter(PageDocuFile);
