@@ -2,9 +2,9 @@
 // control (stubs/OfficeInterop, stubs/HwpCtrl). Those host programs are not on this machine, and
 // the stand-ins cannot read a .pptx/.docx/.xlsx/.hwp the way the hosts do. So each "export" writes
 // a plain document of the kind asked for (XPS, PDF or JPEG images), one page per page that the
-// file's own package names (slides of a .pptx, <Pages> of a .docx, sheets of a .xlsx; 1 else),
-// each page saying the document's name and its number, so that the program's next step (reading
-// the XPS, PDF or images) runs on a real file.
+// file's own package names (slides of a .pptx, <Pages> of a .docx, sheets of a .xlsx, the pages
+// of a PDF; 1 else), each page saying the document's name and its number, so that the program's
+// next step (reading the XPS, PDF or images) runs on a real file.
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -21,11 +21,15 @@ namespace Stubs
 {
     internal static class HostOutputFiles
     {
-        /// <summary>Page count the document's own package names; 1 when it names none.</summary>
+        /// <summary>Page count the document's own package names, or a PDF's pages; 1 when it names none.</summary>
         internal static int CountPages(string docPath)
         {
             try
             {
+                // Word opens a PDF too (the navigator's PDF button hands it to Word).
+                if (string.Equals(Path.GetExtension(docPath), ".pdf", StringComparison.OrdinalIgnoreCase))
+                    using (PdfSharp.Pdf.PdfDocument pdf = PdfSharp.Pdf.IO.PdfReader.Open(docPath, PdfSharp.Pdf.IO.PdfDocumentOpenMode.Import))
+                        return Math.Max(1, pdf.PageCount);
                 using (ZipArchive zip = ZipFile.OpenRead(docPath))
                 {
                     int slides = zip.Entries.Count(e => Regex.IsMatch(e.FullName, @"^ppt/slides/slide\d+\.xml$"));

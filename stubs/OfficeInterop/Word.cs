@@ -1,8 +1,8 @@
 // Stand-in for the Microsoft Word automation (Microsoft.Office.Interop.Word), a host program not on
 // this machine. Only the members the program calls. Documents.Open checks that the file exists,
-// and ExportAsFixedFormat writes an XPS or PDF of the document (one A4 page per page that a
-// .docx's docProps/app.xml names, one page else, each saying the file's name; see
-// HostOutputFiles), so that the import reads a real file.
+// and ExportAsFixedFormat writes an XPS or PDF of the document (one A4 page per page of a PDF
+// or per page that a .docx's docProps/app.xml names, one page else, each saying the file's name;
+// see HostOutputFiles), so that the import reads a real file.
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
