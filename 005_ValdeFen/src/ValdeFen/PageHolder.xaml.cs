@@ -70,6 +70,34 @@ namespace ValdeFen
 			}
 		}
 
+		/// <summary>
+		/// Each thumbnail shows its position in the page list: a page put in or taken out, and a
+		/// thumbnail first drawn (OnApplyTemplate), number the list's pages again. The numbers are
+		/// set directly, not through the neighbour links of PageNumber, which a move or delete
+		/// leaves stale.
+		/// </summary>
+		protected override void OnVisualParentChanged(DependencyObject oldParent)
+		{
+			base.OnVisualParentChanged(oldParent);
+			NumberPages(oldParent as Panel);
+			NumberPages(VisualParent as Panel);
+		}
+
+		static void NumberPages(Panel list)
+		{
+			if (list == null) return;
+			int number = 0;
+			foreach (UIElement child in list.Children)
+			{
+				PageHolder page = child as PageHolder;
+				if (page == null) continue;
+				page.m_PageNumber = ++number;
+				TextBlock txtPageNumber = (TextBlock)page.Template.FindName("tbPageNum", page);
+				if (txtPageNumber != null)
+					txtPageNumber.Text = page.m_PageNumber.ToString();
+			}
+		}
+
 		private DateTime mCreatedTime;
 		private string mIconPath;
 
@@ -153,6 +181,7 @@ namespace ValdeFen
 		public override void OnApplyTemplate() {
 			try {
 				base.OnApplyTemplate();
+				NumberPages(VisualParent as Panel);
 				if (!string.IsNullOrEmpty(IconPath) && File.Exists(IconPath) && imgIcon != null) {
 					imgIcon.Source = new BitmapImage(new Uri(IconPath));
 				}
