@@ -3,7 +3,6 @@
 global using PI_BRUSH_TYPE = ValdeFen.MyBrushTypes;
 
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -18,12 +17,6 @@ namespace PowerInkLib
     /// <summary>The board's writing surface: an InkCanvas with the program's editing helpers.</summary>
     public partial class PowerInkCanvas : InkCanvas
     {
-        /// <summary>
-        /// Bounds, in canvas coordinates, of the first two fingers down on a canvas: the pivot of
-        /// the touch rotate and scale (RotatingStrokesAdorner).
-        /// </summary>
-        public static Rect Touch2DownBounds = Rect.Empty;
-
         /// <summary>Set when strokes or children change; the pages clear it once they have saved.</summary>
         public bool IsModified;
 
@@ -38,8 +31,6 @@ namespace PowerInkLib
 
         /// <summary>The kind of pen the page was last written with (set when a page is made).</summary>
         public MyBrushTypes BrushType = MyBrushTypes.Normal;
-
-        readonly Dictionary<int, Point> touchDownPoints = new Dictionary<int, Point>();
 
         public PowerInkCanvas()
         {
@@ -77,23 +68,6 @@ namespace PowerInkLib
         {
             EditingOperationCount++;
             base.OnPreviewStylusDown(e);
-        }
-
-        protected override void OnPreviewTouchDown(TouchEventArgs e)
-        {
-            touchDownPoints[e.TouchDevice.Id] = e.GetTouchPoint(this).Position;
-            if (touchDownPoints.Count == 2)
-            {
-                Point[] p = touchDownPoints.Values.ToArray();
-                Touch2DownBounds = new Rect(p[0], p[1]);
-            }
-            base.OnPreviewTouchDown(e);
-        }
-
-        protected override void OnPreviewTouchUp(TouchEventArgs e)
-        {
-            touchDownPoints.Remove(e.TouchDevice.Id);
-            base.OnPreviewTouchUp(e);
         }
         #endregion
 

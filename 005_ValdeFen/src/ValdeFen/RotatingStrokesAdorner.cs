@@ -187,10 +187,9 @@ namespace ValdeFen {
             }
         }
         private void adorner_ManipulationDelta(object sender, ManipulationDeltaEventArgs e) {
-            // The pivot is the centre of Touch2DownBounds in canvas coordinates, not the selection
-            // centre.
-            Rect touchBoundr = PowerInkCanvas.Touch2DownBounds;
-            Point touchCenter = new Point(touchBoundr.X + touchBoundr.Width / 2, touchBoundr.Y + touchBoundr.Height / 2);
+            // The pivot is the point the fingers act on (the manipulation origin, given in the
+            // container's coordinates), in canvas coordinates, not the selection centre.
+            Point touchCenter = ((UIElement)e.ManipulationContainer).TranslatePoint(e.ManipulationOrigin, this.AdornedElement);
 
             foreach (DrawingItemAdorner adornedItem in DrawingItemAdorner.SelectedItems) {
                 FrameworkElement adorner = (FrameworkElement)adornedItem;
