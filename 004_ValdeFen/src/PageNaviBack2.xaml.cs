@@ -795,8 +795,8 @@ namespace ValdeFen
             CurSli.isWrite = true;
             m_selectedPageHolder = CurSli;
             m_selectedPageHolder.IsSelected = true;
-            // A clone is used so that drawing on the new page cannot change the shared palette
-            // attributes.
+            // The new page starts with a copy of the palette's pen, which the window then keeps as
+            // the palette's (PowerInkWindow.InitCanvas), so the menus' later changes carry on.
             canvas.DefaultDrawingAttributes = PowerInkWindow.MainPaletteDrawingAttributes.Clone();
             canvas.BrushType = (PI_BRUSH_TYPE)PowerInkWindow.MainPaletteBrushType;
 
