@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Media;
@@ -195,19 +196,22 @@ namespace ValdeFen
 
 
         /// <summary>
-        /// Only two EraseByPoint items from the same editing operation count merge. A piece erased
-        /// again in the same operation is dropped from _added instead of being recorded in
-        /// _removed. For example, erasing A into B,C and then B into D leaves _added = C,D and
-        /// _removed = A.
+        /// Only two items of the same mode and editing operation count merge: two EraseByPoint
+        /// items, or an item that only exchanges strokes this one added (a shape brush's shape for
+        /// the stroke drawn). A piece erased again in the same operation is dropped from _added
+        /// instead of being recorded in _removed. For example, erasing A into B,C and then B into
+        /// D leaves _added = C,D and _removed = A.
         /// </summary>
         public override bool Merge(CommandItem newitem)
         {
             StrokesAddedOrRemovedCI strokesAddedOrRemovedItem = newitem as StrokesAddedOrRemovedCI;
             if (strokesAddedOrRemovedItem == null || strokesAddedOrRemovedItem._editingMode != _editingMode || strokesAddedOrRemovedItem._editingOperationCount != _editingOperationCount)
                 return false;
-            if (_editingMode != InkCanvasEditingMode.EraseByPoint)
+            bool exchangesAdded = 0 < strokesAddedOrRemovedItem._removed.Count
+                && strokesAddedOrRemovedItem._removed.All(s => _added.Contains(s));
+            if (_editingMode != InkCanvasEditingMode.EraseByPoint && !exchangesAdded)
                 return false;
-            if (strokesAddedOrRemovedItem._editingMode != InkCanvasEditingMode.EraseByPoint)
+            if (strokesAddedOrRemovedItem._editingMode != InkCanvasEditingMode.EraseByPoint && !exchangesAdded)
                 return false;
 
             foreach (Stroke addedStroke in strokesAddedOrRemovedItem._removed)
