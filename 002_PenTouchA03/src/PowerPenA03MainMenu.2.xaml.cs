@@ -38,12 +38,12 @@ namespace PenTouchA03
         {
             try
             {
-                // Only the IWB_Touch product mode builds this menu. Any other mode leaves the
-                // constructor here, before InitializeComponent. The named XAML elements then stay
-                // null, and no colour list, storyboard or event handler is set up. Any later
-                // member that touches those elements on such an instance throws
+                // Every product mode but the bottom bar's (A03xxx) builds this menu. That mode
+                // leaves the constructor here, before InitializeComponent. The named XAML elements
+                // then stay null, and no colour list, storyboard or event handler is set up. Any
+                // later member that touches those elements on such an instance throws
                 // NullReferenceException.
-                if (RegHelperCom.getProductMode() != RegHelperCom.enumProductMode.IWB_Touch)
+                if (RegHelperCom.getProductMode() == RegHelperCom.enumProductMode.A03xxx)
                 {
                     // Returning from inside the try does not enter the catch. A mode mismatch
                     // therefore ends construction without an exception or a message, and the

@@ -36,9 +36,7 @@ namespace ValdeFen
 
             RegHelperCom.setStrKey(REG_KEY);
             RegHelperCom.enumProductMode edition = ReadEdition(e.Args, Registry.CurrentUser.CreateSubKey(REG_KEY).GetValue("ProductMode", "") as string);
-            // The menus' module knows two editions: the bottom bar's (A03xxx) and the main menu's
-            // (IWB_Touch), which every other edition uses.
-            RegHelperCom.setProductMode(edition == RegHelperCom.enumProductMode.A03xxx ? edition : RegHelperCom.enumProductMode.IWB_Touch);
+            RegHelperCom.setProductMode(edition);
             RegiHelperSrc.ProductMode = edition;
 
             PowerInkWindow window = new PowerInkWindow();

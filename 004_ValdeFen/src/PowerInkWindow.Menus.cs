@@ -16,8 +16,8 @@ using PenTouchCommon;
 namespace ValdeFen
 {
     /// <summary>
-    /// The menus part of the main window (issue 6): the side menu PowerPenA03MainMenu of the
-    /// IWB_Touch edition or the bottom bar PowerPenA03BottomMenu of the A03xxx edition, in a
+    /// The menus part of the main window (issue 6): the side menu PowerPenA03MainMenu of every
+    /// edition but A03xxx, or the bottom bar PowerPenA03BottomMenu of the A03xxx edition, in a
     /// see-through topmost window over the screen (so it stays while the board is minimised in
     /// window mode), and the jobs of their events: the window, board and presentation modes, the
     /// pens, colours, thickness and erasers on the canvas, the pages, saving, the F6 collapse and
@@ -25,7 +25,7 @@ namespace ValdeFen
     /// </summary>
     public partial class PowerInkWindow
     {
-        /// <summary>The side menu (IWB_Touch edition); null in the other editions.</summary>
+        /// <summary>The side menu (every edition but A03xxx); null in the A03xxx edition.</summary>
         public PowerPenA03MainMenu mainCenterA03;
         /// <summary>The bottom bar (A03xxx edition); null in the other editions.</summary>
         public PowerPenA03BottomMenu mainBottomA03;
@@ -34,8 +34,8 @@ namespace ValdeFen
 
         /// <summary>
         /// The menus and palettes of the N (2013) and U (EdgeUD) editions, of the A03 main menu's
-        /// kind (the same pen and eraser members). This program builds none of them: they stay
-        /// null, and the settings use them only in those editions.
+        /// kind (the same pen and eraser members). This program builds none of its own: in those
+        /// editions they are the side menu, elsewhere null; the settings use them only there.
         /// </summary>
         public PowerPenA03MainMenu mainBottomMenu2013, mainRightMenu2013, paletteMenu2013;
         public PowerPenA03MainMenu mainBottomMenuEdgeUD, mainRightMenuEdgeUD, paletteMenuUD;
@@ -64,22 +64,24 @@ namespace ValdeFen
             {
                 RegHelperCom.Instance.dsGrayScaleEffect0 = dsGrayScaleEffect0;
             }
+            // The menus read the stored auto-hide setting from their module's copy.
+            RegHelperCom.Instance.IsMainMenuAutoHide = RegiHelperSrc.Instance.IsMainMenuAutoHide;
 
             RegHelperCom.enumProductMode edition = RegHelperCom.getProductMode();
             UserControl menu;
-            if (edition == RegHelperCom.enumProductMode.IWB_Touch)
+            if (edition != RegHelperCom.enumProductMode.A03xxx)
             {
                 menu = mainCenterA03 = new PowerPenA03MainMenu();
                 HookMainMenu(mainCenterA03);
-            }
-            else if (edition == RegHelperCom.enumProductMode.A03xxx)
-            {
-                menu = mainBottomA03 = new PowerPenA03BottomMenu();
-                HookBottomMenu(mainBottomA03);
+                if (edition == RegHelperCom.enumProductMode.N)
+                    mainBottomMenu2013 = mainRightMenu2013 = paletteMenu2013 = mainCenterA03;
+                else if (edition == RegHelperCom.enumProductMode.U)
+                    mainBottomMenuEdgeUD = mainRightMenuEdgeUD = paletteMenuUD = mainCenterA03;
             }
             else
             {
-                return;
+                menu = mainBottomA03 = new PowerPenA03BottomMenu();
+                HookBottomMenu(mainBottomA03);
             }
             // The menus place themselves for their size ratio (MenuSizeRatio2018, the bottom bar's
             // MenuSizeRatio2018Sft): their ScaleTransform draws them at that size.
@@ -217,21 +219,33 @@ namespace ValdeFen
             m.btnFuncScreenNavi.Click += (s, e) => ShowHideScreenNaviAuto(ScreenNaviPopup.Visibility != Visibility.Visible);
         }
 
-        /// <summary>Places the menu once its window has its size: on its side, centred in height.</summary>
+        /// <summary>
+        /// Places the menu once its window has its size (the side menu on its side, centred in
+        /// height; the bar open at the bottom), shows the normal or the user colours as the
+        /// setting DynamicColorMode says, then the board goes to the start mode of /mode:.
+        /// </summary>
         void MenuWindow_Loaded(object sender, RoutedEventArgs e)
         {
             if (mainCenterA03 != null)
             {
                 mainCenterA03.setArray();
                 mainCenterA03.SetBoardMode(MYBOARD_MODE.BOARD);
+                mainCenterA03.changeColorStyle(!RegHelperCom.Instance.DynamicColorMode);
                 mainCenterA03.setColor(inkCanvas.DefaultDrawingAttributes.Color);
                 mainCenterA03.changePenState(true);
             }
             if (mainBottomA03 != null)
             {
                 mainBottomA03.ShowAutoRange();
+                mainBottomA03.showMaxF6();
                 mainBottomA03.SetBoardMode(MYBOARD_MODE.BOARD);
+                mainBottomA03.changeColorStyle(!RegHelperCom.Instance.DynamicColorMode);
                 mainBottomA03.changePenState(true);
+            }
+            if (Cmd.firstBoardMode != MYBOARD_MODE.MODE_BOARD)
+            {
+                MYBOARD_MODE start = Cmd.firstBoardMode == MYBOARD_MODE.MODE_WINDOWS ? MYBOARD_MODE.WINDOW : MYBOARD_MODE.PRESENTATION;
+                Dispatcher.BeginInvoke(new Action(() => MenuGotoMode(start)));
             }
         }
 

@@ -137,6 +137,9 @@ namespace ValdeFen
             WindowState state = WindowState;
             if (!keepBoard)
                 WindowState = WindowState.Minimized;
+            // The menu window stays out of the picture, as in a mode switch.
+            bool menuShown = menuWindow.IsVisible;
+            menuWindow.Hide();
             string path = PowerInkConfig.DataRootPath + Utils.SEPA + "tmp" + Utils.SEPA
                 + "CAP" + DateTime.Now.ToString("yyyyMMddHHmmssfff", DateTimeFormatInfo.InvariantInfo) + ".png";
             Directory.CreateDirectory(Path.GetDirectoryName(path));
@@ -145,6 +148,8 @@ namespace ValdeFen
             {
                 shot.ToWpfBitmap().ToPngFile(path);
             }
+            if (menuShown)
+                menuWindow.Show();
             WindowState = state;
             flushStrokesAll(null, null);
             pageExplorer.SaveCanvas(CurSli, canvas);

@@ -79,12 +79,17 @@ namespace ValdeFen
                     if (!bSkipCapture)
                     {
                         WindowState = WindowState.Minimized;
+                        // The menu window stays out of the capture.
+                        bool menuShown = menuWindow.IsVisible;
+                        menuWindow.Hide();
                         System.Drawing.Rectangle area = System.Windows.Forms.Screen.PrimaryScreen.Bounds;
                         using (System.Drawing.Bitmap shot = CaptureScreen.ScreenCapture(area.Left, area.Top, area.Width, area.Height))
                         {
                             if (shot != null)
                                 inkCanvas.Background = captureBrush = new ImageBrush(shot.ToWpfBitmap());
                         }
+                        if (menuShown)
+                            menuWindow.Show();
                     }
                     WindowState = WindowState.Maximized;
                     break;
@@ -95,7 +100,7 @@ namespace ValdeFen
                     break;
             }
             bSkipCapture = false;
-            inkCanvas.EditingMode = InkCanvasEditingMode.Ink;
+            SetEditingMode(InkCanvasEditingMode.Ink);
             Activate();
         }
     }
