@@ -75,7 +75,6 @@ namespace WpfPropertyGrid
                     AddRow(grid, new TextBlock { Text = cat, FontWeight = FontWeights.Bold }, null);
                 }
                 FrameworkElement editor = MakeEditor(obj, pd);
-                if (editor == null) continue;
                 string description = null;
                 try { description = pd.Description; } catch (Exception) { }
                 AddRow(grid, new TextBlock { Text = displayName, ToolTip = description, Margin = new Thickness(2, 2, 6, 2) }, editor);
