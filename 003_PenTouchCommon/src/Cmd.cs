@@ -16,11 +16,11 @@ namespace PenTouchCommon
         public static string CmdSer = "";
         /// <summary>/serauto — the registration window registers CmdSer by itself.</summary>
         public static bool CmdSerAutoClick;
-        /// <summary>/check — check mode.</summary>
+        /// <summary>/check — check mode; the update check sets it too.</summary>
         public static bool CmdCheckMode;
         /// <summary>/noupdate — no update check.</summary>
         public static bool CmdNoUpdate;
-        /// <summary>/log — write a log.</summary>
+        /// <summary>/log — the bottom bar's colour match writes its candidates to the console.</summary>
         public static bool CmdLog;
         /// <summary>/old — start the screen recorder in its old form.</summary>
         public static bool CmdOld;

@@ -141,14 +141,14 @@ namespace ValdeFen
 
         /// <summary>
         /// The update site's address (it serves index.jsp with the newest build number). By default
-        /// a site on this machine.
+        /// the program's own update site.
         /// </summary>
         public string UpdateSiteUri
         {
             get
             {
                 RegistryKey reg = Registry.CurrentUser.CreateSubKey(strKey);
-                return (string)reg.GetValue("UpdateSiteUri", "http://127.0.0.1:18080");
+                return (string)reg.GetValue("UpdateSiteUri", "http://update.example");
             }
             set
             {
