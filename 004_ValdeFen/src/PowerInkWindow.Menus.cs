@@ -222,7 +222,8 @@ namespace ValdeFen
         /// <summary>
         /// Places the menu once its window has its size (the side menu on its side, centred in
         /// height; the bar open at the bottom), shows the normal or the user colours as the
-        /// setting DynamicColorMode says, then the board goes to the start mode of /mode:.
+        /// setting DynamicColorMode says, then the board goes to the start mode of /mode: (board
+        /// mode with StartAutoBoardMode, StartOptimizedBoard).
         /// </summary>
         void MenuWindow_Loaded(object sender, RoutedEventArgs e)
         {
@@ -242,6 +243,7 @@ namespace ValdeFen
                 mainBottomA03.changeColorStyle(!RegHelperCom.Instance.DynamicColorMode);
                 mainBottomA03.changePenState(true);
             }
+            StartOptimizedBoard();
             if (Cmd.firstBoardMode != MYBOARD_MODE.MODE_BOARD)
             {
                 MYBOARD_MODE start = Cmd.firstBoardMode == MYBOARD_MODE.MODE_WINDOWS ? MYBOARD_MODE.WINDOW : MYBOARD_MODE.PRESENTATION;
@@ -402,6 +404,33 @@ namespace ValdeFen
         {
             SetCanvasBackgroundColor(c);
             presentBgBrush = new SolidColorBrush(c);
+        }
+
+        /// <summary>
+        /// "Start in the optimised board" (the settings' pen optimisation, StartAutoBoardMode): the
+        /// board starts in board mode as with /mode:board, on the board colour OptBoardColor, or with
+        /// the picture OptimizeBGImgPath (UseBGImgOptimze, the file there) as the page's background;
+        /// the menus then make the pen the page's kind (OptPenKind: 0 pen, 1 highlighter), and it
+        /// takes its width (OptPenThick) and, through PenColorCmd, its colour (OptPenColor), which
+        /// marks the colour and the nearest thickness on the menus.
+        /// </summary>
+        void StartOptimizedBoard()
+        {
+            RegiHelperSrc reg = RegiHelperSrc.Instance;
+            if (!reg.StartAutoBoardMode)
+                return;
+            Cmd.firstBoardMode = MYBOARD_MODE.MODE_BOARD;
+            if (reg.UseBGImgOptimze && File.Exists(reg.OptimizeBGImgPath))
+                viewer_ImageAttachedEvent2(canvas, reg.OptimizeBGImgPath, 0, new Point(SWidth(), SHeight()), new Point(0, 0), new Point(0, 0),
+                    new Point(1, 1), false, true, false, false, false);
+            else
+                SetBoardBackground((Color)ColorConverter.ConvertFromString(reg.OptBoardColor));
+            bool highlighter = reg.OptPenKind == 1;
+            // The bar names its highlighter Markerpen (DoPenHighlight).
+            RegHelperCom.MainPaletteBrushType = !highlighter ? MyBrushTypes.Normal : mainBottomA03 != null ? MyBrushTypes.Markerpen : MyBrushTypes.Highlighter;
+            CallBackCom.ChangePenState(highlighter ? 3 : 1);
+            inkCanvas.DefaultDrawingAttributes.Width = inkCanvas.DefaultDrawingAttributes.Height = reg.OptPenThick;
+            Commands.PenColorCmd.Execute(ColorConverter.ConvertFromString(reg.OptPenColor), this);
         }
 
         /// <summary>The menus' multi-touch box: the palette's multi-touch setting on or off.</summary>
