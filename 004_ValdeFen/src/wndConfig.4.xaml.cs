@@ -486,6 +486,8 @@ namespace ValdeFen
                     }
                 }
             }
+            // The canvas shows CurSli, as when a page is chosen in the navigator.
+            PowerInkWindow.Instance.pageExplorer.InvokePageChanged(PowerInkWindow.Instance.CurSli);
             string str = (string)Localization.LocalizationManager.LocalizationProvider.GetValue("WinConfig.Complete");
             this.btnScreenBoardStrokeMoveGet.Content = str;
         }
@@ -746,6 +748,7 @@ namespace ValdeFen
                     lblUpdateConnectFail.Visibility = System.Windows.Visibility.Collapsed;
                     RegiHelperSrc.Instance.notifyProperty("UpdateIsLatestVer");
                     RegiHelperSrc.Instance.notifyProperty("UpdateLatestVersion");
+                    lblLatestVerValue.Visibility = System.Windows.Visibility.Visible;
                 }
 
                 // This reads the "update needed" label only after the notifications above, which
