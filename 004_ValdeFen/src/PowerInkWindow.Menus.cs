@@ -46,9 +46,6 @@ namespace ValdeFen
         /// <summary>UClass agent message: wParam carries the code, both ways (posted to UClassHWND, received here).</summary>
         public const int WM_UCLASS_MSG = CExpendAppLink.WM_USER + 100;
 
-        /// <summary>Pen widths of the thickness buttons 1 to 6.</summary>
-        static readonly double[] menuPenWidths = { 2, 4, 6, 9, 13, 18 };
-
         /// <summary>Brush of the pen last chosen (the line-type button "free" goes back to it).</summary>
         MyBrushTypes menuLastPenBrush = MyBrushTypes.NATIVE_NORMAL;
 
@@ -66,6 +63,20 @@ namespace ValdeFen
             }
             // The menus read the stored auto-hide setting from their module's copy.
             RegHelperCom.Instance.IsMainMenuAutoHide = RegiHelperSrc.Instance.IsMainMenuAutoHide;
+            // The stored settings their setters apply when changed: always on top, the pen tip
+            // (through NormalPenPenTipType's setter), smoothing while writing, and with "Use the
+            // pointer cursor" the cursor of its type, size and opacity (as the settings' cursor
+            // type box builds it). Reading PenWidth1 seeds the thickness buttons' widths.
+            Topmost = RegiHelperSrc.Instance.AlwaysTopMost;
+            RegiHelperSrc.Instance.NormalPenPenTipType = RegiHelperSrc.Instance.NormalPenPenTipType;
+            inkCanvas.DefaultDrawingAttributes.FitToCurve = RegiHelperSrc.Instance.RealTimeFitToCurve;
+            int penWidth1 = RegiHelperSrc.Instance.PenWidth1;
+            if (RegiHelperSrc.Instance.IsUserCursorUse2)
+            {
+                CursorHelper.doRefresh();
+                CursorHelper.InValidate();
+                Mouse.OverrideCursor = CursorHelper.LatestCursor;
+            }
 
             RegHelperCom.enumProductMode edition = RegHelperCom.getProductMode();
             UserControl menu;
@@ -333,14 +344,18 @@ namespace ValdeFen
             if (mainBottomA03 != null) mainBottomA03.setColor(c);
         }
 
-        /// <summary>The menus show the pen's thickness: button idx (1 to 6), or for 0 the one nearest width.</summary>
+        /// <summary>
+        /// The menus show the pen's thickness: button idx (1 to 6), or for 0 the one whose
+        /// settings' width (PenWidth1 to PenWidth6) is nearest the pen's, width / NORMAL_X14.
+        /// </summary>
         public void mainMenuPenThicknessSetting(int idx, double width)
         {
             if (idx == 0)
             {
-                for (int i = 1; i < menuPenWidths.Length; i++)
+                width /= NORMAL_X14;
+                for (int i = 1; i < 6; i++)
                 {
-                    if (Math.Abs(menuPenWidths[i] - width) < Math.Abs(menuPenWidths[idx] - width))
+                    if (Math.Abs(RegiHelperSrc.Instance.GetPenWidth(i + 1) - width) < Math.Abs(RegiHelperSrc.Instance.GetPenWidth(idx + 1) - width))
                         idx = i;
                 }
                 idx++;
@@ -356,15 +371,18 @@ namespace ValdeFen
                 inkCanvas.Select(new StrokeCollection());
         }
 
-        /// <summary>Thickness button 1 to 6 (the parameter): the pen's width.</summary>
+        /// <summary>
+        /// Thickness button 1 to 6 (the parameter): the pen's thickness is the settings' PenWidth1
+        /// to PenWidth6; the width keeps the pen tip's NORMAL_X14 (saved_normalpen_pentip_type).
+        /// </summary>
         void cmdPenThickness_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             int idx = (int)SubUtils.ToDouble(Convert.ToString(e.Parameter), 0);
-            if (idx < 1 || idx > menuPenWidths.Length)
+            if (idx < 1 || idx > 6)
                 return;
             RegHelperCom.Instance.setPenThicknessIndex(idx);
-            inkCanvas.DefaultDrawingAttributes.Width = menuPenWidths[idx - 1];
-            inkCanvas.DefaultDrawingAttributes.Height = menuPenWidths[idx - 1];
+            inkCanvas.DefaultDrawingAttributes.Height = RegiHelperSrc.Instance.GetPenWidth(idx);
+            inkCanvas.DefaultDrawingAttributes.Width = inkCanvas.DefaultDrawingAttributes.Height * NORMAL_X14;
             SetEditingMode(InkCanvasEditingMode.Ink);
         }
 
