@@ -68,6 +68,9 @@ namespace ValdeFen
             // pointer cursor" the cursor of its type, size and opacity (as the settings' cursor
             // type box builds it). Reading PenWidth1 seeds the thickness buttons' widths.
             Topmost = RegiHelperSrc.Instance.AlwaysTopMost;
+            // The menus' window, topmost too, comes back over the board each time the board comes
+            // to the front.
+            Activated += (s, e) => { menuWindow.Topmost = false; menuWindow.Topmost = true; };
             RegiHelperSrc.Instance.NormalPenPenTipType = RegiHelperSrc.Instance.NormalPenPenTipType;
             inkCanvas.DefaultDrawingAttributes.FitToCurve = RegiHelperSrc.Instance.RealTimeFitToCurve;
             int penWidth1 = RegiHelperSrc.Instance.PenWidth1;
@@ -447,7 +450,8 @@ namespace ValdeFen
             // The bar names its highlighter Markerpen (DoPenHighlight).
             RegHelperCom.MainPaletteBrushType = !highlighter ? MyBrushTypes.Normal : mainBottomA03 != null ? MyBrushTypes.Markerpen : MyBrushTypes.Highlighter;
             CallBackCom.ChangePenState(highlighter ? 3 : 1);
-            inkCanvas.DefaultDrawingAttributes.Width = inkCanvas.DefaultDrawingAttributes.Height = reg.OptPenThick;
+            inkCanvas.DefaultDrawingAttributes.Height = reg.OptPenThick;
+            inkCanvas.DefaultDrawingAttributes.Width = reg.OptPenThick * NORMAL_X14;
             Commands.PenColorCmd.Execute(ColorConverter.ConvertFromString(reg.OptPenColor), this);
         }
 
