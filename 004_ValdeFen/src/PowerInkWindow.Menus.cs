@@ -66,14 +66,13 @@ namespace ValdeFen
             // The stored settings their setters apply when changed: always on top, the pen tip
             // (through NormalPenPenTipType's setter), smoothing while writing, and with "Use the
             // pointer cursor" the cursor of its type, size and opacity (as the settings' cursor
-            // type box builds it). Reading PenWidth1 seeds the thickness buttons' widths.
+            // type box builds it).
             Topmost = RegiHelperSrc.Instance.AlwaysTopMost;
             // The menus' window, topmost too, comes back over the board each time the board comes
             // to the front.
             Activated += (s, e) => { menuWindow.Topmost = false; menuWindow.Topmost = true; };
             RegiHelperSrc.Instance.NormalPenPenTipType = RegiHelperSrc.Instance.NormalPenPenTipType;
             inkCanvas.DefaultDrawingAttributes.FitToCurve = RegiHelperSrc.Instance.RealTimeFitToCurve;
-            int penWidth1 = RegiHelperSrc.Instance.PenWidth1;
             if (RegiHelperSrc.Instance.IsUserCursorUse2)
             {
                 CursorHelper.doRefresh();

@@ -22,6 +22,8 @@ namespace ValdeFen
             double ratio = RegiHelperSrc.Instance.MenuSizeRatio + RegiHelperSrc.Instance.MenuSizeRatio_Lite
                 + RegiHelperSrc.Instance.MenuSizeRatio2016 + RegiHelperSrc.Instance.MenuSizeRatio2018
                 + RegiHelperSrc.Instance.MenuSizeRatio2018Sft;
+            // Reading PenWidth1 seeds the thickness buttons' widths (GetPenWidth) on the first run.
+            int penWidth1 = RegiHelperSrc.Instance.PenWidth1;
         }
 
         /// <summary>The protractor's angle changed (RegiHelperSrc.Angle): the adorners over the board draw again.</summary>
