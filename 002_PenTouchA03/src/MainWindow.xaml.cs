@@ -1013,9 +1013,8 @@ namespace PenTouchA03
                 {
                     if (RegHelperCom.isResizeMode)
                     {
-                        // In resize mode the bottom margin is added instead of subtracted, so the
-                        // button sits lower by that margin.
-                        tt.Y = (RegHelperCom.Instance.SHeight) - btnF6.Height * scale * subScale+Margin.Bottom;
+                        // In resize mode the bottom margin is not applied, as in showBottomAlign.
+                        tt.Y = (RegHelperCom.Instance.SHeight) - btnF6.Height * scale * subScale;
                     }
                     else
                     {
@@ -1476,9 +1475,8 @@ namespace PenTouchA03
                     {
                         if (isWindowMode)
                         {
-                            // Here resize mode drops the margin entirely. ShowAutoRange adds the
-                            // margin instead, so the two methods give different Y values in resize
-                            // mode.
+                            // Here resize mode drops the margin entirely. ShowAutoRange drops it
+                            // too, so the two methods give the same Y value in resize mode.
                             if (RegHelperCom.isResizeMode)
                             {
                                 tt.Y = (RegHelperCom.Instance.SHeight)  - btnF6.Height * (RegHelperCom.Instance.MenuSizeRatio2018Sft) *subScale;
@@ -1718,9 +1716,9 @@ namespace PenTouchA03
                     x = this_WingWidth() * scaleFactorH * (RegHelperCom.Instance.MenuSizeRatio2018) * (-1);
                     break;
                 case 2:
-                    // Right-docked X. With SWidth 1920 and ratio 1: 1920 + (0 - 1356) * -1 = 3276.
-                    // The sign here is the reverse of max_x in Align.
-                    x = RegHelperCom.Instance.SWidth + ((this_WingWidth() - (this_ActualWidth())) * scaleFactorH) * (RegHelperCom.Instance.MenuSizeRatio2018) * (-1);
+                    // Right-docked X. With SWidth 1920 and ratio 1: 1920 + (0 - 1356) = 564.
+                    // The sign here matches max_x in Align.
+                    x = RegHelperCom.Instance.SWidth + ((this_WingWidth() - (this_ActualWidth())) * scaleFactorH) * (RegHelperCom.Instance.MenuSizeRatio2018);
 
                     break;
             }
@@ -1847,6 +1845,8 @@ namespace PenTouchA03
                         // control itself. DragCompleted then rescales and re-centres it.
                         this.dragThumb_DragStarted(this, null);
                         this.dragThumb_DragCompleted(this, null);
+                        this.ReleaseMouseCapture();
+                        this.ReleaseStylusCapture();
                     }
 
                 }
