@@ -324,24 +324,32 @@ namespace PenTouchA03
 		private void ShellExecute()
 		{
 			// This checks again whether the program started in the meantime. The handlers get 1
-			// and no Process when it was found by name, or 2 and the started Process otherwise.
-			// They are called on this worker thread, not the UI thread.
-			if (0 < Process.GetProcessesByName(confArchName).Count())
+			// and no Process when it was found by name, or 2 and the started Process when the start
+			// succeeds. They are called on this worker thread, not the UI thread.
+			string confArchName_w = String.IsNullOrEmpty(confArchName) ? "PowerConfAgent" : confArchName;
+			if (0 < Process.GetProcessesByName(confArchName_w).Count())
 			{
 				searchByProcessName = true;
 				if (null != Instance.rdoCBoardCheckedHandlers)
 				{
-					rdoCBoardCheckedHandlers(true, confArchName, 1, null);
+					rdoCBoardCheckedHandlers(true, confArchName_w, 1, null);
 				}
 			}
 			else
 			{
 				searchByProcessName = false;
-				prc1 = Process.Start(new ProcessStartInfo(cboard_path_full) { UseShellExecute = true, WorkingDirectory = cboard_path });
+				try
+				{
+					prc1 = Process.Start(new ProcessStartInfo(cboard_path_full) { UseShellExecute = true, WorkingDirectory = cboard_path });
+				}
+				catch (Exception)
+				{
+					return;
+				}
 
 				if (null != Instance.rdoCBoardCheckedHandlers)
 				{
-					Instance.rdoCBoardCheckedHandlers(true, confArchName, 2 , prc1);
+					Instance.rdoCBoardCheckedHandlers(true, confArchName_w, 2 , prc1);
 				}
 			}
 		}
@@ -372,13 +380,15 @@ namespace PenTouchA03
 			// フォーカスがサブメニューを開いていても、
 			// 勝手に呼ばれることがあり、この処理がとても複雑です。
 			// 拡張する時には十分に注意が必要でしょう。
+			bool bEntered = false;
 			try
 			{
 				// bOnAlign blocks calls that re-enter while hideF6/showF6 and the align methods
-				// change the layout. The finally always clears it.
+				// change the layout. The finally clears it when this call set it.
 				if( !bOnAlign )
 				{
 					bOnAlign = true;
+					bEntered = true;
 					TranslateTransform tf2 = ShowAutoRange();
 					double x = 0d;
 					double y = 0d;
@@ -478,7 +488,10 @@ namespace PenTouchA03
 				}
 			}finally
 			{
-				this.bOnAlign = false;
+				if( bEntered )
+				{
+					this.bOnAlign = false;
+				}
 			}
 		}
 
