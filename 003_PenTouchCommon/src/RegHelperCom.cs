@@ -913,6 +913,7 @@ namespace PenTouchCommon {
                 // Re-encoded as PNG so the resource bitmap's alpha channel survives the conversion
                 // to a WPF image.
                 btmap.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+                ms.Position = 0;
                 bitmapimage.BeginInit();
                 bitmapimage.StreamSource = ms;
                 bitmapimage.EndInit();
