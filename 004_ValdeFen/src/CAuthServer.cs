@@ -89,7 +89,7 @@ namespace ValdeFen
     
 					IPHostEntry serverHe = null;
 					IPAddress serverIP;
-					Socket sock;		
+					Socket sock = null;		
 
 
 					try
@@ -196,10 +196,12 @@ namespace ValdeFen
 					
 					if(-1 < retThing.IndexOf("chunked") 
 					   && -1 == retThing.IndexOf("Connection: close") 
-					   && -1 == retThing.IndexOf("Content-Length: 0"))	{
+					   && -1 == retThing.IndexOf("Content-Length: 0")
+					   && !retThing.EndsWith("\r\n0\r\n\r\n"))	{
 						nRecv = sock.Receive(buffer);
 						while(0 < nRecv){
 							retThing += System.Text.Encoding.ASCII.GetString(buffer, 0, nRecv);
+							if(retThing.EndsWith("\r\n0\r\n\r\n")) break;
 							nRecv = sock.Receive(buffer);
 						}
 					}					
@@ -244,6 +246,9 @@ namespace ValdeFen
 						System.Windows.Forms.MessageBox.Show(ex.Message + "\n" + ex.StackTrace, RegiHelperSrc.Instance.OemProductTitle,
 						                System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
 						return false;
+					}finally
+					{
+						if(sock != null) sock.Close();
 					}
 
 					return true;
