@@ -830,6 +830,10 @@ namespace ValdeFen
                     }
                     catch (COMException exception1)
                     {
+                        if (flag)
+                        {
+                            File.Delete(docPath);
+                        }
                         // A COM error from PDFLibNet is shown and the paths rendered so far are
                         // returned, without ImportPdfAfterProcess.
                         if (findPowerEditBoard != null)
