@@ -616,9 +616,9 @@ namespace ValdeFen
                                 }
                                 break;
                             case 2: // height
-                                // This test uses the decoded pixel height, while the sizes below
-                                // use the image's device-independent Width and Height.
-                                if (bi.PixelHeight >= PowerInkWindow.SHeight() * 1.9)
+                                // This test and the sizes below use the image's
+                                // device-independent Width and Height.
+                                if (bi.Height >= PowerInkWindow.SHeight() * 1.9)
                                 {
                                     // 縦をでかくとる
                                     canvasTemp.Width = PowerInkWindow.SWidth();
