@@ -85,10 +85,12 @@ namespace ValdeFen
                             ck(this, 100);
                         }
 
-                        // The document is closed and released only here, so every page must
-                        // already be converted at this point.
-                        xpsDoc.Close();
+                        // The document is closed and released here, so every page must already
+                        // be converted at this point. The field is cleared first, so the catch
+                        // below never closes it a second time.
+                        System.Windows.Xps.Packaging.XpsDocument doneDoc = xpsDoc;
                         xpsDoc = null;
+                        doneDoc.Close();
 
                         GC.Collect();
                         // Only separate-page imports jump to a page. pageHolderStart holds the
@@ -206,8 +208,14 @@ namespace ValdeFen
                         // FileMode.Create overwrites a file left from an earlier run that has the
                         // same baseTime and index.
                         FileStream fs = new FileStream(filename, FileMode.Create, FileAccess.Write);
-                        encoderJpg.Save(fs);
-                        fs.Close();
+                        try
+                        {
+                            encoderJpg.Save(fs);
+                        }
+                        finally
+                        {
+                            fs.Close();
+                        }
                         fs.Dispose();
                         fs = null;
 
@@ -712,10 +720,22 @@ namespace ValdeFen
             catch (Exception ex)
             {
                 // Any failure ends the run: the timer stays stopped and xpsTimer_is_null is set.
-                // If the main window is topmost, it also returns to FreeHand mode before the error
-                // is shown.
+                // As on the finish path, the document is closed, the page list and canvas are
+                // enabled again and the progress display reaches 100. If the main window is
+                // topmost, it also returns to FreeHand mode before the error is shown.
                 object_timer = null;
                 xpsTimer_is_null = true;
+                if (xpsDoc != null)
+                {
+                    xpsDoc.Close();
+                    xpsDoc = null;
+                }
+                scrollview.IsEnabled = true;
+                cq(false);
+                if (ck != null)
+                {
+                    ck(this, 100);
+                }
                 if (Application.Current.MainWindow.Topmost == true)
                 {
                     PowerInkWindow.Instance.CurrentWindowMode = MYBOARD_MODE.FreeHand;
@@ -765,9 +785,11 @@ namespace ValdeFen
 
             // The writer is created at the chosen path and closed once XamlWriter has written the
             // panel content.
-            StreamWriter streamwriter = new StreamWriter(PageDocuFile);
-            XamlWriter.Save(scrollview.Content, streamwriter);
-            streamwriter.Close();
+            using (StreamWriter streamwriter = new StreamWriter(PageDocuFile))
+            {
+                XamlWriter.Save(scrollview.Content, streamwriter);
+                streamwriter.Close();
+            }
 
         }
 
