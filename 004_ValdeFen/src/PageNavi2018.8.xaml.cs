@@ -103,6 +103,10 @@ namespace ValdeFen
                         // stops and leaves the list to the newer call.
                         if (fname != now_path)
                         {
+                            if (this.listView.Tag as string == fname)
+                            {
+                                this.listView.Tag = null;
+                            }
                             break;
                         }
 
@@ -294,6 +298,8 @@ namespace ValdeFen
             {
                 // Any failure, such as an unreadable folder, is shown with its stack trace, and
                 // the list keeps whatever buttons were already added.
+                Mouse.OverrideCursor = null;
+                this.listView.Tag = null;
                 MessageBox.Show(er.Message + "\n" + er.StackTrace);
 
                 return;
@@ -576,6 +582,7 @@ namespace ValdeFen
 			}
 			catch (Exception er)
 			{
+				Mouse.OverrideCursor = null;
 				MessageBox.Show(er.Message + "\n" + er.StackTrace);
 				return;
 			}
@@ -590,7 +597,7 @@ namespace ValdeFen
 			if (e.Key == Key.Return || e.Key == Key.Space)
 			{
 				Button button = listView_Clip.SelectedItem as Button;
-				object tag = button.Content;
+				object tag = button != null ? button.Content : null;
 			}
 		}
         #endregion
