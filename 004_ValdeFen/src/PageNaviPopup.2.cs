@@ -58,6 +58,8 @@ namespace ValdeFen
                 }
                 Process aniGif = null;
                 aniGif = PowerInkWindow.playAniGif(aniGif);
+                try
+                {
                 foreach (PageHolder holder in content.Children)
                 {
                     int iTempPageIndex = content.Children.IndexOf(holder);
@@ -97,14 +99,24 @@ namespace ValdeFen
                         TiffBitmapEncoder encoder = new TiffBitmapEncoder();
                         encoder.Frames.Add(BitmapFrame.Create(bmp));
                         Stream stream = System.IO.File.Create(filename);
-                        encoder.Save(stream);
-                        stream.Close();
-                        stream.Dispose();
+                        try
+                        {
+                            encoder.Save(stream);
+                        }
+                        finally
+                        {
+                            stream.Close();
+                            stream.Dispose();
+                        }
                     }
                 }
-                if (aniGif != null)
+                }
+                finally
                 {
-                    aniGif = PowerInkWindow.gifPlay_Program_Kill(aniGif);
+                    if (aniGif != null)
+                    {
+                        aniGif = PowerInkWindow.gifPlay_Program_Kill(aniGif);
+                    }
                 }
                 try
                 {
@@ -158,6 +170,7 @@ namespace ValdeFen
                     catch (Exception exception1)
                     {
                         Utils.MessageBoxShow("File Open Error : " + exception1.Message);
+                        return;
                     }
                     finally
                     {
@@ -418,9 +431,9 @@ namespace ValdeFen
                     foreach (PageHolder holder in content.Children)
                     {
                         int iPageIndex = content.Children.IndexOf(holder) + 1;
-                        // Unlike the other exports, every page without saved XAML takes the live
-                        // canvas, not only the selected one.
-                        if (holder.XamlCanvas == null)
+                        // As in the other exports, only the selected page without saved XAML
+                        // takes the live canvas.
+                        if ((holder.XamlCanvas == null) && holder.IsSelected)
                         {
                             holder.XamlCanvas = System.Windows.Markup.XamlWriter.Save(PowerInkWindow.Instance.canvas);
                         }
@@ -462,9 +475,15 @@ namespace ValdeFen
                         JpegBitmapEncoder encoder = new JpegBitmapEncoder();
                         encoder.Frames.Add(BitmapFrame.Create(bmp));
                         Stream stream = System.IO.File.Create(filename);
-                        encoder.Save(stream);
-                        stream.Close();
-                        stream.Dispose();
+                        try
+                        {
+                            encoder.Save(stream);
+                        }
+                        finally
+                        {
+                            stream.Close();
+                            stream.Dispose();
+                        }
                         num3 = checked(num3 + 1);
                         array.Add(index++, filename);
                     }
@@ -500,6 +519,8 @@ namespace ValdeFen
                     return;
                 }
                 Process aniGif = null;
+                Uri containerUri = null;
+                Package package = null;
                 SaveCurPage();
                 try
                 {
@@ -524,8 +545,8 @@ namespace ValdeFen
                             continue;
                         }
                     }
-                    Uri containerUri = new Uri("pack://TemporaryPackageUri.xps");
-                    Package package = Package.Open(path, FileMode.Create);
+                    containerUri = new Uri("pack://TemporaryPackageUri.xps");
+                    package = Package.Open(path, FileMode.Create);
                     // The package is registered under a fixed URI for XpsDocument to resolve. It
                     // is removed after writing, since the store does not accept the same URI
                     // twice.
@@ -817,6 +838,11 @@ namespace ValdeFen
                     {
                         aniGif = PowerInkWindow.gifPlay_Program_Kill(aniGif);
                     }
+                    if (package != null)
+                    {
+                        PackageStore.RemovePackage(containerUri);
+                        package.Close();
+                    }
                     Utils.MessageBoxShow("Failed to print\n" + exception1.Message);
                 }
             }
@@ -836,13 +862,15 @@ namespace ValdeFen
             int iHeight = 0;
             
             var bitmap = new System.Drawing.Bitmap(imgBG.Source.ToString().Replace("file:///", ""));
+            double color_all = 0.0f, color_all_inv = 0.0f;
+            try
+            {
         
             iWidth = bitmap.Width;
             iHeight = bitmap.Height;
             System.Drawing.Color Pixelcolor;
             int max = 2000;
             int count = 0;
-            double color_all = 0.0f, color_all_inv = 0.0f;
             while(count < max)
             {
                 x = Utils.randomInt(1, iWidth);
@@ -854,6 +882,11 @@ namespace ValdeFen
                 color_all += color;
                 color_all_inv += color_inv;
                 count++;
+            }
+            }
+            finally
+            {
+                bitmap.Dispose();
             }
             // Comparing the sum with the sum of 255 - luma is the same as testing for a mean luma
             // below 127.5. Example: a mean of 100 gives 200000 against 310000, so the image counts
