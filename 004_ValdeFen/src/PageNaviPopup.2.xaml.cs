@@ -674,9 +674,9 @@ namespace ValdeFen
 
             PowerInkWindow mw = (PowerInkWindow)App.Current.MainWindow;
             mw.flushStrokesAll(null, null);
-            SaveCanvas(c, mw.canvas);
+            if (c != null) SaveCanvas(c, mw.canvas);
 
-            c.IsSelected = false;
+            if (c != null) c.IsSelected = false;
             if (btnUseVisualBrush.IsChecked.Value && c != null)
             {
                 c.SetBrush(null);
@@ -792,9 +792,11 @@ namespace ValdeFen
         {
             ///현재 캔버스 필기를 저장
             ///
-            if (String.IsNullOrEmpty(PageDocuFile) || PageDocuFile.StartsWith("tmp"))
+            if (String.IsNullOrEmpty(PageDocuFile) || PageDocuFile.StartsWith("tmp")
+                || PageDocuFile == PowerInkConfig.DataRootPath + Utils.SEPA + "tmp.bdf")
             {
-                // A file name is asked for when there is none yet or the path starts with "tmp".
+                // A file name is asked for when there is none yet, the path starts with "tmp", or
+                // the path is the temporary document file under the data root.
                 // The popup is hidden while the dialog is open and shown again on both cancel and
                 // confirm.
                 SaveFileDialog dlg = new SaveFileDialog();
