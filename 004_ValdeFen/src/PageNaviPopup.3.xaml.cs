@@ -412,12 +412,13 @@ namespace ValdeFen
 			}
 	        catch(Exception ex) {
 				Utils.MessageBoxShow($"File Open Error : {ex.Message}");
+				return;
 			}
 
 			// tmp.bdf and @ClipArt.bdf are reserved names, so the dialog is shown again until
 			// another name is chosen or it is cancelled.
-			while(dlg.FileName.IndexOf(@"\tmp.bdf") > -1) {
-				string s = (string)Localization.LocalizationManager.LocalizationProvider.GetValue("Save.BDFfileNameWrong");
+			while(dlg.FileName.IndexOf(@"\tmp.bdf") > -1 || dlg.FileName.IndexOf(@"\@ClipArt.bdf") > -1) {
+				string s = (string)Localization.LocalizationManager.LocalizationProvider.GetValue(dlg.FileName.IndexOf(@"\tmp.bdf") > -1 ? "Save.BDFfileNameWrong" : "Save.BDFfileNameError");
 				Utils.MessageBoxShow(s);
 
 				if((dlg.ShowDialog(PowerInkWindow.Instance) != true)) {
@@ -441,7 +442,7 @@ namespace ValdeFen
 			SaveCanvas(mw.CurSli, mw.canvas);
 
 			StreamWriter sw = new StreamWriter(PageDocuFile);
-			{
+			try {
 				try {
 					// Each page is parsed, prepared and written back before the whole WrapPanel of
 					// PageHolders is serialized as the file content.
@@ -457,7 +458,9 @@ namespace ValdeFen
 
 				XamlWriter.Save(scrollview.Content, sw);
 			}
-			sw.Close();
+			finally {
+				sw.Close();
+			}
 
 			// The live canvas is prepared again after the loop has prepared the parsed page
 			// copies.
