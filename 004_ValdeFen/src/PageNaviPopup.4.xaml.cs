@@ -65,6 +65,7 @@ namespace ValdeFen {
 					RegistryKey rgkPPT15 = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Office\15.0", false);
 					if (rgkPPT15 != null) {
 						nPowerPntVersion = 15;// 2013
+						rgkPPT15.Close();
 					} else {
 						nPowerPntVersion = 14;// 2010
 					}
@@ -88,7 +89,11 @@ namespace ValdeFen {
 									//강제종료
 									try {
 										for (var i = 0; i < Proc_POWERPNT.Count(); i++) {
-											Proc_POWERPNT[i].Kill();
+											try {
+												Proc_POWERPNT[i].Kill();
+											} catch (Exception killEx) {
+												System.Console.Error.WriteLine(killEx.Message);
+											}
 											// Each kill waits one second so the COM server is gone
 											// before a new Application is created.
 											Thread.Sleep(1000);
@@ -126,14 +131,18 @@ namespace ValdeFen {
 						PowerInkWindow.Instance.ToBeWindowMode = MYBOARD_MODE.IDLE;
 						PowerInkWindow.Instance.cmdbGotoMode_Executed(null, null);
 					}
+					try {
+						ppApp.Quit();
+					} catch (Exception) {
+					}
+					Marshal.ReleaseComObject(ppApp);
 					return "";
 				} catch (Exception Ex) {
 					if (myGifPlay != null) {
 						myGifPlay = PowerInkWindow.gifPlay_Program_Kill(myGifPlay);
 					}
 					// A "Class not registered" failure retries registration and then restarts the
-					// conversion through gv; in this path the code keeps going with ppPres still
-					// null.
+					// conversion through gv; this call then quits its office instance and returns "".
 					if (-1 < Ex.Message.IndexOf("8002801D")) {	// Class not registered
 						// Class not registered 되어 있는 dll 들 전체 다시 등록하기.
 						if (CPPTMake.repair8002801d(0) == false) {
@@ -146,6 +155,12 @@ namespace ValdeFen {
 					} else {
 						Utils.MessageBoxShow(Ex.Message);
 					}
+					try {
+						ppApp.Quit();
+					} catch (Exception) {
+					}
+					Marshal.ReleaseComObject(ppApp);
+					return "";
 				}
 				try {
 					// Minimizing and showing the window are best effort; failures are logged or
