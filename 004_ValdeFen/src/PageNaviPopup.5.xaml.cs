@@ -98,11 +98,11 @@ namespace ValdeFen
                     
                     try
                     {
-                        string strPath = System.IO.Directory.GetCurrentDirectory();
+                        string strPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
                         // GetValue returns null only when the key itself is missing. A missing
                         // value returns "Not Exist", which the file check below treats as a path
                         // and rewrites when no such file exists. In both cases the value ends up
-                        // pointing at the DLL in the process's current directory.
+                        // pointing at the DLL in the application's directory.
                         object objKeyCheck = Registry.GetValue(@"HKEY_Current_User\Software\HNC\HwpCtrl\Modules", @"FilePathCheckerModuleExample", @"Not Exist");
                         if (objKeyCheck == null)
                         {
@@ -836,11 +836,6 @@ namespace ValdeFen
                                 }
                             }
 
-                            // The temporary copy is removed only after the using block has
-                            // disposed the wrapper.
-                            if( isListTemp)
-                                System.IO.File.Delete(docPath);
-
                         }
                         catch(System.Runtime.InteropServices.COMException exCom)
                         {
@@ -852,6 +847,13 @@ namespace ValdeFen
                             // The paths exported before the COM error are returned. The finally
                             // block still runs.
                             return pdfList;
+                        }
+                        finally
+                        {
+                            // The temporary copy is removed only after the using block has
+                            // disposed the wrapper.
+                            if( isListTemp)
+                                System.IO.File.Delete(docPath);
                         }
                         // With bShowDialogDocSel false the pages are processed here; otherwise the
                         // caller only receives the rendered paths.
