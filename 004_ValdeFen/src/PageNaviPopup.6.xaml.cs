@@ -124,6 +124,8 @@ namespace ValdeFen
         {
            
 
+            wpList.PreviewMouseRightButtonDown -=
+                new MouseButtonEventHandler(wpList_PreviewMouseRightButtonDown);
             wpList.PreviewMouseRightButtonDown +=
                 new MouseButtonEventHandler(wpList_PreviewMouseRightButtonDown);
             var sett = PowerTouchSettingSlim.Instance;
@@ -287,7 +289,7 @@ namespace ValdeFen
             if (curItm != null) 
             {
                 Point srcAbs = curItm.NaviItem.TransformToAncestor(this.Parent as UIElement).Transform(new Point(0, 0));
-                Point destAbs = this.Parent.TransformToAncestor(this).Transform(srcAbs);
+                Point destAbs = (this.Parent as UIElement).TransformToDescendant(this).Transform(srcAbs);
                 
                 var wid = curItm.NaviItem.ActualWidth;
                 var hit = curItm.NaviItem.ActualHeight;
@@ -318,7 +320,7 @@ namespace ValdeFen
                         btnPageMoveUp.Visibility = Visibility.Collapsed;
                         btnPageMoveDown.Visibility = Visibility.Collapsed;
                         btnDeletePage.Visibility = Visibility.Collapsed;
-                        var nextItm = getPageSliPage(CurSli.Idx);
+                        var nextItm = CurSli == null ? null : getPageSliPage(CurSli.Idx);
                         SetActiveIconEffect(curItm.NaviItem, nextItm == null ? "" : nextItm.NaviItem.Name);
                         grdPageInfo.Visibility = Visibility.Visible;
 
