@@ -112,6 +112,9 @@ namespace ValdeFen
 
                     action = delegate {
                         CurSli = AddPageCanvas(ref vname, ref vvalue);
+                        canvas = CurSli.canvas;
+                        sliList.Add(CurSli);
+                        pageCnt = sliList.Count;
                         foreach (XElement childEl in childList)
                         {
                             vname = childEl.Name.LocalName;
@@ -203,7 +206,7 @@ namespace ValdeFen
                                     var tspan_font_weight = childEl.Attribute("font-weight") == null ? "" : childEl.Attribute("font-weight").Value;
                                     var tspan_id = childEl.Attribute("id") == null ? "" : childEl.Attribute("id").Value;
                                     var tspan_text_align = childEl.Attribute("text-align") == null ? "" : childEl.Attribute("text-align").Value;
-                                    var tspan_text_decoration = childEl.Attribute("id") == null ? "" : childEl.Attribute("id").Value;
+                                    var tspan_text_decoration = childEl.Attribute("text-decoration") == null ? "" : childEl.Attribute("text-decoration").Value;
                                     var tspan_transform = childEl.Attribute("transform") == null ? "" : childEl.Attribute("transform").Value;
                                     var tspan_x = childEl.Attribute("x") == null ? "" : childEl.Attribute("x").Value;
                                     var tspan_y = childEl.Attribute("y") == null ? "" : childEl.Attribute("y").Value;
@@ -813,8 +816,8 @@ namespace ValdeFen
                     StylusPointCollection stylPointCol1 = new StylusPointCollection();
                     double rect_x_val = CNativeWIN32.ToDouble(rect_x, 0) + transformRect1.X;
                     double rect_y_val = CNativeWIN32.ToDouble(rect_y, 0) + transformRect1.Y;
-                    double rect_width_val = CNativeWIN32.ToDouble(rect_width, 10d) + rect_x_val + transformRect1.X;
-                    double rect_height_val = CNativeWIN32.ToDouble(rect_height, 10d) + rect_y_val + transformRect1.Y;
+                    double rect_width_val = CNativeWIN32.ToDouble(rect_width, 10d) + rect_x_val;
+                    double rect_height_val = CNativeWIN32.ToDouble(rect_height, 10d) + rect_y_val;
                     stylPointCol1.Add(new StylusPoint(rect_x_val, rect_y_val));
                     stylPointCol1.Add(new StylusPoint(rect_width_val, rect_y_val));
                     stylPointCol1.Add(new StylusPoint(rect_width_val, rect_height_val));
