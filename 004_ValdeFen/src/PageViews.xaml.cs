@@ -777,7 +777,8 @@ namespace ValdeFen
                                 switch (vname)
                                 {
                                     // String cases match case-sensitively, so only an attribute
-                                    // named exactly "viewbox" reaches this branch.
+                                    // named exactly "viewBox" or "viewbox" reaches this branch.
+                                    case "viewBox":
                                     case "viewbox":
                                         // Needs at least four values separated by single spaces.
                                         // Fewer values make t[2] or t[3] throw
