@@ -51,7 +51,9 @@ namespace ValdeFen
                 // The field's current value is the default when the registry has no entry. The
                 // flag set just above stops a second read even if ToBoolean throws on a
                 // non-boolean string.
-                mUseTooltipInfo = System.Convert.ToBoolean(reg.GetValue("UseTooltipInfo", mUseTooltipInfo));
+                object tooltipValue = reg.GetValue("UseTooltipInfo", mUseTooltipInfo);
+                reg.Close();
+                mUseTooltipInfo = System.Convert.ToBoolean(tooltipValue);
 
                 return mUseTooltipInfo;
             }
@@ -65,6 +67,7 @@ namespace ValdeFen
                 // registry, returns the new value.
                 mUseTooltipInfo = value;
                 reg.SetValue("UseTooltipInfo", value);
+                reg.Close();
                 NotifyPropertyChanged("UseTooltipInfo");
 
 
@@ -83,7 +86,9 @@ namespace ValdeFen
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey);
                 if (reg == null)
                     reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
-                return Convert.ToBoolean(reg.GetValue("CheckedDivisonBorder", CheckedDivisonBorder_default));
+                object stored = reg.GetValue("CheckedDivisonBorder", CheckedDivisonBorder_default);
+                reg.Close();
+                return Convert.ToBoolean(stored);
             }
             set
             {
@@ -92,6 +97,7 @@ namespace ValdeFen
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey, true);
                 if (reg == null) reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
                     reg.SetValue("CheckedDivisonBorder", value);
+                reg.Close();
                 NotifyPropertyChanged("CheckedDivisonBorder");
 
                 //2012-01-23 강제로, 가시성을 바꿈.
@@ -182,13 +188,16 @@ namespace ValdeFen
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey);
                 if (reg == null)
                     reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
-                return Convert.ToBoolean(reg.GetValue("BottomColorBarDisplay", BottomColorBarDisplay_default));
+                object stored = reg.GetValue("BottomColorBarDisplay", BottomColorBarDisplay_default);
+                reg.Close();
+                return Convert.ToBoolean(stored);
             }
             set
             {
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey, true);
                 if (reg == null) reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
                 reg.SetValue("BottomColorBarDisplay", value);
+                reg.Close();
                 NotifyPropertyChanged("BottomColorBarDisplay");
                 // The derived Visibility property has no setter of its own, so its change must be
                 // raised here or bindings to it stay stale.
@@ -204,13 +213,16 @@ namespace ValdeFen
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey);
                 if (reg == null)
                     reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
-                return Convert.ToBoolean(reg.GetValue("BottomRecTimeDisplay", BottomRecTimeDisplay_default));
+                object stored = reg.GetValue("BottomRecTimeDisplay", BottomRecTimeDisplay_default);
+                reg.Close();
+                return Convert.ToBoolean(stored);
             }
             set
             {
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey, true);
                 if (reg == null) reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
                 reg.SetValue("BottomRecTimeDisplay", value);
+                reg.Close();
                 NotifyPropertyChanged("BottomRecTimeDisplay");
                 // Raises the derived visibility too. That property also depends on the recording
                 // popup, whose changes are not reported from here.
@@ -260,6 +272,7 @@ namespace ValdeFen
                 if (reg == null)
                     reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
                 bRet = Convert.ToBoolean(reg.GetValue("CheckedMainLeftToRight", false));
+                reg.Close();
                 return bRet;
             }
             set
@@ -267,6 +280,7 @@ namespace ValdeFen
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey, true);
                 if (reg == null) reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
                 reg.SetValue("CheckedMainLeftToRight", value);
+                reg.Close();
                 NotifyPropertyChanged("CheckedMainLeftToRight");
             }
         }
@@ -320,13 +334,16 @@ namespace ValdeFen
                     reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
                 // The cast requires the value to be stored as a DWORD. A string value under this
                 // name would make the cast throw.
-                return (int)reg.GetValue("MonitorCount", 1);
+                object stored = reg.GetValue("MonitorCount", 1);
+                reg.Close();
+                return (int)stored;
             }
             set
             {
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey, true);
                 if (reg == null) reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
                 reg.SetValue("MonitorCount", value);
+                reg.Close();
                 NotifyPropertyChanged("MonitorCount");
             }
         }
@@ -345,6 +362,7 @@ namespace ValdeFen
                 // The position is stored as a word, not a number, and any word outside the five
                 // below reads as 1 (Right). For example "Center" gives 4 and "middle" gives 1.
                 string value = (string)reg.GetValue("ProgramMainArray", mProgramMainArray);
+                reg.Close();
                 if (value == "Left")
                     ret = 0;
                 else if (value == "Right")
@@ -393,6 +411,7 @@ namespace ValdeFen
                 // No change notification is raised. Bindings on the string properties do not learn
                 // of writes made through this static setter.
                 reg.SetValue("ProgramMainArray", value2);
+                reg.Close();
 
             }
         } // ProgramMainArray_Static
@@ -411,6 +430,7 @@ namespace ValdeFen
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey, true);
                 if (reg == null) reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
                         reg.SetValue("ProgramMainArray_Lite", value);
+                reg.Close();
                  NotifyPropertyChanged("ProgramMainArray_Lite");
             }
             get
@@ -421,6 +441,7 @@ namespace ValdeFen
                 // Returns the raw word, unlike the static Lite property, which turns it into an
                 // index.
                 string v = (string)reg.GetValue("ProgramMainArray_Lite", mProgramMainArray_Lite);
+                reg.Close();
                 return v;
             }
         } // ProgramMainArray_Lite
@@ -444,12 +465,14 @@ namespace ValdeFen
                     // below always reads the main key. Both names are raised so bindings on either
                     // one re-read.
                     reg.SetValue("ProgramMainArray_Lite", value);
+                    reg.Close();
                     NotifyPropertyChanged("ProgramMainArray_Lite"); //S.B.
                     NotifyPropertyChanged("ProgramMainArray"); // S.B. Lite일때는 Lite모드에서 값이 바뀌는 걸 알림.
                 }
                 else
                 {
                     reg.SetValue("ProgramMainArray", value);
+                    reg.Close();
                     NotifyPropertyChanged("ProgramMainArray");
                 }
             }
@@ -461,6 +484,7 @@ namespace ValdeFen
 
                 // Always the main key, whatever the product mode.
                 string v = (string)reg.GetValue("ProgramMainArray", mProgramMainArray);
+                reg.Close();
                 return v;
             }
         } // ProgramMainArray
@@ -478,6 +502,7 @@ namespace ValdeFen
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey, true);
                 if (reg == null) reg = Registry.CurrentUser.CreateSubKey(strKey);
                 reg.SetValue("LanguageIndex", value);
+                reg.Close();
                 mLanguageIndex = value;
             }
             get
@@ -493,6 +518,7 @@ namespace ValdeFen
                     // An empty-string default lets a missing value be told apart from a stored one
                     // without a null check.
                     object obj = reg.GetValue("LanguageIndex", ""); // 레지스트리에서 값을 가져오기 위해 사용되는 객체 변수 정의
+                    reg.Close();
                     v = obj.ToString();
                     if (v == "")//-1 : 언어설정을 물어보는 다이얼로그를 1회 표시한다.(RegiHelper에서 [Local]/LanguageIndex=-1로 키를 보유하고 있어야 함)
                     {
@@ -561,6 +587,7 @@ namespace ValdeFen
                 // The cached field is the default, so a missing value keeps whatever was last set
                 // or read in this session.
                 string value = (string)reg.GetValue("WebCameraResolution", mWebCameraResolution);
+                reg.Close();
                 mWebCameraResolution = value;
                 //해상도 목록에 없는 경우 추가
                 if (!ResolutionList.Contains(mWebCameraResolution))
@@ -588,6 +615,7 @@ namespace ValdeFen
                 string writeVal = "";
                 writeVal = value;
                 reg.SetValue("WebCameraResolution", writeVal);
+                reg.Close();
                 mWebCameraResolution = writeVal;
                 NotifyPropertyChanged("WebCameraResolution");
 
@@ -612,6 +640,7 @@ namespace ValdeFen
                 // Shares the Lite field default with the A03 key. Here "Center" is index 2, unlike
                 // the main position where it is 4.
                 string value = (string)reg.GetValue("ProgramMainArray_Lite", mProgramMainArray_Lite);
+                reg.Close();
                 if (value == "Left")
                     ret = 0;
                 else if (value == "Right")
@@ -648,6 +677,7 @@ namespace ValdeFen
                 }
 
                 reg.SetValue("ProgramMainArray_Lite", value2);
+                reg.Close();
 
             }
         } // ProgramMainArray_Static_Lite
@@ -668,6 +698,7 @@ namespace ValdeFen
                 // 1, and everything else, including a missing value that falls back to a
                 // non-"Left" default, gives 0 (Left).
                 string value = (string)reg.GetValue("ProgramMainArray_LiteA03", mProgramMainArray_Lite);
+                reg.Close();
                 if (value == "Left")
                     ret = 0;
                 else if (value == "Right")
@@ -698,6 +729,7 @@ namespace ValdeFen
                 }
 
                 reg.SetValue("ProgramMainArray_LiteA03", value2);
+                reg.Close();
 
             }
         } // ProgramMainArray_Static_LiteA03
@@ -736,13 +768,16 @@ namespace ValdeFen
 
 
                 // Re-reads after the possible seeding above, so the seeded value is returned.
-                return (int)reg.GetValue("PenWidth1", 1);
+                object stored = reg.GetValue("PenWidth1", 1);
+                reg.Close();
+                return (int)stored;
             }
             set
             {
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey, true);
                 if (reg == null) reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
                 reg.SetValue("PenWidth1", value);
+                reg.Close();
                 NotifyPropertyChanged("PenWidth1");
             }
         }
@@ -759,13 +794,16 @@ namespace ValdeFen
                     reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
                 // The pen width getters below just read, with a fallback. Seeding happens only
                 // through PenWidth1's getter.
-                return (int)reg.GetValue("PenWidth2", 2);
+                object stored = reg.GetValue("PenWidth2", 2);
+                reg.Close();
+                return (int)stored;
             }
             set
             {
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey, true);
                 if (reg == null) reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
                 reg.SetValue("PenWidth2", value);
+                reg.Close();
                 NotifyPropertyChanged("PenWidth2");
             }
         }
@@ -779,13 +817,16 @@ namespace ValdeFen
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey);
                 if (reg == null)
                     reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
-                return (int)reg.GetValue("PenWidth3", 3);
+                object stored = reg.GetValue("PenWidth3", 3);
+                reg.Close();
+                return (int)stored;
             }
             set
             {
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey, true);
                 if (reg == null) reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
                 reg.SetValue("PenWidth3", value);
+                reg.Close();
                 NotifyPropertyChanged("PenWidth3");
             }
         }
@@ -799,13 +840,16 @@ namespace ValdeFen
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey);
                 if (reg == null)
                     reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
-                return (int)reg.GetValue("PenWidth4", 4);
+                object stored = reg.GetValue("PenWidth4", 4);
+                reg.Close();
+                return (int)stored;
             }
             set
             {
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey, true);
                 if (reg == null) reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
                 reg.SetValue("PenWidth4", value);
+                reg.Close();
                 NotifyPropertyChanged("PenWidth4");
             }
         }
@@ -820,13 +864,16 @@ namespace ValdeFen
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey);
                 if (reg == null)
                     reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
-                return (int)reg.GetValue("PenWidth5", 5);
+                object stored = reg.GetValue("PenWidth5", 5);
+                reg.Close();
+                return (int)stored;
             }
             set
             {
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey, true);
                 if (reg == null) reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
                 reg.SetValue("PenWidth5", value);
+                reg.Close();
                 NotifyPropertyChanged("PenWidth5");
             }
         }
@@ -841,13 +888,16 @@ namespace ValdeFen
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey);
                 if (reg == null)
                     reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
-                return (int)reg.GetValue("PenWidth6", 11);
+                object stored = reg.GetValue("PenWidth6", 11);
+                reg.Close();
+                return (int)stored;
             }
             set
             {
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey, true);
                 if (reg == null) reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
                 reg.SetValue("PenWidth6", value);
+                reg.Close();
                 NotifyPropertyChanged("PenWidth6");
             }
         }
@@ -862,13 +912,16 @@ namespace ValdeFen
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey);
                 if (reg == null)
                     reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
-                return (int)reg.GetValue("PenWidthS", 3);
+                object stored = reg.GetValue("PenWidthS", 3);
+                reg.Close();
+                return (int)stored;
             }
             set
             {
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey, true);
                 if (reg == null) reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
                 reg.SetValue("PenWidthS", value);
+                reg.Close();
                 NotifyPropertyChanged("PenWidthS");
             }
         }
@@ -887,6 +940,7 @@ namespace ValdeFen
                 // outside this range. For example a stored 0 reads as 1, and anything above the
                 // palm size reads as the palm size.
                 int n = (int)reg.GetValue("PenWidthV", 5);
+                reg.Close();
                 if (n < 2)
                     n = 1;
                 else if (n > PALM_DEFAULT_PX27)
@@ -898,6 +952,7 @@ namespace ValdeFen
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey, true);
                 if (reg == null) reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
                 reg.SetValue("PenWidthV", value);
+                reg.Close();
                 NotifyPropertyChanged("PenWidthV");
             }
         }
@@ -915,6 +970,7 @@ namespace ValdeFen
                 // -1 marks "never set". The first read stores 800 through the setter, so it is
                 // written only once.
                 int n = (int)reg.GetValue("PointLineSize", -1);
+                reg.Close();
                 if (n == -1)
                 {
                     n = 800;//포인터 기본 엣지 사이즈
@@ -937,6 +993,7 @@ namespace ValdeFen
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey, true);
                 if (reg == null) reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
                 reg.SetValue("PointLineSize", value);
+                reg.Close();
                 // The same switch as in the getter, so it fires whichever path first meets a large
                 // size. It runs before the notification so bindings see the new label state
                 // together.
@@ -969,13 +1026,16 @@ namespace ValdeFen
                     EraserSize = PALM_DEFAULT_PX27; //포인터 기본 엣지 사이즈 30x30
                 }
 
-                return (int)reg.GetValue("EraserSize", PALM_DEFAULT_PX27);
+                object stored = reg.GetValue("EraserSize", PALM_DEFAULT_PX27);
+                reg.Close();
+                return (int)stored;
             }
             set
             {
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey, true);
                 if (reg == null) reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
                 reg.SetValue("EraserSize", value);
+                reg.Close();
                 NotifyPropertyChanged("EraserSize");
             }
         }
@@ -996,13 +1056,16 @@ namespace ValdeFen
                 {
                     OptPenKind = 0;
                 }
-                return (int)reg.GetValue("OptPenKind", 0);
+                object stored = reg.GetValue("OptPenKind", 0);
+                reg.Close();
+                return (int)stored;
             }
             set
             {
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey, true);
                 if (reg == null) reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
                 reg.SetValue("OptPenKind", value);
+                reg.Close();
                 NotifyPropertyChanged("OptPenKind");
             }
         }
@@ -1028,13 +1091,16 @@ namespace ValdeFen
                 {
                     OptPenThick = 99;
                 }
-                return (int)reg.GetValue("OptPenThick", 3);
+                object stored = reg.GetValue("OptPenThick", 3);
+                reg.Close();
+                return (int)stored;
             }
             set
             {
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey, true);
                 if (reg == null) reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
                 reg.SetValue("OptPenThick", value);
+                reg.Close();
                 NotifyPropertyChanged("OptPenThick");
             }
         }
@@ -1055,13 +1121,16 @@ namespace ValdeFen
                 {
                     OptPenColor = "#FF1E90FF";
                 }
-                return (string)reg.GetValue("OptPenColor", "#FF1E90FF");
+                object stored = reg.GetValue("OptPenColor", "#FF1E90FF");
+                reg.Close();
+                return (string)stored;
             }
             set
             {
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey, true);
                 if (reg == null) reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
                 reg.SetValue("OptPenColor", value);
+                reg.Close();
                 NotifyPropertyChanged("OptPenColor");
             }
         }
@@ -1081,13 +1150,16 @@ namespace ValdeFen
                 {
                     OptBoardColor = "#ff006864";
                 }
-                return (string)reg.GetValue("OptBoardColor", "#ff006864");
+                object stored = reg.GetValue("OptBoardColor", "#ff006864");
+                reg.Close();
+                return (string)stored;
             }
             set
             {
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey, true);
                 if (reg == null) reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
                 reg.SetValue("OptBoardColor", value);
+                reg.Close();
                 NotifyPropertyChanged("OptBoardColor");
             }
         }
@@ -1134,7 +1206,9 @@ namespace ValdeFen
                 RegistryKey reg = Registry.CurrentUser.OpenSubKey(strKey);
                 if (reg == null)
                     reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
-                return (string)reg.GetValue("ContentsLibURL", "http://contentslib.example/prosw/index.jsp");
+                object stored = reg.GetValue("ContentsLibURL", "http://contentslib.example/prosw/index.jsp");
+                reg.Close();
+                return (string)stored;
             }
             set
             {
@@ -1143,6 +1217,7 @@ namespace ValdeFen
                 // ToString on a null value throws before anything is written, so a null address
                 // never reaches the registry.
                 reg.SetValue("ContentsLibURL", value.ToString());
+                reg.Close();
                 NotifyPropertyChanged("ContentsLibURL");
             }
         }
