@@ -30,6 +30,7 @@ namespace ValdeFen
                 // An unset value and a cleared value both read as "", which skips the file check
                 // entirely.
                 string user_logo = (string)lk.GetValue("UserDefineLogoPng", "");
+                lk.Close();
                 if (user_logo != "")        // 사용자로고를 검색했는데
                 {
                     FileInfo ff = new FileInfo(user_logo);
@@ -479,6 +480,8 @@ namespace ValdeFen
                 }
                 else
                 {
+                    PowerInkWindow.Instance.shader.MouseEnter -= PowerInkWindow.Instance.shader_ShaderMouseEnter;
+                    PowerInkWindow.Instance.shader.MouseLeave -= PowerInkWindow.Instance.shader_ShaderMouseLeave;
                     PowerInkWindow.Instance.shader.MouseEnter += PowerInkWindow.Instance.shader_ShaderMouseEnter;
                     PowerInkWindow.Instance.shader.MouseLeave += PowerInkWindow.Instance.shader_ShaderMouseLeave;
                 }
