@@ -39,6 +39,7 @@ namespace ValdeFen
                     // The cast needs a string value. The setter always writes one, because it
                     // stores value.ToString().
                     mFtpSitePort = (string)key.GetValue("FtpSitePort", mFtpSitePort);
+                    key.Close();
 
                     return mFtpSitePort;
                 }
@@ -51,6 +52,7 @@ namespace ValdeFen
                 RegistryKey key = Registry.CurrentUser.OpenSubKey(strKey, true);// ? CreateSubKey  method for writing
                 if (key == null) key = Registry.CurrentUser.CreateSubKey(strKey);
                 key.SetValue("FtpSitePort", value.ToString());
+                key.Close();
                 // The cache is updated after the registry write, so a failed write leaves the old
                 // cached value in place.
                 mFtpSitePort = value.ToString();
@@ -72,6 +74,7 @@ namespace ValdeFen
                     // SetValue with a bool stores the text "True" or "False". Convert.ToBoolean
                     // parses it back, and it also accepts a bool fallback.
                     mFtpSitePassive = Convert.ToBoolean(key.GetValue("FtpSitePassive", mFtpSitePassive));
+                    key.Close();
 
                     return mFtpSitePassive;
                 }
@@ -84,6 +87,7 @@ namespace ValdeFen
                 // The cache is assigned before the write, so it changes even if SetValue throws.
                 this.mFtpSitePassive = value;
                 key.SetValue("FtpSitePassive", mFtpSitePassive);
+                key.Close();
                 NotifyPropertyChanged("FtpSitePassive");
             }
         }
@@ -100,6 +104,7 @@ namespace ValdeFen
 
                     readmFtpSiteID = true;
                     mFtpSiteID = (string)key.GetValue("FtpSiteID", mFtpSiteID);
+                    key.Close();
 
                     return mFtpSiteID;
                 }
@@ -110,6 +115,7 @@ namespace ValdeFen
                 RegistryKey key = Registry.CurrentUser.OpenSubKey(strKey, true);// ? CreateSubKey  method for writing
                 if (key == null) key = Registry.CurrentUser.CreateSubKey(strKey);
                 key.SetValue("FtpSiteID", value.ToString());
+                key.Close();
                 mFtpSiteID = value.ToString();
                 NotifyPropertyChanged("FtpSiteID");
             }
@@ -129,6 +135,7 @@ namespace ValdeFen
                     // Same text round trip as FtpSitePassive. A value that does not parse as a
                     // boolean throws here, and the read flag is already set.
                     mFtpSiteIDSave = Convert.ToBoolean(key.GetValue("FtpSiteIDSave", mFtpSiteIDSave));
+                    key.Close();
 
                     return mFtpSiteIDSave;
                 }
@@ -140,6 +147,7 @@ namespace ValdeFen
                 if (key == null) key = Registry.CurrentUser.CreateSubKey(strKey);
                 this.mFtpSiteIDSave = value;
                 key.SetValue("FtpSiteIDSave", mFtpSiteIDSave);
+                key.Close();
                 NotifyPropertyChanged("FtpSiteIDSave");
             }
         }
@@ -156,6 +164,7 @@ namespace ValdeFen
 
                     readmFtpSitePassword = true;
                     mFtpSitePassword = (string)key.GetValue("FtpSitePassword", mFtpSitePassword);
+                    key.Close();
 
                     return mFtpSitePassword;
                 }
@@ -166,6 +175,7 @@ namespace ValdeFen
                 RegistryKey key = Registry.CurrentUser.OpenSubKey(strKey, true);// ? CreateSubKey  method for writing
                 if (key == null) key = Registry.CurrentUser.CreateSubKey(strKey);
                 key.SetValue("FtpSitePassword", value.ToString());
+                key.Close();
                 mFtpSitePassword = value.ToString();
                 NotifyPropertyChanged("FtpSitePassword");
             }
@@ -183,6 +193,7 @@ namespace ValdeFen
 
                     readmFtpSitePasswordSave = true;
                     mFtpSitePasswordSave = Convert.ToBoolean(key.GetValue("FtpSitePasswordSave", mFtpSitePasswordSave));
+                    key.Close();
 
                     return mFtpSitePasswordSave;
                 }
@@ -194,6 +205,7 @@ namespace ValdeFen
                 if (key == null) key = Registry.CurrentUser.CreateSubKey(strKey);
                 this.mFtpSitePasswordSave = value;
                 key.SetValue("FtpSitePasswordSave", mFtpSitePasswordSave);
+                key.Close();
                 NotifyPropertyChanged("FtpSitePasswordSave");
             }
         }
@@ -210,6 +222,7 @@ namespace ValdeFen
                 // The cast needs a DWORD value. The setter writes an int, which is stored as a
                 // DWORD. With no stored value, the result is 1.
                 int result = (int)key.GetValue("CanvasGridBGAlpha", 1);
+                key.Close();
                 return result;
             }
 
@@ -218,6 +231,7 @@ namespace ValdeFen
                 RegistryKey key = Registry.CurrentUser.OpenSubKey(strKey, true);// ? CreateSubKey  method for writing
                 if (key == null) key = Registry.CurrentUser.CreateSubKey(strKey);
                 key.SetValue("CanvasGridBGAlpha", value);
+                key.Close();
                 NotifyPropertyChanged("CanvasGridBGAlpha");
             }
         }
@@ -478,6 +492,7 @@ namespace ValdeFen
                             key.SetValue("CaptureTypeWindows8", 0);
                         }
                     }
+                    key.Close();
                 }
                 return this.mCaptureTypeWindows8;
             }
@@ -487,6 +502,7 @@ namespace ValdeFen
                 RegistryKey key = Registry.CurrentUser.OpenSubKey(strKey, true);
                 if (key == null) key = Registry.CurrentUser.CreateSubKey(strKey);
                 key.SetValue("CaptureTypeWindows8", value);
+                key.Close();
                 NotifyPropertyChanged("CaptureTypeWindows8");
             }
         }
@@ -560,6 +576,7 @@ namespace ValdeFen
                     // value is known to parse at this point: it is either the original in-range
                     // text or the reset "-1".
                     this.mTouchIdleMiliSec = Convert.ToInt32(value);
+                    key.Close();
                 }
                 return this.mTouchIdleMiliSec;
             }
@@ -571,6 +588,7 @@ namespace ValdeFen
                 RegistryKey key = Registry.CurrentUser.OpenSubKey(strKey, true);// ? CreateSubKey  method for writing
                 if (key == null) key = Registry.CurrentUser.CreateSubKey(strKey);
                 key.SetValue("TouchIdleMiliSec", value);
+                key.Close();
                 this.mTouchIdleMiliSec = value;
                 NotifyPropertyChanged("TouchIdleMiliSec");
             }
@@ -616,6 +634,7 @@ namespace ValdeFen
                     }
 
                     this.mTouchLoadMiliSec1To100 = Convert.ToInt32(value);
+                    key.Close();
                 }
                 return this.mTouchLoadMiliSec1To100;
             }
@@ -626,6 +645,7 @@ namespace ValdeFen
                 RegistryKey key = Registry.CurrentUser.OpenSubKey(strKey, true);// ? CreateSubKey  method for writing
                 if (key == null) key = Registry.CurrentUser.CreateSubKey(strKey);
                 key.SetValue("TouchLoadMiliSec1To100", value);
+                key.Close();
                 this.mTouchLoadMiliSec1To100 = value;
                 NotifyPropertyChanged("TouchLoadMiliSec1To100");
             }
@@ -655,6 +675,7 @@ namespace ValdeFen
                     }
 
                     this.mRealTimeFitToCurve = Convert.ToBoolean(val);
+                    key.Close();
                 }
 
                 // The field always has a value at this point, so the result equals its stored
@@ -670,6 +691,7 @@ namespace ValdeFen
                 RegistryKey key = Registry.CurrentUser.OpenSubKey(strKey, true);// ? CreateSubKey  method for writing
                 if (key == null) key = Registry.CurrentUser.CreateSubKey(strKey);
                 key.SetValue("RealTimeFitToCurve", value);
+                key.Close();
                 this.mRealTimeFitToCurve = value;
                 NotifyPropertyChanged("RealTimeFitToCurve");
             }
@@ -694,6 +716,7 @@ namespace ValdeFen
                     }
 
                     this.mIsCheckedUnipen = Convert.ToBoolean(val);
+                    key.Close();
                 }
 
                 if (this.mIsCheckedUnipen.GetValueOrDefault() && this.mIsCheckedUnipen != null && mIsCheckedUnipen.HasValue)
@@ -707,6 +730,7 @@ namespace ValdeFen
                 RegistryKey key = Registry.CurrentUser.OpenSubKey(strKey, true);// ? CreateSubKey  method for writing
                 if (key == null) key = Registry.CurrentUser.CreateSubKey(strKey);
                 key.SetValue("IsCheckedUnipen", value);
+                key.Close();
                 this.mIsCheckedUnipen = value;
                 NotifyPropertyChanged("IsCheckedUnipen");
             }
@@ -729,6 +753,7 @@ namespace ValdeFen
                     }
 
                     this.mRealTimeAfterFitToCurve = Convert.ToBoolean(val);
+                    key.Close();
                 }
 
                 if (this.mRealTimeAfterFitToCurve.GetValueOrDefault() && this.mRealTimeAfterFitToCurve != null && mRealTimeAfterFitToCurve.HasValue)
@@ -743,6 +768,7 @@ namespace ValdeFen
                 RegistryKey key = Registry.CurrentUser.OpenSubKey(strKey, true);// ? CreateSubKey  method for writing
                 if (key == null) key = Registry.CurrentUser.CreateSubKey(strKey);
                 key.SetValue("RealTimeAfterFitToCurve", value);
+                key.Close();
                 this.mRealTimeAfterFitToCurve = value;
                 NotifyPropertyChanged("RealTimeAfterFitToCurve");
             }
@@ -765,6 +791,7 @@ namespace ValdeFen
                     }
 
                     this.mPressurePenRetouching = Convert.ToBoolean(val);
+                    key.Close();
                 }
 
                 if (this.mPressurePenRetouching.GetValueOrDefault() && this.mPressurePenRetouching != null && mPressurePenRetouching.HasValue)
@@ -779,6 +806,7 @@ namespace ValdeFen
                 RegistryKey key = Registry.CurrentUser.OpenSubKey(strKey, true);// ? CreateSubKey  method for writing
                 if (key == null) key = Registry.CurrentUser.CreateSubKey(strKey);
                 key.SetValue("PressurePenRetouching", value);
+                key.Close();
                 this.mPressurePenRetouching = value;
                 NotifyPropertyChanged("PressurePenRetouching");
             }
@@ -801,6 +829,7 @@ namespace ValdeFen
                     }
 
                     this.mAllowStylusLongClick = Convert.ToBoolean(val);
+                    key.Close();
                 }
 
                 if (this.mAllowStylusLongClick.GetValueOrDefault() && this.mAllowStylusLongClick != null && mAllowStylusLongClick.HasValue)
@@ -815,6 +844,7 @@ namespace ValdeFen
                 RegistryKey key = Registry.CurrentUser.OpenSubKey(strKey, true);// ? CreateSubKey  method for writing
                 if (key == null) key = Registry.CurrentUser.CreateSubKey(strKey);
                 key.SetValue("AllowStylusLongClick", value);
+                key.Close();
                 this.mAllowStylusLongClick = value;
                 NotifyPropertyChanged("AllowStylusLongClick");
             }
@@ -837,6 +867,7 @@ namespace ValdeFen
                     }
 
                     this.mStartAutoBoardMode = Convert.ToBoolean(val);
+                    key.Close();
                 }
 
                 if (this.mStartAutoBoardMode.GetValueOrDefault() && this.mStartAutoBoardMode != null && mStartAutoBoardMode.HasValue)
@@ -851,6 +882,7 @@ namespace ValdeFen
                 RegistryKey key = Registry.CurrentUser.OpenSubKey(strKey, true);// ? CreateSubKey  method for writing
                 if (key == null) key = Registry.CurrentUser.CreateSubKey(strKey);
                 key.SetValue("StartAutoBoardMode", value);
+                key.Close();
                 this.mStartAutoBoardMode = value;
                 NotifyPropertyChanged("StartAutoBoardMode");
             }
@@ -873,6 +905,7 @@ namespace ValdeFen
                     }
 
                     this.mUseBGImgOptimze = Convert.ToBoolean(val);
+                    key.Close();
                 }
 
                 if (this.mUseBGImgOptimze.GetValueOrDefault() && this.mUseBGImgOptimze != null && mUseBGImgOptimze.HasValue)
@@ -886,6 +919,7 @@ namespace ValdeFen
                 RegistryKey key = Registry.CurrentUser.OpenSubKey(strKey, true);// ? CreateSubKey  method for writing
                 if (key == null) key = Registry.CurrentUser.CreateSubKey(strKey);
                 key.SetValue("UseBGImgOptimze", value);
+                key.Close();
                 this.mUseBGImgOptimze = value;
                 NotifyPropertyChanged("UseBGImgOptimze");
             }
@@ -908,6 +942,7 @@ namespace ValdeFen
                     }
 
                     this.mUseGestureBGImgOptimze = Convert.ToBoolean(val);
+                    key.Close();
                 }
 
                 if (this.mUseGestureBGImgOptimze.GetValueOrDefault() && this.mUseGestureBGImgOptimze != null && mUseGestureBGImgOptimze.HasValue)
@@ -921,6 +956,7 @@ namespace ValdeFen
                 RegistryKey key = Registry.CurrentUser.OpenSubKey(strKey, true);// ? CreateSubKey  method for writing
                 if (key == null) key = Registry.CurrentUser.CreateSubKey(strKey);
                 key.SetValue("UseGestureBGImgOptimze", value);
+                key.Close();
                 this.mUseGestureBGImgOptimze = value;
                 NotifyPropertyChanged("UseGestureBGImgOptimze");
             }
@@ -969,6 +1005,7 @@ namespace ValdeFen
                     }
 
                     mMonitorIndex = Convert.ToInt32(val);
+                    key.Close();
                 }
 
                 return mMonitorIndex.Value;
@@ -991,6 +1028,7 @@ namespace ValdeFen
                     key.SetValue("MonitorIndex", value);
                 }
 
+                key.Close();
                 mMonitorIndex = value;
                 NotifyPropertyChanged("MonitorIndex");
             }
@@ -1022,6 +1060,7 @@ namespace ValdeFen
                         ScrollbarsUse = Convert.ToInt32(val);
                     }
                     mScrollbarsUse = Convert.ToInt32(val);
+                    key.Close();
                 }
                 return mScrollbarsUse.Value;
             }
@@ -1032,6 +1071,7 @@ namespace ValdeFen
                 if (key == null) key = Registry.CurrentUser.CreateSubKey(strKey);
 
                 key.SetValue("ScrollbarsUse", value);
+                key.Close();
                 mScrollbarsUse = value;
             }
         }
@@ -1056,6 +1096,7 @@ namespace ValdeFen
                     }
 
                     this.mTestMode = Convert.ToBoolean(val);
+                    key.Close();
                 }
 
                 if (this.mTestMode.GetValueOrDefault() && this.mTestMode != null && mTestMode.HasValue)
@@ -1069,6 +1110,7 @@ namespace ValdeFen
                 RegistryKey key = Registry.CurrentUser.OpenSubKey(strKey, true);// ? CreateSubKey  method for writing
                 if (key == null) key = Registry.CurrentUser.CreateSubKey(strKey);
                 key.SetValue("TestMode", value);
+                key.Close();
                 this.mTestMode = value;
                 NotifyPropertyChanged("TestMode");
             }
