@@ -127,6 +127,7 @@ namespace ValdeFen
                     // Convert.ToBoolean. Other text makes Convert.ToBoolean throw FormatException,
                     // and a non-string value fails the cast.
                     string strProperty = (string)regKey.GetValue("AllowPaletteByLongTab", "");
+                    regKey.Close();
                     if (strProperty == "")
                     {
                         strProperty = "True";
@@ -148,6 +149,7 @@ namespace ValdeFen
                 }
 
                 regKey.SetValue("AllowPaletteByLongTab", value);
+                regKey.Close();
                 mAllowPaletteByLongTab = value;
                 NotifyPropertyChanged("AllowPaletteByLongTab");
             }
@@ -167,6 +169,7 @@ namespace ValdeFen
                     // This uses the same lazy load and string storage as AllowPaletteByLongTab,
                     // with a default of True.
                     string strProperty = (string)regKey.GetValue("AllowPaletteGesture", "");
+                    regKey.Close();
                     if (strProperty == "")
                     {
                         strProperty = "True";
@@ -184,6 +187,7 @@ namespace ValdeFen
                     regKey = Registry.CurrentUser.CreateSubKey(strKey);
                 }
                 regKey.SetValue("AllowPaletteGesture", value);
+                regKey.Close();
                 mAllowPaletteGesture = value;
                 NotifyPropertyChanged("AllowPaletteGesture");
             }
@@ -204,6 +208,7 @@ namespace ValdeFen
                     // The backing field name lacks the 2013 suffix that the registry value name
                     // has.
                     string strProperty = (string)regKey.GetValue("AllowPaletteByTwoFingerTab2013", "");
+                    regKey.Close();
                     if (strProperty == "")
                     {
                         strProperty = "False"; //변경되면 안됨!
@@ -222,6 +227,7 @@ namespace ValdeFen
                 }
 
                 regKey.SetValue("AllowPaletteByTwoFingerTab2013", value);
+                regKey.Close();
                 mAllowPaletteByTwoFingerTab = value;
                 NotifyPropertyChanged("AllowPaletteByTwoFingerTab2013");
             }
@@ -267,6 +273,7 @@ namespace ValdeFen
                         }
                     }
                     mStrokeBreakOutUnit = Convert.ToInt32(iProperty);
+                    regKey.Close();
                 }
                 else if (mStrokeBreakOutUnit < 1)
                 {
@@ -278,6 +285,7 @@ namespace ValdeFen
                     }
                     mStrokeBreakOutUnit = 0;
                     regKey.SetValue("StrokeBreakOutUnit", mStrokeBreakOutUnit);
+                    regKey.Close();
                 }
                 return mStrokeBreakOutUnit;
             }
@@ -291,6 +299,7 @@ namespace ValdeFen
 
                 // There is no range check; whatever is assigned is stored and cached.
                 regKey.SetValue("StrokeBreakOutUnit", value);
+                regKey.Close();
                 mStrokeBreakOutUnit = value;
                 NotifyPropertyChanged("StrokeBreakOutUnit");
             }
@@ -339,6 +348,7 @@ namespace ValdeFen
                         }
                     }
                     mPTModeAutoSave = Convert.ToInt32(iProperty);
+                    regKey.Close();
                 }
                 return mPTModeAutoSave;
             }
@@ -351,6 +361,7 @@ namespace ValdeFen
                 }
 
                 regKey.SetValue("PTModeAutoSave", value);
+                regKey.Close();
                 mPTModeAutoSave = value;
                 NotifyPropertyChanged("PTModeAutoSave");
             }
