@@ -153,6 +153,7 @@ namespace ValdeFen
           catch (Exception)
           {
           }
+          winKey.Close();
         }
         else
         {
@@ -169,6 +170,7 @@ namespace ValdeFen
 
         // Only whole inches are stored, but the cache keeps the unrounded value until restart.
         winKey.SetValue("spnEboardSizeInch", Math.Round((double)value, 0));
+        winKey.Close();
 
         m_spnEboardSizeInch = value;
 
@@ -203,6 +205,7 @@ namespace ValdeFen
           catch (Exception)
           {
           }
+          winKey.Close();
         }
         else
         {
@@ -218,6 +221,7 @@ namespace ValdeFen
         if (winKey == null) winKey = Registry.CurrentUser.CreateSubKey(strKey);
 
         winKey.SetValue("spnSizeCm", Math.Round((double)value, 0));
+        winKey.Close();
 
         m_spnSizeCm = value;
 
@@ -264,6 +268,7 @@ namespace ValdeFen
           catch (Exception)
           {
           }
+          winKey.Close();
         }
         else
         {
@@ -280,6 +285,7 @@ namespace ValdeFen
 
         // Stored at one decimal place, while the cache keeps full precision.
         winKey.SetValue("spnWriteingDataObjectify", Math.Round((double)value, 1));
+        winKey.Close();
 
         m_spnWriteingDataObjectify = value;
 
@@ -309,6 +315,7 @@ namespace ValdeFen
           catch (Exception)
           {
           }
+          winKey.Close();
         }
         else
         {
@@ -324,6 +331,7 @@ namespace ValdeFen
         if (winKey == null) winKey = Registry.CurrentUser.CreateSubKey(strKey);
 
         winKey.SetValue("spnWriteingObjectInitilize", Math.Round((double)value, 1));
+        winKey.Close();
 
         m_spnWriteingObjectInitilize = value;
 
@@ -361,6 +369,7 @@ namespace ValdeFen
 
           NotifyPropertyChanged("GestureSetSelectedAreaShow");
         }
+        winKey.Close();
       }
       get
       {
@@ -387,6 +396,7 @@ namespace ValdeFen
             m_GestureSetSelectedAreaShow = ret;
             winKey.SetValue("GestureSetSelectedAreaShow", ret);
           }
+          winKey.Close();
         }
 
         return ret;
@@ -422,6 +432,7 @@ namespace ValdeFen
           // The default "0" is out of range on purpose, so a missing value falls into the reset
           // branch and "100" gets written.
           string ret2 = (string)winKey.GetValue("UDScale100to200pro", (0).ToString());
+          winKey.Close();
 
           ret = Utils.ToDouble(ret2, 0.0);
 
@@ -438,6 +449,7 @@ namespace ValdeFen
             if (winKey == null) winKey = Registry.CurrentUser.CreateSubKey(strKey);
 
             winKey.SetValue("UDScale100to200pro", Math.Round((double)ret, 0));
+            winKey.Close();
           }
         }
         catch (Exception)
@@ -452,6 +464,7 @@ namespace ValdeFen
         if (winKey == null) winKey = Registry.CurrentUser.CreateSubKey(strKey);
 
         winKey.SetValue("UDScale100to200pro", Math.Round((double)value, 0));
+        winKey.Close();
 
         NotifyPropertyChanged("UDScale100to200pro");
       }
@@ -470,6 +483,7 @@ namespace ValdeFen
         {
           // The default 50000 is outside -200..200, so a missing value is reset to 0 and stored.
           string ret2 = (string)winKey.GetValue("UDMarginTop200Range", (50000).ToString());
+          winKey.Close();
 
           ret = Utils.ToDouble(ret2, 0.0);
 
@@ -486,6 +500,7 @@ namespace ValdeFen
             if (winKey == null) winKey = Registry.CurrentUser.CreateSubKey(strKey);
 
             winKey.SetValue("UDMarginTop200Range", Math.Round((double)ret, 0));
+            winKey.Close();
           }
         }
         catch (Exception)
@@ -500,6 +515,7 @@ namespace ValdeFen
         if (winKey == null) winKey = Registry.CurrentUser.CreateSubKey(strKey);
 
         winKey.SetValue("UDMarginTop200Range", Math.Round((double)value, 0));
+        winKey.Close();
 
         NotifyPropertyChanged("UDMarginTop200Range");
       }
@@ -518,6 +534,7 @@ namespace ValdeFen
         {
           // As with the top margin, a missing value resets to 0 and is stored.
           string ret2 = (string)winKey.GetValue("UDMarginLeft200Range", (50000).ToString());
+          winKey.Close();
 
           ret = Utils.ToDouble(ret2, 0.0);
 
@@ -534,6 +551,7 @@ namespace ValdeFen
             if (winKey == null) winKey = Registry.CurrentUser.CreateSubKey(strKey);
 
             winKey.SetValue("UDMarginLeft200Range", Math.Round((double)ret, 0));
+            winKey.Close();
           }
         }
         catch (Exception)
@@ -548,6 +566,7 @@ namespace ValdeFen
         if (winKey == null) winKey = Registry.CurrentUser.CreateSubKey(strKey);
 
         winKey.SetValue("UDMarginLeft200Range", Math.Round((double)value, 0));
+        winKey.Close();
 
         NotifyPropertyChanged("UDMarginLeft200Range");
       }
@@ -571,6 +590,7 @@ namespace ValdeFen
           {
             m_IsHColorMemoryUse = bool.Parse((string)winKey.GetValue("IsHColorMemoryUse", true.ToString()));
           }
+          winKey.Close();
 
           // Assigning through the property persists the default and raises notifications. This
           // recursion ends because the field is already set. bool.Parse throws on a stored string
@@ -588,6 +608,7 @@ namespace ValdeFen
         m_IsHColorMemoryUse = value;
 
         winKey.SetValue("IsHColorMemoryUse", value);
+        winKey.Close();
 
         NotifyPropertyChanged("IsHColorMemoryUse");
         // The opacity and inverse properties depend on this flag, so they are refreshed too.
@@ -606,6 +627,7 @@ namespace ValdeFen
           if (winKey == null) winKey = Registry.CurrentUser.CreateSubKey(strKey);
 
           m_IsThickFirstUse = bool.Parse((string)winKey.GetValue("IsThickFirstUse", false.ToString()));
+          winKey.Close();
 
           // Writes the default back through the setter, as IsHColorMemoryUse does. A malformed
           // stored value makes bool.Parse throw.
@@ -622,6 +644,7 @@ namespace ValdeFen
         m_IsThickFirstUse = value;
 
         winKey.SetValue("IsThickFirstUse", value);
+        winKey.Close();
 
         NotifyPropertyChanged("IsThickFirstUse");
         NotifyPropertyChanged("OptPenThickOpacity");
@@ -656,6 +679,7 @@ namespace ValdeFen
 
           winKey.SetValue("RGUpdateManAutoOption", value);
         }
+        winKey.Close();
 
         return value;
       }
@@ -670,6 +694,7 @@ namespace ValdeFen
 
           NotifyPropertyChanged("RGUpdateManAutoOption");
         }
+        winKey.Close();
       }
     }
     // 레지스트리에 저장된 값
@@ -681,6 +706,7 @@ namespace ValdeFen
         if (winKey == null) winKey = Registry.CurrentUser.CreateSubKey(strKey);
 
         string value = (string)winKey.GetValue("UpdateFrequency", "7");
+        winKey.Close();
 
         // This raw read throws on a non-numeric stored value, unlike UpdateFrequency.
         return int.Parse(value);
@@ -697,6 +723,7 @@ namespace ValdeFen
         // The stored value is a day count for 7, 14, 21 and 28 but an index for 0 to 6. This
         // getter maps it back to an index from 0 to 10.
         string value = (string)winKey.GetValue("UpdateFrequency", "7");
+        winKey.Close();
 
         int Frequency;
         if (value == "0")
@@ -810,6 +837,7 @@ namespace ValdeFen
             break;
         }
         winKey.SetValue("UpdateFrequency", value2);
+        winKey.Close();
 
         NotifyPropertyChanged("UpdateFrequency");
       }
@@ -831,6 +859,7 @@ namespace ValdeFen
 
           winKey.SetValue("UpdatedDate", value);
         }
+        winKey.Close();
 
         return value;
       }
@@ -845,6 +874,7 @@ namespace ValdeFen
 
           NotifyPropertyChanged("UpdatedDate");
         }
+        winKey.Close();
       }
     }
     // 다음 업데이트 예정 날짜
@@ -864,6 +894,7 @@ namespace ValdeFen
 
           winKey.SetValue("UpdateScheduleDate", value);
         }
+        winKey.Close();
 
         return value;
       }
@@ -878,6 +909,7 @@ namespace ValdeFen
 
           NotifyPropertyChanged("UpdateScheduleDate");
         }
+        winKey.Close();
       }
     }
     // 업데이트 version string(read only)
@@ -1069,6 +1101,7 @@ namespace ValdeFen
 
             winKey.SetValue("NColorMemory", value);
           }
+          winKey.Close();
 
           byte[] rgbColor = new byte[4];
 
@@ -1108,6 +1141,7 @@ namespace ValdeFen
         string value2 = (value.A == 255 ? "" : string.Format("{0:x2}", value.A)) + string.Format("{0:x2}", value.R) + string.Format("{0:x2}", value.G) + string.Format("{0:x2}", value.B);
 
         winKey.SetValue("NColorMemory", value2);
+        winKey.Close();
 
         // The alpha is forced to 255 only after the string is written, so the registry may keep a
         // translucent value while the cached colour is always opaque. The next getter call returns
@@ -1137,6 +1171,7 @@ namespace ValdeFen
 
             winKey.SetValue("HColorMemory", value);
           }
+          winKey.Close();
 
           byte[] rgbColor = new byte[4];
 
@@ -1167,15 +1202,15 @@ namespace ValdeFen
         RegistryKey winKey = Registry.CurrentUser.OpenSubKey(strKey, true);
         if (winKey == null) winKey = Registry.CurrentUser.CreateSubKey(strKey);
 
+        // Both the stored value and the cached copy are opaque.
+        value.A = 255;
+
         // Same encoding as NColorMemory: alpha is omitted when it is 255, so the value round-trips
         // through the six- or eight-digit parser in the getter.
         string value2 = (value.A == 255 ? "" : string.Format("{0:x2}", value.A)) + string.Format("{0:x2}", value.R) + string.Format("{0:x2}", value.G) + string.Format("{0:x2}", value.B);
 
         winKey.SetValue("HColorMemory", value2);
-
-        // Only the cached copy is made opaque; the registry keeps whatever alpha the caller
-        // passed.
-        value.A = 255;
+        winKey.Close();
 
         m_HColorMemory = value;
 
