@@ -97,7 +97,9 @@ namespace ValdeFen {
 
                 // The cast expects a DWORD value; a value stored under this name with another type
                 // would throw here.
-                return  (int)rk.GetValue("UpdaterFailCnt", 0);
+                using (rk) {
+                    return  (int)rk.GetValue("UpdaterFailCnt", 0);
+                }
             }
             set {
                 RegistryKey rk = Registry.CurrentUser.OpenSubKey(strKey, true);
@@ -440,6 +442,7 @@ namespace ValdeFen {
                     rk.SetValue("SMTPServers", sVal);
                 }
 
+                rk.Close();
                 return sVal;
 
             }
@@ -1116,6 +1119,7 @@ namespace ValdeFen {
                 // 3 = in
                 m_MathToolLengthUnit = sVal;
 
+                rk.Close();
                 return sVal;
 
             }
