@@ -498,6 +498,10 @@ namespace ValdeFen
             {
                 m_UndoEffectGroup_Mode = value;
                 RegistryKey keyObject = Registry.CurrentUser.OpenSubKey(strKey, true);
+                if (keyObject == null)
+                {
+                    keyObject = Registry.CurrentUser.CreateSubKey(strKey);
+                }
                 keyObject.SetValue("UndoEffectGroup_Mode", value);
                 NotifyPropertyChanged("UndoEffectGroup_Mode");
 
@@ -742,7 +746,7 @@ namespace ValdeFen
                     // A missing value reads as "1", which is fully opaque. When reading or parsing
                     // fails, the value falls back to 1.0.
                     string content = (string)keyObject.GetValue("PPTModeMainWindowOpacity", "1");                
-                    temp1 = Utils.ToDouble(content, 0);
+                    temp1 = Utils.ToDouble(content, 1.0d);
 
                 }
                 catch (Exception)        
