@@ -696,7 +696,7 @@ namespace ValdeFen
                 Point editorCenter = new Point(100, 100);
 
                 // This position is stored under "ScreenRecPopup" rather than the property name.
-                // The setter raises that name too, so bindings on ScreenRecPopupLocation are not
+                // The setter raises the property name, so bindings on ScreenRecPopupLocation are
                 // notified.
                 var loc = (string)rk.GetValue("ScreenRecPopup", "");
 
@@ -722,7 +722,7 @@ namespace ValdeFen
                 if (rk == null) rk = Registry.CurrentUser.CreateSubKey(strKey);
                 rk.SetValue("ScreenRecPopup", value.ToString());
 
-                NotifyPropertyChanged("ScreenRecPopup");
+                NotifyPropertyChanged("ScreenRecPopupLocation");
             }
 		}
 
@@ -751,7 +751,7 @@ namespace ValdeFen
 					rk = Registry.CurrentUser.CreateSubKey(strRun);
 				}
 				rk.SetValue("PentouchPen", value.ToString());
-				NotifyPropertyChanged("PentouchPen");
+				NotifyPropertyChanged("WndStartedRun");
 			}
 		}
 		/// <summary>
@@ -762,11 +762,11 @@ namespace ValdeFen
 			get
 			{
 				// Reading this property deletes the startup value and always returns true.
-				// DeleteValue throws if the key exists but the value does not.
+				// A missing value is ignored.
 				RegistryKey rk = Registry.CurrentUser.OpenSubKey(strRun, true);
 				if (rk != null)
 				{
-					rk.DeleteValue("PentouchPen");
+					rk.DeleteValue("PentouchPen", false);
 				}
 				return true;
 			}
@@ -1026,6 +1026,7 @@ namespace ValdeFen
             set
             {
                 m_ContentsLibVisible = value;
+                NotifyPropertyChanged("ContentsLibVisible");
 
                 // Only Visible turns the library flag on. Hidden and Collapsed both clear it, and
                 // the shared helper is kept in step for the separate library program.
