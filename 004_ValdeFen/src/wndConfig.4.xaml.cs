@@ -438,7 +438,7 @@ namespace ValdeFen
             for (int k = 0; k < 7; k++)
             {
                 // Empty canvases produce no page.
-                if (inkDraw[k].Strokes.Count > 0)
+                if (inkDraw[k] != null && inkDraw[k].Strokes.Count > 0)
                 {
                     PowerInkCanvas newInkCanvas = new PowerInkCanvas();
                     System.Windows.Media.Brush sbgbrush = inkDraw[k].Background;
