@@ -729,7 +729,7 @@ namespace ValdeFen
 				}
 
 				// Set and stored for any reply that parses, including a failure reply.
-				solidEduLoginSuccessed_forsave = true;
+				zenithLoginSuccessed_forsave = true;
 				RegiHelperSrc.Instance.SavedEdmsID2 = txtEdmsID.Text;
 				RegiHelperSrc.Instance.SavedEdmsPasswd2 = UtilCrypto.EncryptStringAES(txtEdmsPasswd.Password, Data.authCode);
 			}
