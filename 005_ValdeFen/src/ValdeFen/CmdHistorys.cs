@@ -108,15 +108,15 @@ namespace ValdeFen {
             if (0 == CmdList.Count) {
                 return;
             }
-            // A position of -1 is moved to 0 before replaying. Past the end, nothing happens.
-            if (CmdListPos < 0) {
-                CmdListPos = 0;
+            // Redo replays the item after the position. At the last item, nothing happens.
+            if (CmdListPos < -1) {
+                CmdListPos = -1;
             }
 
-            if (CmdListPos > CmdList.Count - 1) {
+            if (CmdListPos >= CmdList.Count - 1) {
                 return;
             }
-            CmdHistoryItem item = (CmdHistoryItem)CmdList[CmdListPos];
+            CmdHistoryItem item = (CmdHistoryItem)CmdList[CmdListPos + 1];
             item.Redo();
             CmdListPos++;
         }
