@@ -271,9 +271,11 @@ namespace ValdeFen
 
                 Rect endRect = new Rect(fr.Left + dx, fr.Top + dy, fr.Width, fr.Height);
 
-                // An unset InkCanvas.Left or Top reads as NaN, and NaN + dx stays NaN.
+                // An unset InkCanvas.Left or Top reads as NaN, so the arranged position is used instead.
                 double oldx = (double)element.GetValue(InkCanvas.LeftProperty);
                 double oldy = (double)element.GetValue(InkCanvas.TopProperty);
+                if (double.IsNaN(oldx)) oldx = fr.Left;
+                if (double.IsNaN(oldy)) oldy = fr.Top;
 
                 // Dictionary.Add throws if the same element appears twice in the selection.
                 _oldDict.Add(element, new Point(oldx, oldy));   // save rects of elements before move or resize
