@@ -207,12 +207,12 @@ namespace ValdeFen
 			set
 			{
 				// Stored first so OnApplyTemplate can load it if the template is not yet applied.
-				// The path must be absolute for Uri; a missing file is ignored.
+				// A path that is not absolute, and a missing file, are ignored.
 				mIconPath = value;
 				var icon = this.imgIcon;
-				if (icon != null)
+				Uri uri;
+				if (icon != null && Uri.TryCreate(value, UriKind.Absolute, out uri))
 				{
-					var uri = new Uri(value);
 					try
 					{
 						icon.Source = new BitmapImage(uri);
