@@ -257,10 +257,10 @@ namespace ValdeFen {
                 InitialVelocity = e.InitialVelocities.LinearVelocity,
                 DesiredDeceleration = 10.0 * 96.0 / (1000.0 * 1000.0)
             };
-            // 0.1*96 = 9.6 DIP/ms² of expansion deceleration.
+            // 0.1*96/1e6 = 0.000096 DIP/ms² of expansion deceleration.
             e.ExpansionBehavior = new InertiaExpansionBehavior() {
                 InitialVelocity = e.InitialVelocities.ExpansionVelocity,
-                DesiredDeceleration = 0.1 * 96
+                DesiredDeceleration = 0.1 * 96 / (1000.0 * 1000.0)
             };
             // 720/1e6 = 0.00072 degrees/ms², which is 720 degrees/s².
             e.RotationBehavior = new InertiaRotationBehavior() {
