@@ -38,9 +38,12 @@ namespace ValdeFen {
                 UpdateSelection();
                 this.InvalidateVisual();
             } else {
-                // On a move without the left button, capture is released but the adorner stays in
+                // On a move without the left button, capture is released and the adorner leaves
                 // its layer.
                 if (IsMouseCaptured) this.ReleaseMouseCapture();
+                AdornerLayer adornerLayer = AdornerLayer.GetAdornerLayer(designerCanvas);
+                if (adornerLayer != null)
+                    adornerLayer.Remove(this);
             }
 
             e.Handled = true;
@@ -74,8 +77,8 @@ namespace ValdeFen {
             // Window relative coord-s
             Rect netBounds = new Rect((Point)startPoint, (Point)endPoint);
 
-            // Every child must be a FrameworkElement, or the foreach cast throws. Items are only
-            // ever selected here and never deselected when the rectangle shrinks.
+            // Every child must be a FrameworkElement, or the foreach cast throws. Items outside
+            // the rectangle are deselected.
             foreach (FrameworkElement item in designerCanvas.Children) {
                 Rect rr = VisualTreeHelper.GetDescendantBounds(item);
                 Rect controlRect = item.TransformToAncestor(designerCanvas).TransformBounds(rr);
@@ -86,6 +89,8 @@ namespace ValdeFen {
                         ISelectable selectableItem = item as ISelectable;
                         selectableItem.IsSelected = true;
                     }
+                } else if (item is ISelectable) {
+                    ((ISelectable)item).IsSelected = false;
                 }
             }
         }
