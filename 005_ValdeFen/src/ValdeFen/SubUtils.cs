@@ -9,14 +9,14 @@ namespace ValdeFen
     class SubUtils
     {
         /// <summary>
-        /// Tries the current culture, then en-US, then the invariant culture, and returns p when
-        /// all three fail. NumberStyles.Any allows thousands separators, so under en-US "1,5"
-        /// parses as 15.
+        /// Tries the current culture without thousands separators, then en-US, then the invariant
+        /// culture, and returns p when all three fail. NumberStyles.Any allows thousands
+        /// separators, so the en-US try reads "1,5" as 15.
         /// </summary>
         public static double ToDouble(string strValue, double p =0)
         {
             double dbl = p;
-            if (!double.TryParse(strValue, NumberStyles.Any, CultureInfo.CurrentCulture, out dbl))
+            if (!double.TryParse(strValue, NumberStyles.Any & ~NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out dbl))
             {
                 if (!double.TryParse(strValue, NumberStyles.Any,CultureInfo.GetCultureInfo("en-US") , out dbl))
                 {
