@@ -1547,12 +1547,14 @@ namespace PenTouchA03
         public void Align(int? arg)
         {
             // bOnAlign guards against recursion. showF6 and hideF6 call Align, and Align calls
-            // them back.
+            // them back. The finally clears it when this call set it.
+            bool bEntered = false;
             try
             {
                 if (!bOnAlign)
                 {
                     bOnAlign = true;
+                    bEntered = true;
                     TranslateTransform tt = ShowAutoRange();
 
                     double x = 0;
@@ -1683,7 +1685,10 @@ namespace PenTouchA03
             }
             finally
             {
-                bOnAlign = false;
+                if (bEntered)
+                {
+                    bOnAlign = false;
+                }
             }
         }
 
