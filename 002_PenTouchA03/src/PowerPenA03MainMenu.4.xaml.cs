@@ -97,6 +97,8 @@ namespace PenTouchA03
                         // handlers they call must accept a null argument.
                         this.dragThumb_DragStarted(this, null);
                         this.dragThumb_DragCompleted(this, null);
+                        this.ReleaseMouseCapture();
+                        this.ReleaseStylusCapture();
                     }
                 }
                 finally
