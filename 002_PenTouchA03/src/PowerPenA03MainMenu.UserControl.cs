@@ -538,7 +538,7 @@ namespace PenTouchA03
                 case 2:
                     x = PenTouchCommon.RegHelperCom.Instance.SWidth 
                         + (this_WingWidth() - this_ActualWidth()) * this.scaleFactorH 
-                        * PenTouchCommon.RegHelperCom.Instance.MenuSizeRatio2018 * -1;
+                        * PenTouchCommon.RegHelperCom.Instance.MenuSizeRatio2018;
                     break;
             }
             e = new Point(x, y);
