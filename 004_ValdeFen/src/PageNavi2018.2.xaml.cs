@@ -518,8 +518,14 @@ namespace ValdeFen
 			catch (XamlParseException) {}
 			// The file holds the XAML of the whole wrap panel, that is every PageHolder with its
 			// XamlCanvas and IconPath.
-			XamlWriter.Save(this.scrollview.Content, fw);
-			fw.Close();
+			try
+			{
+				XamlWriter.Save(this.scrollview.Content, fw);
+			}
+			finally
+			{
+				fw.Close();
+			}
 
 			// 저장도중에 치운거 보여준다.
 			Action LambdaPivotTimerRunEvent = () =>
