@@ -166,8 +166,14 @@ namespace ValdeFen
 			JpegBitmapEncoder png = new JpegBitmapEncoder();
 			png.Frames.Add(BitmapFrame.Create(bmp));
 			Stream stm = File.Create(iconFile);
-			png.Save(stm);
-			stm.Close();
+			try
+			{
+				png.Save(stm);
+			}
+			finally
+			{
+				stm.Close();
+			}
 			stm.Dispose();
 			// Clears and drops the render objects and forces a collection, so repeated thumbnail
 			// renders do not keep large bitmaps alive.
