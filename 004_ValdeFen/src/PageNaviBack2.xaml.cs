@@ -823,8 +823,8 @@ namespace ValdeFen
 
         /// <summary>
         /// Works like GoNextPage but moves back one page. On the first page it stays there and does
-        /// not call cp. Unlike GoNextPage, c is used without a null check, so callers must pass a
-        /// page. Returns c's old index.
+        /// not call cp. A null c matches no page, so the loop ends at the last index and the page
+        /// before it is selected. Returns c's old index.
         /// </summary>
         public int GoPrevPage(PageHolder c)
         {
@@ -839,7 +839,10 @@ namespace ValdeFen
 
             SaveCanvas(c, pw.canvas);
             
-            c.IsSelected = false;
+            if (c != null)
+            {
+                c.IsSelected = false;
+            }
             if (this.btnUseVisualBrush.IsChecked.Value)
             {
                 if (c != null)
