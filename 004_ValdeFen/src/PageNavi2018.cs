@@ -71,6 +71,7 @@ namespace ValdeFen
                     if (SubKey != null)
                     {
                         nPPVersion = 15; // win
+                        SubKey.Close();
                     }
                     else
                     {
@@ -102,9 +103,13 @@ namespace ValdeFen
                                     {
                                         for (int i = 0; i < Processes.Count(); i++)
                                         {
-                                            Processes[i].Kill();
+                                            try
+                                            {
+                                                Processes[i].Kill();
+                                            }
+                                            catch (System.Exception) { }
                                             // Each kill is followed by a one-second pause before
-                                            // the next one. Any failure stops the loop silently.
+                                            // the next one. A failed kill is skipped silently.
                                             System.Threading.Thread.Sleep(1000);
                                         }
                                     }
@@ -156,6 +161,12 @@ namespace ValdeFen
                         PowerInkWindow.Instance.cmdbGotoMode_Executed(null, null);
                     }
 
+                    try
+                    {
+                        objPPT.Quit();
+                    }
+                    catch (Exception) { }
+                    if (Marshal.IsComObject(objPPT)) Marshal.ReleaseComObject(objPPT);
                     return "";
                 }
                 catch (Exception exCOM)
