@@ -492,7 +492,7 @@ namespace ValdeFen
                 PenTouchCommon.CNativeWIN32.getModuleList();
                 using (frmHwpCtrl ctrl = new frmHwpCtrl())
                 {
-                    string currentDirectory = Directory.GetCurrentDirectory();
+                    string currentDirectory = PowerInkConfig.AppRootPath;
                     // Registry.GetValue gives null when the key is absent and "Not Exist" when
                     // the key exists without the value. The first case writes the module path
                     // directly. In the second, FileInfo("Not Exist") does not exist, so the
@@ -842,6 +842,14 @@ namespace ValdeFen
                         }
                         Utils.MessageBoxShowError(exception1);
                         return strArray;
+                    }
+                    catch (Exception)
+                    {
+                        if (flag)
+                        {
+                            File.Delete(docPath);
+                        }
+                        throw;
                     }
                     // Pages are built from the folder only when bShowDialogDocSel is false;
                     // otherwise the caller gets the paths to use itself.
