@@ -853,6 +853,7 @@ namespace ValdeFen
 									// minus the second, both truncated to int. For example, "10 20
 									// 1034 788" gives 1024 by 768. At least four values separated
 									// by single spaces are required.
+									case "viewBox":
 									case "viewbox":
 										viewBoxValues = vvalue.Split(' ');
 										sm.canvasWidth = (int)(CNativeWIN32.ToDouble(viewBoxValues[2]) - CNativeWIN32.ToDouble(viewBoxValues[0]));
