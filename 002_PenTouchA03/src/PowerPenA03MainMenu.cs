@@ -244,7 +244,7 @@ namespace PenTouchA03
 		// 色選択変更
 		private IntEventHandler latestPenBrushHandlers;
 		/// <summary>
-		/// IntEventHandler is the nested delegate declared in the .7 piece; its argument is the pen
+		/// IntEventHandler is the nested delegate declared in PowerPenA03MainMenu.Types.cs; its argument is the pen
 		/// that became current (1 normal, 2 pressure, 3 highlighter).
 		/// </summary>
 		public event IntEventHandler LatestPenBrush

@@ -189,7 +189,7 @@ namespace ValdeFen
             startTy = pageExplorer_Offset.Y;
         }
 
-        /// <summary>Fields of the IWB element walker sn() (see PageNavi2018.2.cs).</summary>
+        /// <summary>Fields of the IWB element walker sn() (see PageNavi2018.IwbWalker.cs).</summary>
         private sealed partial class k
         {
             public PageNavi2018 sm;
