@@ -15,7 +15,7 @@ namespace ValdeFen.Tests
             string dir = Directory.GetCurrentDirectory();
             while (!File.Exists(Path.Combine(dir, "ValdeFen.sln")))
                 dir = Path.GetDirectoryName(dir);
-            string[] keys = Directory.GetFiles(Path.Combine(dir, "004_ValdeFen", "src"), "wnd*onfig*.cs")
+            string[] keys = Directory.GetFiles(Path.Combine(dir, "ValdeFen", "src"), "wnd*onfig*.cs")
                 .SelectMany(f => Regex.Matches(File.ReadAllText(f), "GetValue\\(\"([^\"]+)\"\\)").Cast<Match>())
                 .Select(m => m.Groups[1].Value).Distinct().ToArray();
 
