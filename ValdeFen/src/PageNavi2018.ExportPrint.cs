@@ -41,7 +41,7 @@ namespace ValdeFen
             }
             // Runs before the folder dialog, so it also runs when the dialog is cancelled.
             this.miSave_Click(null, null);
-            SomeTools.Utils.FolderBrowserDialogEx dialog = new SomeTools.Utils.FolderBrowserDialogEx();
+            System.Windows.Forms.FolderBrowserDialog dialog = new System.Windows.Forms.FolderBrowserDialog();
             string str = PowerInkConfig.DataRootPath + Utils.SEPA + "output";
             if (!Directory.Exists(str))
             {
