@@ -32,7 +32,7 @@ using PI_BRUSH_TYPE = ValdeFen.MyBrushTypes;
 namespace ValdeFen
 {
     /// <summary>
-    /// PageNaviBack2.xaml에 대한 상호 작용 논리
+    /// PageNavi2018.xaml에 대한 상호 작용 논리
     /// </summary>
     public partial class PageNavi2018 : UserControl, INotifyPropertyChanged, IPageNaviPopup
     {

@@ -15,7 +15,7 @@ namespace PenTouchA03
 
 
     /// <summary>
-    /// MainWindow.xaml の相互作用ロジック
+    /// PowerPenA03BottomMenu.xaml の相互作用ロジック
     /// </summary>
     public partial class PowerPenA03BottomMenu : System.Windows.Controls.UserControl
     {
