@@ -906,7 +906,7 @@ namespace ValdeFen
 
         /// <summary>
         /// This getter has side effects. It matches m_PageCount to the number of WrapPanel children
-        /// and calls gq, when set, with the new count.
+        /// and calls pageCountChangedHandlers, when set, with the new count.
         /// </summary>
         public int PageCount
         {
@@ -919,7 +919,7 @@ namespace ValdeFen
                     int iCurPageCount = content.Children.Count;
                     if (iCurPageCount != m_PageCount)
                     {
-                        if (this.gq != null) this.gq(iCurPageCount);
+                        if (this.pageCountChangedHandlers != null) this.pageCountChangedHandlers(iCurPageCount);
                         m_PageCount = iCurPageCount;
                     }
                 }
@@ -929,7 +929,7 @@ namespace ValdeFen
                     int iCurPageCount = 0;
                     if (iCurPageCount != m_PageCount)
                     {
-                        if (this.gq != null) this.gq(iCurPageCount);
+                        if (this.pageCountChangedHandlers != null) this.pageCountChangedHandlers(iCurPageCount);
                         m_PageCount = iCurPageCount;
                     }
                 }
@@ -956,9 +956,9 @@ namespace ValdeFen
 
         private void perfermPageCounterViewer(bool p)
         {
-            if (this.gw != null)
+            if (this.pageCounterViewerHandlers != null)
             {
-                this.gw(p);
+                this.pageCounterViewerHandlers(p);
             }
         }
     }

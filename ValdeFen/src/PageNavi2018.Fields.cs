@@ -39,16 +39,16 @@ namespace ValdeFen
         // Backing delegates of the events (PageChanged, PageImporting, SaveCanvasAfterProcess,
         // Progressed, IsLastPage, IsFirstPage, removed_tail_ptscreen, ImportPptToXpsEvent,
         // PageCountChanged, PageCounterViewer).
-        PageChangedHandler cp;
-        PageImportHandler cq;
-        EventSaveCanvasAfterProcess cr;
-        EventProgress ck;
-        EventIsLastPage ci;
-        EventIsFirstPage cl;
-        removed_tail_ptscreenHangler cj;
-        ImportPptToXpsEventHandler cm;
-        PageCountChangedHandler gq;
-        EventPageCounterViewer gw;
+        PageChangedHandler pageChangedHandlers;
+        PageImportHandler pageImportingHandlers;
+        EventSaveCanvasAfterProcess saveCanvasAfterProcessHandlers;
+        EventProgress progressedHandlers;
+        EventIsLastPage isLastPageHandlers;
+        EventIsFirstPage isFirstPageHandlers;
+        removed_tail_ptscreenHangler removedTailPtscreenHandlers;
+        ImportPptToXpsEventHandler importPptToXpsHandlers;
+        PageCountChangedHandler pageCountChangedHandlers;
+        EventPageCounterViewer pageCounterViewerHandlers;
 
         public event PropertyChangedEventHandler PropertyChanged;
 

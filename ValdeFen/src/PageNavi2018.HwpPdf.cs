@@ -39,8 +39,8 @@ namespace ValdeFen
         /// Renders the document to JPEGs with HwpCtrl and adds them as pages. Errors while printing
         /// are shown, and the import then goes on with whatever images exist. Errors while building
         /// pages show a localized failure message, and any other error goes to
-        /// office2XpsErrorProcess. The finally block always stops the waiting animation, and ci and
-        /// cl run afterwards unless a stored page fails to parse.
+        /// office2XpsErrorProcess. The finally block always stops the waiting animation, and isLastPageHandlers and
+        /// isFirstPageHandlers run afterwards unless a stored page fails to parse.
         /// </summary>
         public void ImportHwpToXps(string docPath)
         {
@@ -223,20 +223,20 @@ namespace ValdeFen
                                     holder.MouseLeftButtonDown += new MouseButtonEventHandler(this.sli_MouseLeftButtonDown);
                                     holder.MouseLeftButtonUp += new MouseButtonEventHandler(this.sli_MouseLeftButtonUp);
                                     // Only one holder is marked selected at a time: the old one is
-                                    // cleared before the new one is passed to cp.
+                                    // cleared before the new one is passed to pageChangedHandlers.
                                     if (this.m_selectedPageHolder != null)
                                     {
                                         this.m_selectedPageHolder.IsSelected = false;
                                     }
                                     this.m_selectedPageHolder = holder;
-                                    this.cp(this.m_selectedPageHolder);
+                                    this.pageChangedHandlers(this.m_selectedPageHolder);
                                     this.m_selectedPageHolder.IsSelected = true;
                                 }
                                 else
                                 {
                                     // The result of the parse is discarded; it only checks that
                                     // the selected page's stored XAML still loads. On failure the
-                                    // method returns, and ci and cl are skipped.
+                                    // method returns, and isLastPageHandlers and isFirstPageHandlers are skipped.
                                     if (this.m_selectedPageHolder != null)
                                     {
                                         try
@@ -424,13 +424,13 @@ namespace ValdeFen
                                     newHolder.MouseLeftButtonDown += new MouseButtonEventHandler(this.sli_MouseLeftButtonDown);
                                     newHolder.MouseLeftButtonUp += new MouseButtonEventHandler(this.sli_MouseLeftButtonUp);
                                 }
-                                // Only the first page of the range is selected and passed to cp,
+                                // Only the first page of the range is selected and passed to pageChangedHandlers,
                                 // whichever branch created its holder.
                                 if (this.xpsPageIndex == (this.PartFrom - 1))
                                 {
                                     if (this.m_selectedPageHolder != null) { this.m_selectedPageHolder.IsSelected = false; }
                                     this.m_selectedPageHolder = newHolder;
-                                    this.cp(this.m_selectedPageHolder);
+                                    this.pageChangedHandlers(this.m_selectedPageHolder);
                                     this.m_selectedPageHolder.IsSelected = true;
                                     firstPage = newHolder;
                                 }
@@ -473,12 +473,12 @@ namespace ValdeFen
                 }
             }
 
-            // ci is told whether the current page is the last one, and only when there is at least
-            // one page; cl is told whether it is the first or earlier.
-            if ((this.ci != null) && (this.PageCount > 0))
-                this.ci(this, Convert.ToInt32(this.GetValue(currentPageProperty).ToString()) == this.PageCount);
-            if (this.cl != null)
-                this.cl(this, Convert.ToInt32(this.GetValue(currentPageProperty).ToString()) <= 1);
+            // isLastPageHandlers is told whether the current page is the last one, and only when there is at least
+            // one page; isFirstPageHandlers is told whether it is the first or earlier.
+            if ((this.isLastPageHandlers != null) && (this.PageCount > 0))
+                this.isLastPageHandlers(this, Convert.ToInt32(this.GetValue(currentPageProperty).ToString()) == this.PageCount);
+            if (this.isFirstPageHandlers != null)
+                this.isFirstPageHandlers(this, Convert.ToInt32(this.GetValue(currentPageProperty).ToString()) <= 1);
         }
 
         /// <summary>
@@ -573,11 +573,11 @@ namespace ValdeFen
                         if ((nullable.GetValueOrDefault() == false) || !nullable.HasValue)
                         {
                             sel = null;
-                            // On cancel, ck is still called with 100 before returning, because
+                            // On cancel, progressedHandlers is still called with 100 before returning, because
                             // this path ends before the try whose finally would do it.
-                            if (this.ck != null)
+                            if (this.progressedHandlers != null)
                             {
-                                this.ck(this, 100.0);
+                                this.progressedHandlers(this, 100.0);
                             }
                             Action method = () => PowerInkWindow.Instance.canvas.InvalidateVisual();
                             PowerInkWindow.Instance.Dispatcher.Invoke(method, null);
@@ -599,7 +599,7 @@ namespace ValdeFen
                 try
                 {
                     FileInfo info = new FileInfo(docPath);
-                    // A missing file returns null, but the finally block still calls ck with 100.
+                    // A missing file returns null, but the finally block still calls progressedHandlers with 100.
                     if (!info.Exists)
                     {
                         return null;
@@ -806,9 +806,9 @@ namespace ValdeFen
                                     // Progress is measured against the whole document, so page 3
                                     // of 12 reports 25 even when fewer pages are rendered.
                                     this.progressPos = (100.0 * ((double)Jaritsoo)) / ((double)wrapper.PageCount);
-                                    if (this.ck != null)
+                                    if (this.progressedHandlers != null)
                                     {
-                                        this.ck(this, this.progressPos);
+                                        this.progressedHandlers(this, this.progressPos);
                                         // DoEvents runs the Windows Forms message loop, so the
                                         // progress display can repaint during this synchronous
                                         // loop.
@@ -861,11 +861,11 @@ namespace ValdeFen
                 }
                 catch (Exception exception2)
                 {
-                    // On any other error, ck is called with 100 here and again in finally before
+                    // On any other error, progressedHandlers is called with 100 here and again in finally before
                     // the error is shown.
-                    if (this.ck != null)
+                    if (this.progressedHandlers != null)
                     {
-                        this.ck(this, 100.0);
+                        this.progressedHandlers(this, 100.0);
                     }
                     if (findPowerEditBoard != null)
                     {
@@ -875,10 +875,10 @@ namespace ValdeFen
                 }
                 finally
                 {
-                    // Every exit from the try, including early returns, reports 100 through ck.
-                    if (this.ck != null)
+                    // Every exit from the try, including early returns, reports 100 through progressedHandlers.
+                    if (this.progressedHandlers != null)
                     {
-                        this.ck(this, 100.0);
+                        this.progressedHandlers(this, 100.0);
                     }
                 }
             }

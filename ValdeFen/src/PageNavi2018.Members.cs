@@ -31,18 +31,18 @@ namespace ValdeFen
     public partial class PageNavi2018 : UserControl, INotifyPropertyChanged, IPageNaviPopup, IContentsLibControl
     {
         #region events
-        public event ImportPptToXpsEventHandler ImportPptToXpsEvent { add { cm += value; } remove { cm -= value; } }
-        public event EventIsFirstPage IsFirstPage { add { cl += value; } remove { cl -= value; } }
-        public event EventIsLastPage IsLastPage { add { ci += value; } remove { ci -= value; } }
-        public event PageCountChangedHandler PageCountChanged { add { gq += value; } remove { gq -= value; } }
-        public event EventPageCounterViewer PageCounterViewer { add { gw += value; } remove { gw -= value; } }
-        public event EventProgress Progressed { add { ck += value; } remove { ck -= value; } }
-        public event removed_tail_ptscreenHangler removed_tail_ptscreen { add { cj += value; } remove { cj -= value; } }
+        public event ImportPptToXpsEventHandler ImportPptToXpsEvent { add { importPptToXpsHandlers += value; } remove { importPptToXpsHandlers -= value; } }
+        public event EventIsFirstPage IsFirstPage { add { isFirstPageHandlers += value; } remove { isFirstPageHandlers -= value; } }
+        public event EventIsLastPage IsLastPage { add { isLastPageHandlers += value; } remove { isLastPageHandlers -= value; } }
+        public event PageCountChangedHandler PageCountChanged { add { pageCountChangedHandlers += value; } remove { pageCountChangedHandlers -= value; } }
+        public event EventPageCounterViewer PageCounterViewer { add { pageCounterViewerHandlers += value; } remove { pageCounterViewerHandlers -= value; } }
+        public event EventProgress Progressed { add { progressedHandlers += value; } remove { progressedHandlers -= value; } }
+        public event removed_tail_ptscreenHangler removed_tail_ptscreen { add { removedTailPtscreenHandlers += value; } remove { removedTailPtscreenHandlers -= value; } }
 
         public void addPageImporting(PageImportHandler ev) { PageImporting += ev; }
         public void addPageChanged(PageChangedHandler ev) { PageChanged += ev; }
         public void addProgressed(EventProgress ev) { Progressed += ev; }
-        public void InvokePageChanged(PageHolder ph) { cp(ph); }
+        public void InvokePageChanged(PageHolder ph) { pageChangedHandlers(ph); }
         #endregion
 
         #region pages
@@ -193,8 +193,8 @@ namespace ValdeFen
             currentPage = pg_num;
             if (!silently)
             {
-                if (ci != null) ci(this, pg_num == PageCount);
-                if (cl != null) cl(this, pg_num <= 1);
+                if (isLastPageHandlers != null) isLastPageHandlers(this, pg_num == PageCount);
+                if (isFirstPageHandlers != null) isFirstPageHandlers(this, pg_num <= 1);
             }
         }
 

@@ -7,7 +7,7 @@ using PowerInkLib;
  * translated points, newStroke for per-point pressure, iwbToWidth for size and rgb2Color for
  * colour, and are then added with undo recording switched off. Every page change follows the same
  * order: flush strokes, SaveCanvas on the page being left, deselect it, pick the neighbour in the
- * panel, hand it to cp, then reset the zoom view on PowerInkWindow. m_selectedPageHolder is the
+ * panel, hand it to pageChangedHandlers, then reset the zoom view on PowerInkWindow. m_selectedPageHolder is the
  * selection state shared by all these methods and is kept in step with PowerInkWindow.CurSli.
  * Saving writes the whole WrapPanel as XAML to PageDocuFile.
  */
@@ -370,7 +370,7 @@ namespace ValdeFen
 
         /// <summary>
         /// Stops its timer, so it runs once per start. It then selects the first page, loads it
-        /// through cp and raises PageCount so bindings refresh.
+        /// through pageChangedHandlers and raises PageCount so bindings refresh.
         /// </summary>
         void timer_Tick(object sender, EventArgs e)
         {
@@ -386,7 +386,7 @@ namespace ValdeFen
             if (wp.Children.Count > 0)
             {
                 m_selectedPageHolder = wp.Children[0] as PageHolder;
-                cp(m_selectedPageHolder);
+                pageChangedHandlers(m_selectedPageHolder);
                 m_selectedPageHolder.IsSelected = true;
             }
 
@@ -397,7 +397,7 @@ namespace ValdeFen
 
         /// <summary>
         /// Only moves the selection field to the first page. It does not set IsSelected and does
-        /// not call cp, so the canvas still shows the previous page.
+        /// not call pageChangedHandlers, so the canvas still shows the previous page.
         /// </summary>
         public void doSelect1Page()
         {
@@ -562,7 +562,7 @@ namespace ValdeFen
 
 
         /// <summary>
-        /// Changes CurSli and calls cp only when the selection really differs. Clicking the page
+        /// Changes CurSli and calls pageChangedHandlers only when the selection really differs. Clicking the page
         /// that is already current therefore does not reload it.
         /// </summary>
         public void currentPageNewed(PowerInkWindow mw)
@@ -570,7 +570,7 @@ namespace ValdeFen
             if (mw.CurSli != m_selectedPageHolder)
             {
                 mw.CurSli = m_selectedPageHolder;
-                cp(m_selectedPageHolder);
+                pageChangedHandlers(m_selectedPageHolder);
             }
         }
 
@@ -676,7 +676,7 @@ namespace ValdeFen
             {
                 m_selectedPageHolder = wp.Children[++idx] as PageHolder;
                 m_selectedPageHolder.IsSelected = true;
-                cp(m_selectedPageHolder);
+                pageChangedHandlers(m_selectedPageHolder);
             }
             else if (wp.Children.Count > 0)
             {
@@ -817,13 +817,13 @@ namespace ValdeFen
                 }
             }
 
-            cp(m_selectedPageHolder);
+            pageChangedHandlers(m_selectedPageHolder);
             PowerInkWindow.Instance.PolygonBrushInit();
         }
 
         /// <summary>
         /// Works like GoNextPage but moves back one page. On the first page it stays there and does
-        /// not call cp. A null c matches no page, so the loop ends at the last index and the page
+        /// not call pageChangedHandlers. A null c matches no page, so the loop ends at the last index and the page
         /// before it is selected. Returns c's old index.
         /// </summary>
         public int GoPrevPage(PageHolder c)
@@ -871,7 +871,7 @@ namespace ValdeFen
                     // 처음 페이지가 아니면 
                     m_selectedPageHolder = wp.Children[--idx] as PageHolder;
                     m_selectedPageHolder.IsSelected = true;
-                    cp(m_selectedPageHolder);
+                    pageChangedHandlers(m_selectedPageHolder);
                 }
                 else
                 {

@@ -58,12 +58,12 @@ namespace ValdeFen
                 {
                     this.xpsPageIndex++;
 
-                    if (ck != null)
+                    if (progressedHandlers != null)
                     {
                         // The second argument is the zero-based index scaled to a percentage. With
                         // 4 files it runs 0, 25, 50, 75. Inside the loop the count is at least
                         // one, so the division never divides by zero.
-                        ck(this, (xpsPageIndex * 100) / xpsPageCount); // prog                            
+                        progressedHandlers(this, (xpsPageIndex * 100) / xpsPageCount); // prog                            
                         // Pumps pending window messages so the progress display can repaint while
                         // this loop holds the UI thread.
                         System.Windows.Forms.Application.DoEvents(); // prog
@@ -169,11 +169,11 @@ namespace ValdeFen
                             holder.MouseLeftButtonDown += new MouseButtonEventHandler(sli_MouseLeftButtonDown);
                             holder.MouseLeftButtonUp += new MouseButtonEventHandler(sli_MouseLeftButtonUp);
                             // The previous selection is cleared before the new holder is stored
-                            // and passed to cp, so only one holder ever has IsSelected set.
+                            // and passed to pageChangedHandlers, so only one holder ever has IsSelected set.
                             if (m_selectedPageHolder != null)
                                 m_selectedPageHolder.IsSelected = false;
                             m_selectedPageHolder = holder;
-                            cp(m_selectedPageHolder); // #回想
+                            pageChangedHandlers(m_selectedPageHolder); // #回想
                             m_selectedPageHolder.IsSelected = true;
                             // Skips the per-page notification and garbage collection at the end of
                             // the loop body; nothing else remains for the first page.
@@ -325,7 +325,7 @@ namespace ValdeFen
                             if (null != m_selectedPageHolder)
                                 m_selectedPageHolder.IsSelected = false;
                             m_selectedPageHolder = pageHolder;
-                            cp(m_selectedPageHolder);
+                            pageChangedHandlers(m_selectedPageHolder);
                             m_selectedPageHolder.IsSelected = true;
                             firstPage = pageHolder;
                         }
@@ -697,7 +697,7 @@ namespace ValdeFen
                                 m_selectedPageHolder.IsSelected = false;
                             m_selectedPageHolder = holder;
                             // 回想
-                            cp(m_selectedPageHolder); // 初期状況ではこれが一番うまく動く
+                            pageChangedHandlers(m_selectedPageHolder); // 初期状況ではこれが一番うまく動く
 
                             m_selectedPageHolder.IsSelected = true;
                         }

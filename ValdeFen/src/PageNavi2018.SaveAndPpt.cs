@@ -541,7 +541,7 @@ namespace ValdeFen
 			// The live canvas is prepared again after saving and the selected page is raised
 			// through the page-changed handlers.
 			mw.Dispatcher.Invoke(LambdaPivotTimerRunEvent);
-			cp(m_selectedPageHolder);
+			pageChangedHandlers(m_selectedPageHolder);
 		}
 
 		/// <summary>
@@ -565,18 +565,18 @@ namespace ValdeFen
 		#endregion
 		#region Header Buttons
 		/// <summary>
-		/// Handlers added to PageChanged are stored in cp, which the delete and save code invokes
+		/// Handlers added to PageChanged are stored in pageChangedHandlers, which the delete and save code invokes
 		/// with the page to show.
 		/// </summary>
 		public event PageNavi2018.PageChangedHandler PageChanged
 		{
-			add { cp += value; }
-			remove { cp -= value; }
+			add { pageChangedHandlers += value; }
+			remove { pageChangedHandlers -= value; }
 		}
 		public event PageNavi2018.PageImportHandler PageImporting
 		{
-			add { cq += value; }
-			remove { cq -= value; }
+			add { pageImportingHandlers += value; }
+			remove { pageImportingHandlers -= value; }
 		}
 
 		private void btnClose_Click(object sender, RoutedEventArgs e)
@@ -620,8 +620,8 @@ namespace ValdeFen
 					int pos = wp.Children.IndexOf(this.m_selectedPageHolder);
 					this.m_selectedPageHolder.IsSelected = false;
 					dictIconFileThumbList.Remove(this.m_selectedPageHolder.IconPath);
-					if (!String.Equals(m_selectedPageHolder.tail_ptscreen, "") && cj != null) {
-						cj(m_selectedPageHolder.tail_ptscreen);
+					if (!String.Equals(m_selectedPageHolder.tail_ptscreen, "") && removedTailPtscreenHandlers != null) {
+						removedTailPtscreenHandlers(m_selectedPageHolder.tail_ptscreen);
 					}
 					wp.Children.Remove(this.m_selectedPageHolder);
 					// After removal the same position stays selected, or the last page if the
@@ -634,11 +634,11 @@ namespace ValdeFen
 					{
 						this.m_selectedPageHolder = (PageHolder)wp.Children[pos];
 						this.m_selectedPageHolder.IsSelected = true;
-						cp(this.m_selectedPageHolder);
+						pageChangedHandlers(this.m_selectedPageHolder);
 					}
 					else
 					{
-						cp(null);
+						pageChangedHandlers(null);
 					}
 
 					NotifyPropertyChanged("PageCount");

@@ -44,39 +44,39 @@ namespace ValdeFen
 	public partial class PageNavi2018 : UserControl, INotifyPropertyChanged, IPageNaviPopup, IContentsLibControl
     {
         /// <summary>
-        /// Custom accessors keep the handler list in the cr field and update it without a lock:
+        /// Custom accessors keep the handler list in the saveCanvasAfterProcessHandlers field and update it without a lock:
         /// each pass builds a new list from a snapshot and publishes it with
-        /// Interlocked.CompareExchange, retrying when another thread changed cr in between.
+        /// Interlocked.CompareExchange, retrying when another thread changed saveCanvasAfterProcessHandlers in between.
         /// </summary>
         public event PageNavi2018.EventSaveCanvasAfterProcess SaveCanvasAfterProcess
         {
             add
             {
                 PageNavi2018.EventSaveCanvasAfterProcess SaveCanvasAfterProcess2;
-                PageNavi2018.EventSaveCanvasAfterProcess SaveCanvasAfterProcess3 = this.cr;
+                PageNavi2018.EventSaveCanvasAfterProcess SaveCanvasAfterProcess3 = this.saveCanvasAfterProcessHandlers;
                 do
                 {
                     SaveCanvasAfterProcess2 = SaveCanvasAfterProcess3;
                     // Delegate.Combine returns a new delegate and never changes the snapshot, so
-                    // anyone reading cr sees either the old list or the new one.
+                    // anyone reading saveCanvasAfterProcessHandlers sees either the old list or the new one.
                     PageNavi2018.EventSaveCanvasAfterProcess value2 = (PageNavi2018.EventSaveCanvasAfterProcess)Delegate.Combine(SaveCanvasAfterProcess2, value);
-                    // CompareExchange returns the value cr held; if that differs from the
+                    // CompareExchange returns the value saveCanvasAfterProcessHandlers held; if that differs from the
                     // snapshot, the loop repeats with that fresher value.
-                    SaveCanvasAfterProcess3 = Interlocked.CompareExchange<PageNavi2018.EventSaveCanvasAfterProcess>(ref this.cr, value2, SaveCanvasAfterProcess2);
+                    SaveCanvasAfterProcess3 = Interlocked.CompareExchange<PageNavi2018.EventSaveCanvasAfterProcess>(ref this.saveCanvasAfterProcessHandlers, value2, SaveCanvasAfterProcess2);
                 }
                 while ((object)SaveCanvasAfterProcess3 != SaveCanvasAfterProcess2);
             }
             remove
             {
                 PageNavi2018.EventSaveCanvasAfterProcess SaveCanvasAfterProcess2;
-                PageNavi2018.EventSaveCanvasAfterProcess SaveCanvasAfterProcess3 = this.cr;
+                PageNavi2018.EventSaveCanvasAfterProcess SaveCanvasAfterProcess3 = this.saveCanvasAfterProcessHandlers;
                 do
                 {
                     SaveCanvasAfterProcess2 = SaveCanvasAfterProcess3;
                     // Delegate.Remove returns the list unchanged when the handler is absent, and
                     // null when it removes the last handler.
                     PageNavi2018.EventSaveCanvasAfterProcess value2 = (PageNavi2018.EventSaveCanvasAfterProcess)Delegate.Remove(SaveCanvasAfterProcess2, value);
-                    SaveCanvasAfterProcess3 = Interlocked.CompareExchange<PageNavi2018.EventSaveCanvasAfterProcess>(ref this.cr, value2, SaveCanvasAfterProcess2);
+                    SaveCanvasAfterProcess3 = Interlocked.CompareExchange<PageNavi2018.EventSaveCanvasAfterProcess>(ref this.saveCanvasAfterProcessHandlers, value2, SaveCanvasAfterProcess2);
                 }
                 while ((object)SaveCanvasAfterProcess3 != SaveCanvasAfterProcess2);
             }
@@ -111,17 +111,17 @@ namespace ValdeFen
                 // that index plus one, e.g. a slide at index 2 gives a holder at index 3.
                 nNewPageIndex = ((WrapPanel)scrollview.Content).Children.IndexOf(pInkWindow.CurSli);
 
-                // The copy is kept in m_selectedPageHolder and passed to cp; IsSelected is false
+                // The copy is kept in m_selectedPageHolder and passed to pageChangedHandlers; IsSelected is false
                 // while it is made and set back to true afterwards.
                 m_selectedPageHolder = CopyCanvas(pInkWindow.canvas, pInkWindow.CurSli, nNewPageIndex + 1);
-                cp(m_selectedPageHolder);
+                pageChangedHandlers(m_selectedPageHolder);
 
                 pInkWindow.CurSli.IsSelected = true;
                 pInkWindow.PolygonBrushInit();
                 // The live strokes are cleared only after the copy is taken, then the handlers
-                // stored in cr get the current slide and canvas.
+                // stored in saveCanvasAfterProcessHandlers get the current slide and canvas.
                 smartClear(pInkWindow.canvas.Strokes);
-                cr(pInkWindow.CurSli, pInkWindow.canvas);
+                saveCanvasAfterProcessHandlers(pInkWindow.CurSli, pInkWindow.canvas);
 
                 // ContainsKey is checked first because the indexer setter would otherwise add a
                 // new entry; only an existing cached value is replaced with an empty string.
@@ -437,7 +437,7 @@ namespace ValdeFen
                     xpsTimer_is_null = false;
                     task.Tick += new EventHandler(xpsTimer_Tick);
                     task.Start();
-                    // This return still runs the finally block, so ck is called with 100 right
+                    // This return still runs the finally block, so progressedHandlers is called with 100 right
                     // after the timer starts, not when the pages are done.
                     return;
                 }
@@ -449,7 +449,7 @@ namespace ValdeFen
 
                 // Runs whether the timer started, xpsTimerIsNullWaitWhile returned false, or an
                 // error was shown; it is skipped only when the settings dialog is cancelled.
-                if (ck != null) ck(this, 100);
+                if (progressedHandlers != null) progressedHandlers(this, 100);
             }
         }
 

@@ -71,18 +71,18 @@ namespace ValdeFen
                         xpsTimer_is_null = true;
 
                         scrollview.IsEnabled = true;
-                        // cq(false) undoes the cq(true) made when the first page of the range was
+                        // pageImportingHandlers(false) undoes the pageImportingHandlers(true) made when the first page of the range was
                         // reached.
-                        cq(false);
+                        pageImportingHandlers(false);
                         if (m_gifPlay_Program != null)
                         {
                             m_gifPlay_Program = PowerInkWindow.gifPlay_Program_Kill(m_gifPlay_Program);
                         }
-                        if (ck != null)
+                        if (progressedHandlers != null)
                         {
                             // Reports 100 percent, since per-page reports stop short of it: the
                             // last page reports 100*(count-1)/count.
-                            ck(this, 100);
+                            progressedHandlers(this, 100);
                         }
 
                         // The document is closed and released here, so every page must already
@@ -134,7 +134,7 @@ namespace ValdeFen
                     {
                         object_timer.Interval = TimeSpan.FromMilliseconds(1.0);
                         scrollview.IsEnabled = false;
-                        cq(true);
+                        pageImportingHandlers(true);
 
                         ExpandToRight();
                         Action action = delegate()
@@ -219,11 +219,11 @@ namespace ValdeFen
                         fs.Dispose();
                         fs = null;
 
-                        if (ck != null)
+                        if (progressedHandlers != null)
                         {
                             // Progress before this page counts as done. For example, index 4 of 10
                             // reports 40.
-                            ck(this, ((double)100 * (double)xpsPageIndex / (double)xpsPageCount));
+                            progressedHandlers(this, ((double)100 * (double)xpsPageIndex / (double)xpsPageCount));
                         }
                         // These compare the screen's aspect ratio with the page's. dbRatio is
                         // their relative difference. With a 1920x1080 screen (1.778) and a 600x800
@@ -278,14 +278,14 @@ namespace ValdeFen
                                     pageHolderStart = sli;
                                 }
 
-                                // On the last page, ci is told whether the current page is the
+                                // On the last page, isLastPageHandlers is told whether the current page is the
                                 // final one. The same check appears after the main branch because
                                 // this path returns early.
                                 if (xpsPageIndex == xpsPageCount - 1)
                                 {
                                     if (PageCount > 0)
                                     {
-                                        ci(this, Convert.ToInt32(GetValue(currentPageProperty).ToString()) == PageCount);
+                                        isLastPageHandlers(this, Convert.ToInt32(GetValue(currentPageProperty).ToString()) == PageCount);
                                     }
                                 }
                                 // This path does not reach the cleanup below; it restarts the
@@ -327,7 +327,7 @@ namespace ValdeFen
                             imgnail.Visibility = Visibility.Collapsed;
 
                             // The first page gets its own screen-sized canvas and PageHolder, is
-                            // inserted after the pivot and becomes the selected page. cp is passed
+                            // inserted after the pivot and becomes the selected page. pageChangedHandlers is passed
                             // the holder before IsSelected is set.
                             if (xpsPageIndex == PartFrom - 1)
                             {
@@ -406,7 +406,7 @@ namespace ValdeFen
                                 }
                                 m_selectedPageHolder = sli;
 
-                                cp(m_selectedPageHolder);
+                                pageChangedHandlers(m_selectedPageHolder);
                                 m_selectedPageHolder.IsSelected = true;
 
                                 // The first page is complete with its own holder, so the timer
@@ -643,7 +643,7 @@ namespace ValdeFen
                                 }
                                 m_selectedPageHolder = sli;
 
-                                cp(m_selectedPageHolder);
+                                pageChangedHandlers(m_selectedPageHolder);
                                 m_selectedPageHolder.IsSelected = true;
                             }
 
@@ -693,14 +693,14 @@ namespace ValdeFen
                     }
 
 
-                    // Tells ci whether the current page is the final page after the last page's
+                    // Tells isLastPageHandlers whether the current page is the final page after the last page's
                     // work is done. On the skip path just above this never holds, because the
                     // index has already reached the count.
                     if (xpsPageIndex == xpsPageCount - 1)
                     {
                         if (PageCount > 0)
                         {
-                            ci(this, Convert.ToInt32(GetValue(currentPageProperty).ToString())==PageCount);
+                            isLastPageHandlers(this, Convert.ToInt32(GetValue(currentPageProperty).ToString())==PageCount);
                         }
                     }
 
@@ -731,10 +731,10 @@ namespace ValdeFen
                     xpsDoc = null;
                 }
                 scrollview.IsEnabled = true;
-                cq(false);
-                if (ck != null)
+                pageImportingHandlers(false);
+                if (progressedHandlers != null)
                 {
-                    ck(this, 100);
+                    progressedHandlers(this, 100);
                 }
                 if (Application.Current.MainWindow.Topmost == true)
                 {

@@ -182,13 +182,13 @@ namespace ValdeFen
 
                     if (-1 < exCOM.Message.IndexOf("8002801D"))
                     {
-                        // When repair succeeds, the cm callback receives the document path.
+                        // When repair succeeds, the importPptToXpsHandlers callback receives the document path.
                         if (!CPPTMake.repair8002801d())
                         {
                             office2XpsErrorProcess(exCOM.Message);
                         }
-                        else if (cm != null)
-                            cm(docPath);
+                        else if (importPptToXpsHandlers != null)
+                            importPptToXpsHandlers(docPath);
                     }
                     else
                     {

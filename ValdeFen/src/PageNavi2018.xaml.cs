@@ -587,7 +587,7 @@ namespace ValdeFen
                     SaveCurPage();
                     if (pi.CurSli != null) pi.CurSli.IsSelected = false;
                     m_selectedPageHolder.IsSelected = true;
-                    cp(m_selectedPageHolder);
+                    pageChangedHandlers(m_selectedPageHolder);
 
                     sp = (WrapPanel)scrollview.Content;
                     NotifyPropertyChanged("PageCount");
@@ -663,7 +663,7 @@ namespace ValdeFen
                     NotifyPropertyChanged("PageCount");
                     if (sp.Children.Count > 0)
                     {
-                        cp(((PageHolder)sp.Children[0]));
+                        pageChangedHandlers(((PageHolder)sp.Children[0]));
                         currentPage = 1;
                     }
 
