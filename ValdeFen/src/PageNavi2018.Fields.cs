@@ -189,10 +189,10 @@ namespace ValdeFen
             startTy = pageExplorer_Offset.Y;
         }
 
-        /// <summary>Fields of the IWB element walker sn() (see PageNavi2018.IwbWalker.cs).</summary>
-        private sealed partial class k
+        /// <summary>Fields of the IWB element walker Walk() (see PageNavi2018.IwbWalker.cs).</summary>
+        private sealed partial class IwbWalker
         {
-            public PageNavi2018 sm;
+            public PageNavi2018 navigator;
             public IEnumerable<XElement> childList;
             public string vname, vvalue, iwb_dirfull;
             public PageHolder CurSli;

@@ -1,9 +1,9 @@
 /*
  * Turns the elements of a whiteboard page file into pages and drawn objects on the owning
- * navigator, sm. sn walks the current childList and matches each element by local name. It clears
- * that kind's fields, copies in the element's attributes, fills missing shape styles from sm's
+ * navigator. Walk goes through the current childList and matches each element by local name. It clears
+ * that kind's fields, copies in the element's attributes, fills missing shape styles from navigator's
  * gg_* group values, and passes the result, with the current page holder and canvas by ref, to the
- * matching sm.DoIwb* method. A page element saves the previous canvas as XAML and opens a new page
+ * matching navigator.DoIwb* method. A page element saves the previous canvas as XAML and opens a new page
  * and canvas that later elements draw on, so element order decides which page a shape lands on.
  * After each element, its children are put in childList and the shared action delegate runs, while
  * IwbHrefPath turns href values into paths under iwb_dirfull.
@@ -25,14 +25,14 @@ namespace ValdeFen
 {
 	public partial class PageNavi2018 : UserControl, INotifyPropertyChanged, IPageNaviPopup, IContentsLibControl
 	{
-		private sealed partial class k
+		private sealed partial class IwbWalker
 		{
 			/// <summary>
 			/// Walks childList in document order. CurSli, canvas, pageIdx, pageCnt and sliList are
 			/// fields, so the page opened by one element stays current for every element after it
 			/// until the next page element, including elements reached through nested calls.
 			/// </summary>
-			public void sn()
+			public void Walk()
 			{
 				int count;
 				string[] viewBoxValues;
@@ -93,7 +93,7 @@ namespace ValdeFen
 							}
 							// CurSli and canvas go by ref, so the builder may replace the current
 							// page or canvas, and later elements will use the replacement.
-							sm.DoIwbAProcess(ref CurSli, ref canvas, a_id, a_requiredExtensions, a_href);
+							navigator.DoIwbAProcess(ref CurSli, ref canvas, a_id, a_requiredExtensions, a_href);
 							break;
 						case "circle":
 							circle_id = "";
@@ -129,7 +129,7 @@ namespace ValdeFen
 								case "fill":
 									circle_fill = vvalue;
 									// An explicit none is removed, leaving an empty value that the
-									// fallback below replaces with the group fill, sm.gg_fill.
+									// fallback below replaces with the group fill, navigator.gg_fill.
 									circle_fill = circle_fill.Replace("none", "");
 									break;
 								case "fill-opacity":
@@ -155,44 +155,44 @@ namespace ValdeFen
 									break;
 								}
 							}
-							// Each style the circle left empty takes the group value from sm. For
+							// Each style the circle left empty takes the group value from navigator. For
 							// example, a circle with only stroke="red" gets gg_fill,
 							// gg_stroke_width and the other gg_* values, while its own stroke
-							// stays red. Whatever sm holds is passed on, even when it is empty or
+							// stays red. Whatever navigator holds is passed on, even when it is empty or
 							// null.
 							if (string.IsNullOrEmpty(circle_fill))
 							{
-								circle_fill = sm.gg_fill;
+								circle_fill = navigator.gg_fill;
 							}
 							if (string.IsNullOrEmpty(circle_fill_opacity))
 							{
-								circle_fill_opacity = sm.gg_fill_opacity;
+								circle_fill_opacity = navigator.gg_fill_opacity;
 							}
 							if (string.IsNullOrEmpty(circle_stroke))
 							{
-								circle_stroke = sm.gg_stroke;
+								circle_stroke = navigator.gg_stroke;
 							}
 							if (string.IsNullOrEmpty(circle_stroke_dasharray))
 							{
-								circle_stroke_dasharray = sm.gg_stroke_dasharray;
+								circle_stroke_dasharray = navigator.gg_stroke_dasharray;
 							}
 							if (string.IsNullOrEmpty(circle_stroke_linecap))
 							{
-								circle_stroke_linecap = sm.gg_stroke_linecap;
+								circle_stroke_linecap = navigator.gg_stroke_linecap;
 							}
 							if (string.IsNullOrEmpty(circle_stroke_opacity))
 							{
-								circle_stroke_opacity = sm.gg_stroke_opacity;
+								circle_stroke_opacity = navigator.gg_stroke_opacity;
 							}
 							if (string.IsNullOrEmpty(circle_stroke_width))
 							{
-								circle_stroke_width = sm.gg_stroke_width;
+								circle_stroke_width = navigator.gg_stroke_width;
 							}
 							if (string.IsNullOrEmpty(circle_transform))
 							{
-								circle_transform = sm.gg_transform;
+								circle_transform = navigator.gg_transform;
 							}
-							sm.DoIwbCircleProcess(ref CurSli, ref canvas, circle_cx, circle_cy, circle_fill, circle_fill_opacity, circle_id, circle_r, circle_stroke, circle_stroke_dasharray, circle_stroke_linecap, circle_stroke_opacity, circle_stroke_width, circle_transform);
+							navigator.DoIwbCircleProcess(ref CurSli, ref canvas, circle_cx, circle_cy, circle_fill, circle_fill_opacity, circle_id, circle_r, circle_stroke, circle_stroke_dasharray, circle_stroke_linecap, circle_stroke_opacity, circle_stroke_width, circle_transform);
 							break;
 						case "ellipse":
 							ellipse_id = "";
@@ -260,37 +260,37 @@ namespace ValdeFen
 							// stay empty when absent.
 							if (string.IsNullOrEmpty(ellipse_fill))
 							{
-								ellipse_fill = sm.gg_fill;
+								ellipse_fill = navigator.gg_fill;
 							}
 							if (string.IsNullOrEmpty(ellipse_fill_opacity))
 							{
-								ellipse_fill_opacity = sm.gg_fill_opacity;
+								ellipse_fill_opacity = navigator.gg_fill_opacity;
 							}
 							if (string.IsNullOrEmpty(ellipse_stroke))
 							{
-								ellipse_stroke = sm.gg_stroke;
+								ellipse_stroke = navigator.gg_stroke;
 							}
 							if (string.IsNullOrEmpty(ellipse_stroke_dasharray))
 							{
-								ellipse_stroke_dasharray = sm.gg_stroke_dasharray;
+								ellipse_stroke_dasharray = navigator.gg_stroke_dasharray;
 							}
 							if (string.IsNullOrEmpty(ellipse_stroke_linecap))
 							{
-								ellipse_stroke_linecap = sm.gg_stroke_linecap;
+								ellipse_stroke_linecap = navigator.gg_stroke_linecap;
 							}
 							if (string.IsNullOrEmpty(ellipse_stroke_opacity))
 							{
-								ellipse_stroke_opacity = sm.gg_stroke_opacity;
+								ellipse_stroke_opacity = navigator.gg_stroke_opacity;
 							}
 							if (string.IsNullOrEmpty(ellipse_stroke_width))
 							{
-								ellipse_stroke_width = sm.gg_stroke_width;
+								ellipse_stroke_width = navigator.gg_stroke_width;
 							}
 							if (string.IsNullOrEmpty(ellipse_transform))
 							{
-								ellipse_transform = sm.gg_transform;
+								ellipse_transform = navigator.gg_transform;
 							}
-							sm.DoIwbEllipseProcess(ref CurSli, ref canvas, ellipse_cx, ellipse_cy, ellipse_fill, ellipse_fill_opacity, ellipse_id, ellipse_rx, ellipse_ry, ellipse_stroke, ellipse_stroke_dasharray, ellipse_stroke_linecap, ellipse_stroke_opacity, ellipse_stroke_width, ellipse_transform);
+							navigator.DoIwbEllipseProcess(ref CurSli, ref canvas, ellipse_cx, ellipse_cy, ellipse_fill, ellipse_fill_opacity, ellipse_id, ellipse_rx, ellipse_ry, ellipse_stroke, ellipse_stroke_dasharray, ellipse_stroke_linecap, ellipse_stroke_opacity, ellipse_stroke_width, ellipse_transform);
 							break;
 						case "g":
 							// Group attributes are only collected and handed to DoIwbGProcess.
@@ -344,7 +344,7 @@ namespace ValdeFen
 									break;
 								}
 							}
-							sm.DoIwbGProcess(ref CurSli, ref canvas, g_fill, g_fill_opacity, g_stroke, g_stroke_dasharray, g_stroke_linecap, g_stroke_linejoin, g_stroke_opacity, g_stroke_width, g_transform);
+							navigator.DoIwbGProcess(ref CurSli, ref canvas, g_fill, g_fill_opacity, g_stroke, g_stroke_dasharray, g_stroke_linecap, g_stroke_linejoin, g_stroke_opacity, g_stroke_width, g_transform);
 							break;
 						case "image":
 							// Images take no group style fallback, and their href becomes a path
@@ -393,7 +393,7 @@ namespace ValdeFen
 									break;
 								}
 							}
-							sm.DoIwbImageProcess(ref CurSli, ref canvas, image_id, image_fill_opacity, image_height, image_href, image_requiredExtension, image_transform, image_width, image_x, image_y);
+							navigator.DoIwbImageProcess(ref CurSli, ref canvas, image_id, image_fill_opacity, image_height, image_href, image_requiredExtension, image_transform, image_width, image_x, image_y);
 							break;
 						case "line":
 							// Lines get no gg_* fallback either, so an unstyled line passes empty
@@ -450,7 +450,7 @@ namespace ValdeFen
 									break;
 								}
 							}
-							sm.DoIwbLineProcess(ref CurSli, ref canvas, line_id, line_stroke, line_stroke_dasharray, line_stroke_linecap, line_stroke_opacity, line_stroke_width, line_transform, line_x1, line_x2, line_y1, line_y2);
+							navigator.DoIwbLineProcess(ref CurSli, ref canvas, line_id, line_stroke, line_stroke_dasharray, line_stroke_linecap, line_stroke_opacity, line_stroke_width, line_transform, line_x1, line_x2, line_y1, line_y2);
 							break;
 						case "page":
 						{
@@ -486,14 +486,14 @@ namespace ValdeFen
 								CurSli.XamlCanvas = XamlWriter.Save(canvas);
 							}
 							pageCnt++;
-							PageNavi2018 navi = sm;
+							PageNavi2018 navi = navigator;
 							// The new page goes in at the old pageIdx, and pageIdx moves one past
 							// it. For example, with pageIdx 2 the empty page is added at 2 and
 							// pageIdx becomes 3, so pageIdx - 1 below points at it.
 							int addIndex = pageIdx;
 							pageIdx = addIndex + 1;
 							navi.AddEmplyPage(addIndex);
-							count = ((WrapPanel)sm.scrollview.Content).Children.Count;
+							count = ((WrapPanel)navigator.scrollview.Content).Children.Count;
 							// If the panel has no child at index pageIdx - 1, pageIdx is clamped
 							// to the child count so the last page is used. For example, pageIdx 4
 							// with 3 children becomes 3, and Children[2] is taken.
@@ -503,7 +503,7 @@ namespace ValdeFen
 							}
 							// The cast requires the child at this index of the scroll view's
 							// WrapPanel to be a PageHolder.
-							CurSli = (PageHolder)((WrapPanel)sm.scrollview.Content).Children[pageIdx - 1];
+							CurSli = (PageHolder)((WrapPanel)navigator.scrollview.Content).Children[pageIdx - 1];
 							// Every page holder picked here is recorded in sliList in the order
 							// the page elements appear.
 							sliList.Add(CurSli);
@@ -514,11 +514,11 @@ namespace ValdeFen
 							canvas = CurSli.canvas;
 							canvas.IsModified = true;
 							canvas.Background = Brushes.White;
-							// A missing width or height falls back to sm.canvasWidth and
-							// sm.canvasHeight, which an svg element earlier in the walk sets.
+							// A missing width or height falls back to navigator.canvasWidth and
+							// navigator.canvasHeight, which an svg element earlier in the walk sets.
 							if (string.IsNullOrEmpty(page_width))
 							{
-								((FrameworkElement)canvas).Width = sm.canvasWidth;
+								((FrameworkElement)canvas).Width = navigator.canvasWidth;
 							}
 							else
 							{
@@ -526,7 +526,7 @@ namespace ValdeFen
 							}
 							if (string.IsNullOrEmpty(page_height))
 							{
-								((FrameworkElement)canvas).Height = sm.canvasHeight;
+								((FrameworkElement)canvas).Height = navigator.canvasHeight;
 							}
 							else
 							{
@@ -546,10 +546,10 @@ namespace ValdeFen
 							// Written for every page element, so after the walk these hold the
 							// size of the last page created, not the first. The mouse handlers
 							// that follow are attached to each new page holder.
-							sm.first_page_width = ((FrameworkElement)canvas).Width;
-							sm.first_page_height = ((FrameworkElement)canvas).Height;
-							((UIElement)CurSli).MouseLeftButtonDown += sm.sli_MouseLeftButtonDown;
-							((UIElement)CurSli).MouseLeftButtonUp += sm.sli_MouseLeftButtonUp;
+							navigator.first_page_width = ((FrameworkElement)canvas).Width;
+							navigator.first_page_height = ((FrameworkElement)canvas).Height;
+							((UIElement)CurSli).MouseLeftButtonDown += navigator.sli_MouseLeftButtonDown;
+							((UIElement)CurSli).MouseLeftButtonUp += navigator.sli_MouseLeftButtonUp;
 							break;
 						}
 						case "polygon":
@@ -613,37 +613,37 @@ namespace ValdeFen
 							// on as found.
 							if (string.IsNullOrEmpty(polygon_fill))
 							{
-								polygon_fill = sm.gg_fill;
+								polygon_fill = navigator.gg_fill;
 							}
 							if (string.IsNullOrEmpty(polygon_fill_opacity))
 							{
-								polygon_fill_opacity = sm.gg_fill_opacity;
+								polygon_fill_opacity = navigator.gg_fill_opacity;
 							}
 							if (string.IsNullOrEmpty(polygon_stroke))
 							{
-								polygon_stroke = sm.gg_stroke;
+								polygon_stroke = navigator.gg_stroke;
 							}
 							if (string.IsNullOrEmpty(polygon_stroke_dasharray))
 							{
-								polygon_stroke_dasharray = sm.gg_stroke_dasharray;
+								polygon_stroke_dasharray = navigator.gg_stroke_dasharray;
 							}
 							if (string.IsNullOrEmpty(polygon_stroke_linecap))
 							{
-								polygon_stroke_linecap = sm.gg_stroke_linecap;
+								polygon_stroke_linecap = navigator.gg_stroke_linecap;
 							}
 							if (string.IsNullOrEmpty(polygon_stroke_opacity))
 							{
-								polygon_stroke_opacity = sm.gg_stroke_opacity;
+								polygon_stroke_opacity = navigator.gg_stroke_opacity;
 							}
 							if (string.IsNullOrEmpty(polygon_stroke_width))
 							{
-								polygon_stroke_width = sm.gg_stroke_width;
+								polygon_stroke_width = navigator.gg_stroke_width;
 							}
 							if (string.IsNullOrEmpty(polygon_transform))
 							{
-								polygon_transform = sm.gg_transform;
+								polygon_transform = navigator.gg_transform;
 							}
-							sm.DoIwbPolygonProcess(ref CurSli, ref canvas, polygon_fill, polygon_fill_opacity, polygon_id, polygon_points, polygon_stroke, polygon_stroke_dasharray, polygon_stroke_linecap, polygon_stroke_linejoin, polygon_stroke_opacity, polygon_stroke_width, polygon_transform);
+							navigator.DoIwbPolygonProcess(ref CurSli, ref canvas, polygon_fill, polygon_fill_opacity, polygon_id, polygon_points, polygon_stroke, polygon_stroke_dasharray, polygon_stroke_linecap, polygon_stroke_linejoin, polygon_stroke_opacity, polygon_stroke_width, polygon_transform);
 							break;
 						case "polyline":
 							polyline_id = "";
@@ -704,27 +704,27 @@ namespace ValdeFen
 							// they carry no fill.
 							if (string.IsNullOrEmpty(polyline_stroke))
 							{
-								polyline_stroke = sm.gg_stroke;
+								polyline_stroke = navigator.gg_stroke;
 							}
 							if (string.IsNullOrEmpty(polyline_stroke_dasharray))
 							{
-								polyline_stroke_dasharray = sm.gg_stroke_dasharray;
+								polyline_stroke_dasharray = navigator.gg_stroke_dasharray;
 							}
 							if (string.IsNullOrEmpty(polyline_stroke_linecap))
 							{
-								polyline_stroke_linecap = sm.gg_stroke_linecap;
+								polyline_stroke_linecap = navigator.gg_stroke_linecap;
 							}
 							if (string.IsNullOrEmpty(polyline_stroke_opacity))
 							{
-								polyline_stroke_opacity = sm.gg_stroke_opacity;
+								polyline_stroke_opacity = navigator.gg_stroke_opacity;
 							}
 							if (string.IsNullOrEmpty(polyline_stroke_width))
 							{
-								polyline_stroke_width = sm.gg_stroke_width;
+								polyline_stroke_width = navigator.gg_stroke_width;
 							}
 							if (string.IsNullOrEmpty(polyline_transform))
 							{
-								polyline_transform = sm.gg_transform;
+								polyline_transform = navigator.gg_transform;
 							}
 							// Makes sure pressures is a string, empty when absent, before it goes
 							// by ref to the builder, which may write back to it.
@@ -732,7 +732,7 @@ namespace ValdeFen
 							{
 								polyline_pressures = "";
 							}
-							sm.DoIwbPolylineProcess(ref CurSli, ref canvas, polyline_id, polyline_points, polyline_stroke, polyline_stroke_dasharray, polyline_stroke_linecap, polyline_stroke_linejoin, polyline_stroke_opacity, polyline_stroke_width, polyline_transform, ref polyline_pressures);
+							navigator.DoIwbPolylineProcess(ref CurSli, ref canvas, polyline_id, polyline_points, polyline_stroke, polyline_stroke_dasharray, polyline_stroke_linecap, polyline_stroke_linejoin, polyline_stroke_opacity, polyline_stroke_width, polyline_transform, ref polyline_pressures);
 							break;
 						case "rect":
 							rect_id = "";
@@ -804,37 +804,37 @@ namespace ValdeFen
 							// stay empty when absent.
 							if (string.IsNullOrEmpty(rect_fill))
 							{
-								rect_fill = sm.gg_fill;
+								rect_fill = navigator.gg_fill;
 							}
 							if (string.IsNullOrEmpty(rect_fill_opacity))
 							{
-								rect_fill_opacity = sm.gg_fill_opacity;
+								rect_fill_opacity = navigator.gg_fill_opacity;
 							}
 							if (string.IsNullOrEmpty(rect_stroke))
 							{
-								rect_stroke = sm.gg_stroke;
+								rect_stroke = navigator.gg_stroke;
 							}
 							if (string.IsNullOrEmpty(rect_stroke_dasharray))
 							{
-								rect_stroke_dasharray = sm.gg_stroke_dasharray;
+								rect_stroke_dasharray = navigator.gg_stroke_dasharray;
 							}
 							if (string.IsNullOrEmpty(rect_stroke_linecap))
 							{
-								rect_stroke_linecap = sm.gg_stroke_linecap;
+								rect_stroke_linecap = navigator.gg_stroke_linecap;
 							}
 							if (string.IsNullOrEmpty(rect_stroke_opacity))
 							{
-								rect_stroke_opacity = sm.gg_stroke_opacity;
+								rect_stroke_opacity = navigator.gg_stroke_opacity;
 							}
 							if (string.IsNullOrEmpty(rect_stroke_width))
 							{
-								rect_stroke_width = sm.gg_stroke_width;
+								rect_stroke_width = navigator.gg_stroke_width;
 							}
 							if (string.IsNullOrEmpty(rect_transform))
 							{
-								rect_transform = sm.gg_transform;
+								rect_transform = navigator.gg_transform;
 							}
-							sm.DoIwbRectProcess(ref CurSli, ref canvas, rect_fill, rect_fill_opacity, rect_height, rect_id, rect_stroke, rect_stroke_dasharray, rect_stroke_linecap, rect_stroke_linejoin, rect_stroke_opacity, rect_stroke_width, rect_transform, rect_width, rect_x, rect_y);
+							navigator.DoIwbRectProcess(ref CurSli, ref canvas, rect_fill, rect_fill_opacity, rect_height, rect_id, rect_stroke, rect_stroke_dasharray, rect_stroke_linecap, rect_stroke_linejoin, rect_stroke_opacity, rect_stroke_width, rect_transform, rect_width, rect_x, rect_y);
 							break;
 						// The svg element draws nothing. It only sets the default page size used
 						// by later page elements that omit width or height.
@@ -856,17 +856,17 @@ namespace ValdeFen
 									case "viewBox":
 									case "viewbox":
 										viewBoxValues = vvalue.Split(' ');
-										sm.canvasWidth = (int)(CNativeWIN32.ToDouble(viewBoxValues[2]) - CNativeWIN32.ToDouble(viewBoxValues[0]));
-										sm.canvasHeight = (int)(CNativeWIN32.ToDouble(viewBoxValues[3]) - CNativeWIN32.ToDouble(viewBoxValues[1]));
+										navigator.canvasWidth = (int)(CNativeWIN32.ToDouble(viewBoxValues[2]) - CNativeWIN32.ToDouble(viewBoxValues[0]));
+										navigator.canvasHeight = (int)(CNativeWIN32.ToDouble(viewBoxValues[3]) - CNativeWIN32.ToDouble(viewBoxValues[1]));
 										break;
 									// Attributes are read in document order, so a width or height
 									// after viewbox overrides the viewbox size, and one before it
 									// is overridden.
 									case "width":
-										sm.canvasWidth = (int)CNativeWIN32.ToDouble(vvalue);
+										navigator.canvasWidth = (int)CNativeWIN32.ToDouble(vvalue);
 										break;
 									case "height":
-										sm.canvasHeight = (int)CNativeWIN32.ToDouble(vvalue);
+										navigator.canvasHeight = (int)CNativeWIN32.ToDouble(vvalue);
 										break;
 									}
 								}
@@ -876,10 +876,10 @@ namespace ValdeFen
 							// Resets the running text state to the origin, size 12 and opaque
 							// black, so text after a break does not inherit earlier position, size
 							// or colour.
-							sm.textPropertyX = 0.0;
-							sm.textPropertyY = 0.0;
-							sm.textPropertyFontSize = 12.0;
-							sm.textPropertyFontColor = Color.FromArgb(byte.MaxValue, 0, 0, 0);
+							navigator.textPropertyX = 0.0;
+							navigator.textPropertyY = 0.0;
+							navigator.textPropertyFontSize = 12.0;
+							navigator.textPropertyFontColor = Color.FromArgb(byte.MaxValue, 0, 0, 0);
 							break;
 						case "text":
 							// Text attributes take no group fallback. The element itself is passed
@@ -933,7 +933,7 @@ namespace ValdeFen
 									break;
 								}
 							}
-							sm.DoIwbTextProcess(ref CurSli, ref canvas, text_fill, text_font_family, text_font_size, text_font_stretch, text_font_style, text_font_weight, text_id, text_transform, text_x, text_y, child);
+							navigator.DoIwbTextProcess(ref CurSli, ref canvas, text_fill, text_font_family, text_font_size, text_font_stretch, text_font_style, text_font_weight, text_id, text_transform, text_x, text_y, child);
 							break;
 						case "textarea":
 							textarea_id = "";
@@ -1001,7 +1001,7 @@ namespace ValdeFen
 									break;
 								}
 							}
-							sm.DoIwbTextareaProcess(ref CurSli, ref canvas, textarea_fill, textarea_font_family, textarea_font_size, textarea_font_stretch, textarea_font_style, textarea_font_weight, textarea_height, textarea_id, textarea_text_align, textarea_text_decoration, textarea_transform, textarea_width, textarea_x, textarea_y, child);
+							navigator.DoIwbTextareaProcess(ref CurSli, ref canvas, textarea_fill, textarea_font_family, textarea_font_size, textarea_font_stretch, textarea_font_style, textarea_font_weight, textarea_height, textarea_id, textarea_text_align, textarea_text_decoration, textarea_transform, textarea_width, textarea_x, textarea_y, child);
 							break;
 						case "tspan":
 							// Unlike text, tspan also reads text-align and text-decoration. Its x
@@ -1063,7 +1063,7 @@ namespace ValdeFen
 									break;
 								}
 							}
-							sm.DoIwbTspanProcess(ref CurSli, ref canvas, tspan_fill, tspan_font_family, tspan_font_size, tspan_font_stretch, tspan_font_style, tspan_font_weight, tspan_id, tspan_text_align, tspan_text_decoration, tspan_transform, child, tspan_x, tspan_y);
+							navigator.DoIwbTspanProcess(ref CurSli, ref canvas, tspan_fill, tspan_font_family, tspan_font_size, tspan_font_stretch, tspan_font_style, tspan_font_weight, tspan_id, tspan_text_align, tspan_text_decoration, tspan_transform, child, tspan_x, tspan_y);
 							break;
 						case "video":
 							// Video is the only kind that also receives iwb_dirfull itself, beside
@@ -1108,7 +1108,7 @@ namespace ValdeFen
 									break;
 								}
 							}
-							sm.DoIwbVidesProcess(ref CurSli, ref canvas, video_height, video_href, video_id, video_requiredExtension, video_transform, video_width, video_x, video_y, iwb_dirfull);
+							navigator.DoIwbVidesProcess(ref CurSli, ref canvas, video_height, video_href, video_id, video_requiredExtension, video_transform, video_width, video_x, video_y, iwb_dirfull);
 							break;
 						}
 					}

@@ -436,7 +436,7 @@ namespace ValdeFen
                                                      if (smap.ContainsKey("id")) image_id = (String)smap["id"];
                                                      if (smap.ContainsKey("fill-opacity")) image_fill_opacity = (String)smap["fill-opacity"];
                                                      if (smap.ContainsKey("height")) image_height = (String)smap["height"];
-                                                     if (smap.ContainsKey("href")) image_href = new k { iwb_dirfull = iwb_dirfull }.IwbHrefPath((String)smap["href"]);
+                                                     if (smap.ContainsKey("href")) image_href = new IwbWalker { iwb_dirfull = iwb_dirfull }.IwbHrefPath((String)smap["href"]);
                                                      if (smap.ContainsKey("requiredExtension")) image_requiredExtension = (String)smap["requiredExtension"];
                                                      if (smap.ContainsKey("transform")) image_transform = (String)smap["transform"];
                                                      if (smap.ContainsKey("width")) image_width = (String)smap["width"];
@@ -536,10 +536,10 @@ namespace ValdeFen
                             else
                             {
                                 // The other layout (an svg element holding page elements) is read by the element walker.
-                                k walker = new k { sm = this, childList = new XElement[] { xele }, iwb_dirfull = iwb_dirfull,
+                                IwbWalker walker = new IwbWalker { navigator = this, childList = new XElement[] { xele }, iwb_dirfull = iwb_dirfull,
                                     CurSli = CurSli, canvas = canvas, pageIdx = pageIdx, pageCnt = pageCnt, sliList = sliList };
-                                walker.action = walker.sn;
-                                walker.sn();
+                                walker.action = walker.Walk;
+                                walker.Walk();
                                 CurSli = walker.CurSli;
                                 canvas = walker.canvas;
                                 pageIdx = walker.pageIdx;
