@@ -277,7 +277,7 @@ namespace PenTouchA03
         public const int BaseSize100 = 100;
         public const double MAIN_BODY_HEIGHT100 = 100d;
         public const double MAIN_BODY_WIDTH1356 = 1356d;
-        public const int WING_WIDTH65 = 0;
+        public const int WING_WIDTH = 0;
         public PowerPenA03BottomMenu.confModeHandler confMode;
         #endregion
 
@@ -1003,8 +1003,8 @@ namespace PenTouchA03
             double scale = RegHelperCom.Instance.MenuSizeRatio2018Sft;
 
             // Centres the bar horizontally. With SWidth 1920, scale 1 and subScale 1: (1920 -
-            // 1356) / 2 = 282. WING_WIDTH65 is 0, so the wing term adds nothing.
-            tt.X = (((RegHelperCom.Instance.SWidth) - ((MAIN_BODY_WIDTH1356 + WING_WIDTH65 * 2) * scaleFactorH * scale) *subScale) / 2);
+            // 1356) / 2 = 282. WING_WIDTH is 0, so the wing term adds nothing.
+            tt.X = (((RegHelperCom.Instance.SWidth) - ((MAIN_BODY_WIDTH1356 + WING_WIDTH * 2) * scaleFactorH * scale) *subScale) / 2);
 
             //スライドペインのボトム位置調整
             if (AlignMode == 4 || AlignMode == 1)
@@ -1584,7 +1584,7 @@ namespace PenTouchA03
 
                             if (btnHideThisToLeft.IsVisible)
                             {
-                                // WING_WIDTH65 is 0, so min_x stays 0 and any tt.X at or left of 0
+                                // WING_WIDTH is 0, so min_x stays 0 and any tt.X at or left of 0
                                 // counts as docked to the left.
                                 min_x = (this.this_WingWidth()) * (RegHelperCom.Instance.MenuSizeRatio2018) * scaleFactorH * (-1);
                             }
@@ -1808,7 +1808,7 @@ namespace PenTouchA03
 
         private double this_WingWidth() {
 
-            return WING_WIDTH65;
+            return WING_WIDTH;
 
         }
 

@@ -388,12 +388,12 @@ namespace PenTouchA03
                         {
                             // Places the menu so its scaled width ends at the screen's right edge.
                             // For example, SWidth 1920 minus a scaled width of 200 gives X = 1720.
-                            animatedTranslateTransform.X = PenTouchCommon.RegHelperCom.Instance.SWidth - (MAIN_BODY_WIDTH202 * this.scaleFactorH * PenTouchCommon.RegHelperCom.Instance.MenuSizeRatio2018 * this.subScale);
+                            animatedTranslateTransform.X = PenTouchCommon.RegHelperCom.Instance.SWidth - (MAIN_BODY_WIDTH * this.scaleFactorH * PenTouchCommon.RegHelperCom.Instance.MenuSizeRatio2018 * this.subScale);
 
                         }
                         else
                         {
-                            animatedTranslateTransform.X = PenTouchCommon.RegHelperCom.Instance.SWidth - (MAIN_BODY_WIDTH202 * this.scaleFactorH * PenTouchCommon.RegHelperCom.Instance.MenuSizeRatio2018 * this.subScale);
+                            animatedTranslateTransform.X = PenTouchCommon.RegHelperCom.Instance.SWidth - (MAIN_BODY_WIDTH * this.scaleFactorH * PenTouchCommon.RegHelperCom.Instance.MenuSizeRatio2018 * this.subScale);
                         }
                     }
 

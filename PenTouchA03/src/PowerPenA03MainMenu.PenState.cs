@@ -1000,11 +1000,11 @@ namespace PenTouchA03
                 {
                     // X is the screen width minus the scaled menu width. For example, a width of
                     // 1920 and a scaled width of 120 give X = 1800.
-                    myTransform.X = PenTouchCommon.RegHelperCom.Instance.SWidth - MAIN_BODY_WIDTH202 * scaleFactorH * PenTouchCommon.RegHelperCom.Instance.MenuSizeRatio2018 * subScale;
+                    myTransform.X = PenTouchCommon.RegHelperCom.Instance.SWidth - MAIN_BODY_WIDTH * scaleFactorH * PenTouchCommon.RegHelperCom.Instance.MenuSizeRatio2018 * subScale;
                 }
                 else
                 {
-                    myTransform.X = PenTouchCommon.RegHelperCom.Instance.SWidth - MAIN_BODY_WIDTH202 * scaleFactorH * PenTouchCommon.RegHelperCom.Instance.MenuSizeRatio2018 * subScale;
+                    myTransform.X = PenTouchCommon.RegHelperCom.Instance.SWidth - MAIN_BODY_WIDTH * scaleFactorH * PenTouchCommon.RegHelperCom.Instance.MenuSizeRatio2018 * subScale;
                 }
             }
             // ActualHeight is 0 before the first layout pass, so the fixed design height is used

@@ -46,7 +46,7 @@ namespace PenTouchA03
         private static bool bFirstMoveTo = true;
 
         public static double HEIGHT808 = 808;
-        public static int MAIN_BODY_WIDTH202 = 398;
+        public static int MAIN_BODY_WIDTH = 398;
 
         private static bool searchByProcessName = false;
 

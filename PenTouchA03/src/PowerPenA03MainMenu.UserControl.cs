@@ -340,7 +340,7 @@ namespace PenTouchA03
                         // with a screen width of 1920, a body width of 202, ratio 1.0, subScale 1
                         // and scale 1, tt.X is 1718.
                         tt.X = PenTouchCommon.RegHelperCom.Instance.SWidth 
-                            - MAIN_BODY_WIDTH202 * this.scaleFactorH 
+                            - MAIN_BODY_WIDTH * this.scaleFactorH 
                             * PenTouchCommon.RegHelperCom.Instance.MenuSizeRatio2018 * this.subScale;
                     }
                     // Only the first placement centres the menu vertically. Later calls keep Y and
@@ -381,7 +381,7 @@ namespace PenTouchA03
                     }
                     else {
                         tt.X = PenTouchCommon.RegHelperCom.Instance.SWidth 
-                            - MAIN_BODY_WIDTH202 * this.scaleFactorH 
+                            - MAIN_BODY_WIDTH * this.scaleFactorH 
                             *  PenTouchCommon.RegHelperCom.Instance.MenuSizeRatio2018 * this.subScale;
                     }
                     if (bFirstMoveTo)
@@ -475,7 +475,7 @@ namespace PenTouchA03
             this.WingShowOneProcess(tt.X, true);
         }
 		private double this_ActualWidth() {
-            return MAIN_BODY_WIDTH202;
+            return MAIN_BODY_WIDTH;
         }
 		private double this_WingWidth() {
             return 0;

@@ -32,7 +32,7 @@ namespace PenTouchA03
 		/// </summary>
 		public const int LongClickMs = 1500;
 		//--------------------------------------------------
-		public const int WING_WIDTH65 = 0;
+		public const int WING_WIDTH = 0;
 		//--------------------------------------------------
 		private double m_subScale = 1.0;//180210 スケールが変わったら副画面(Wingを)も変わる
 		public double subScale
