@@ -38,7 +38,7 @@ namespace ValdeFen
 	{
 
 		/// <summary>
-		/// Builds the usage report as XML with one Data element per row returned by gagong. cboIdx
+		/// Builds the usage report as XML with one Data element per row returned by GroupSlotsByPeriod. cboIdx
 		/// picks the granularity: 0 is 1Y, 1 is 2M, 2 is 3D and 3 is 4H. Any other index leaves
 		/// fileName empty and appends no Data elements, so the result is an empty root.
 		/// </summary>
@@ -64,7 +64,7 @@ namespace ValdeFen
 					break;
 			}
 
-			List<long[]> lstLongD = gagong( lstLongDayFilter, cboIdx);
+			List<long[]> lstLongD = GroupSlotsByPeriod( lstLongDayFilter, cboIdx);
 
 			for (int i = 0; i < lstLongD.Count; i++)
 			{

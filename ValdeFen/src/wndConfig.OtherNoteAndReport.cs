@@ -478,7 +478,7 @@ namespace ValdeFen
                     fs.Close();
                 }
 
-                // Sorting puts equal slots side by side for the pass below. gagong also relies on
+                // Sorting puts equal slots side by side for the pass below. GroupSlotsByPeriod also relies on
                 // this ascending order to merge periods.
                 lstLongDay.Sort();
 
@@ -559,7 +559,7 @@ namespace ValdeFen
         }
 
         /// <summary>
-        /// Builds the HTML report with one row per period from gagong: type code, machine id,
+        /// Builds the HTML report with one row per period from GroupSlotsByPeriod: type code, machine id,
         /// period key, minutes and a hash. cboIdx 0 to 3 selects year, month, day or hour; any
         /// other value throws after setting fileName to "".
         /// </summary>
@@ -603,13 +603,13 @@ namespace ValdeFen
             }
             sbReport2.Append("<th>UsedMinute</th><th>MD5</th></tr></thead>\n");
             sbReport2.Append("<tbody>\n");
-            long gagongAll = 0;
+            long totalMinutes = 0;
 
-            List<long[]> gagong = this.gagong(lstLongDayFilter, cboIdx);
-            for (int i = 0; i < gagong.Count; i++)
+            List<long[]> periods = this.GroupSlotsByPeriod(lstLongDayFilter, cboIdx);
+            for (int i = 0; i < periods.Count; i++)
             {
-                long[] one = gagong[i];
-                gagongAll += one[1];
+                long[] one = periods[i];
+                totalMinutes += one[1];
                 switch (cboIdx)
                 {
                     case 0:
@@ -658,7 +658,7 @@ namespace ValdeFen
             }
             // colspan 3 spans Type, MacID and the period, so the total sits under UsedMinute and
             // its readable form sits under MD5.
-            sbReport2.Append("<tr ><td colspan=\"3\" style=\"background-color:#eeeeee\">Total time</td><td style=\"background-color:#ffffff\">").Append(gagongAll).Append("</td><td style=\"background-color:#eeeeee\">" + getMinuteToHourString(gagongAll) + "</td></tr>\n");
+            sbReport2.Append("<tr ><td colspan=\"3\" style=\"background-color:#eeeeee\">Total time</td><td style=\"background-color:#ffffff\">").Append(totalMinutes).Append("</td><td style=\"background-color:#eeeeee\">" + getMinuteToHourString(totalMinutes) + "</td></tr>\n");
             sbReport2.Append("</tbody>\n");
             sbReport2.Append("</table>\n");
             sbReport2.Append("</td></tr></table>\n");
@@ -703,7 +703,7 @@ namespace ValdeFen
         /// give [20240315, 20] and [20240316, 10]. Merging works only because equal keys arrive
         /// next to each other.
         /// </summary>
-        private List<long[]> gagong(List<long> lstLongDayFilter, int cboIdx)
+        private List<long[]> GroupSlotsByPeriod(List<long> lstLongDayFilter, int cboIdx)
         {
             List<long[]> result = new List<long[]>();
             long prevcontainer = 0;
