@@ -101,7 +101,7 @@ namespace ValdeFen
         string baseName;
         string baseTime;
         string pdfDirPath;
-        string pdfJaritsoo;
+        string pdfPageNoFormat;
         PageHolder pageHolderStart;
         Process m_gifPlay_Program;
         Size m_FullScreenSize;

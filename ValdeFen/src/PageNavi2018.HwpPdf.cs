@@ -638,7 +638,7 @@ namespace ValdeFen
                             // padding format; for 120 pages it is "000", so names sort in page
                             // order.
                             string str4 = new string('0', wrapper.PageCount.ToString().Length);
-                            this.pdfJaritsoo = str4;
+                            this.pdfPageNoFormat = str4;
                             this.pdfXpsPageCount = wrapper.PageCount;
                             strArray = new string[wrapper.PageCount];
                             // By default all pages, 1 to PageCount, are rendered.
@@ -680,13 +680,13 @@ namespace ValdeFen
                             if (this.IsCombineDocument)
                                 dPI_ORIGINAL = dPI_ORIGINAL / 2;
 
-                            for (int Jaritsoo = Index; Jaritsoo <= num7; Jaritsoo++)
+                            for (int pageNo = Index; pageNo <= num7; pageNo++)
                             {
                                 // With str4 "000", page 7 becomes 007.jpg in the output folder.
-                                string outputJPGFile = str3 + Utils.SEPA + string.Format("{0:" + str4 + "}", Jaritsoo) + ".jpg";
+                                string outputJPGFile = str3 + Utils.SEPA + string.Format("{0:" + str4 + "}", pageNo) + ".jpg";
                                 // The scale is computed once from the first page's size and reused
                                 // for every later page, even if those pages differ in size.
-                                if (Jaritsoo == Index)
+                                if (pageNo == Index)
                                 {
                                     // Both branches set ratio to the smaller of limit/width and
                                     // limit/height, so the longer side maps to the limit; for 612
@@ -790,7 +790,7 @@ namespace ValdeFen
                                 // images; ImportHwpToXps also multiplies by it.
                                 this.pdfZoomScale = ratio;
                                 // Each page is exported on its own at RenderDPI times ratio.
-                                int num10 = wrapper.ExportJpg(outputJPGFile, Jaritsoo, Jaritsoo, wrapper.RenderDPI * ratio, 100);
+                                int num10 = wrapper.ExportJpg(outputJPGFile, pageNo, pageNo, wrapper.RenderDPI * ratio, 100);
                                 // A zero result counts as success: the loop waits for the
                                 // background JPEG writer, polling every 100 ms, before recording
                                 // the path.
@@ -802,10 +802,10 @@ namespace ValdeFen
                                     }
                                     // Pages outside the range, and pages after a failed export,
                                     // stay null in the array.
-                                    strArray[Jaritsoo - 1] = outputJPGFile;
+                                    strArray[pageNo - 1] = outputJPGFile;
                                     // Progress is measured against the whole document, so page 3
                                     // of 12 reports 25 even when fewer pages are rendered.
-                                    this.progressPos = (100.0 * ((double)Jaritsoo)) / ((double)wrapper.PageCount);
+                                    this.progressPos = (100.0 * ((double)pageNo)) / ((double)wrapper.PageCount);
                                     if (this.progressedHandlers != null)
                                     {
                                         this.progressedHandlers(this, this.progressPos);

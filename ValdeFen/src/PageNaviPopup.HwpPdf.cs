@@ -621,8 +621,8 @@ namespace ValdeFen
                                 // The padding has as many zeros as the page count has digits, so
                                 // file names sort in page order. With 120 pages the format is
                                 // "000" and page 7 becomes "007.jpg".
-                                string strJaritsoo = new string('0', (wrapper.PageCount + "").Length);
-                                this.pdfJaritsoo = strJaritsoo;
+                                string pageNoFormat = new string('0', (wrapper.PageCount + "").Length);
+                                this.pdfPageNoFormat = pageNoFormat;
                                 this.pdfXpsPageCount = wrapper.PageCount;
                                 pdfList = new string[wrapper.PageCount];
 
@@ -667,7 +667,7 @@ namespace ValdeFen
 
                                 for (int i = startIdx; i <= endIdx; i++)
                                 {
-                                    string sValue = dirPath + Utils.SEPA + String.Format("{0:" + strJaritsoo + "}", i) + ".jpg";
+                                    string sValue = dirPath + Utils.SEPA + String.Format("{0:" + pageNoFormat + "}", i) + ".jpg";
 
                                     // 최초 페이지(대부분 첫 페이지) 그릴 때만 자동 화면확대 금지, 문서줄임 50%++ (화면 하드한 문서)
                                     if (i == startIdx)
