@@ -84,13 +84,13 @@ namespace ValdeFen
                 }
                 // baseName is the text between the last separator and the last dot, with any
                 // remaining dots removed; for C:\docs\a.b.hwp that gives "ab".
-                int num3 = docPath.LastIndexOf('.');
-                int num4 = docPath.LastIndexOf(Utils.SEPA);
+                int dotIndex = docPath.LastIndexOf('.');
+                int sepIndex = docPath.LastIndexOf(Utils.SEPA);
                 DateTime time = DateTime.Now;
                 // The tick count makes each import write into its own folder, such as hwp_<ticks>,
                 // so listing the folder later picks up only this document's images.
                 this.baseTime = string.Format("{0}", time.Ticks);
-                this.baseName = docPath.Substring(num4 + 1, (num3 - num4) - 1).Replace(".", "");
+                this.baseName = docPath.Substring(sepIndex + 1, (dotIndex - sepIndex) - 1).Replace(".", "");
                 string dir = string.Format("{0}" + Utils.SEPA + "{1}_{2}", destinationPath, "hwp", this.baseTime);
                 if (!Directory.Exists(dir))
                     Directory.CreateDirectory(dir);
@@ -354,8 +354,8 @@ namespace ValdeFen
                                     // The scale fits 90% of the full-screen width and is then
                                     // multiplied by pdfZoomScale; a 4000-pixel image on a
                                     // 1920-wide screen gives 0.432 times pdfZoomScale.
-                                    double num10 = (m_FullScreenSize.Width / ((double)source.Width)) * 0.9;
-                                    double fixRatio = num10 * this.pdfZoomScale;
+                                    double fitScale = (m_FullScreenSize.Width / ((double)source.Width)) * 0.9;
+                                    double fixRatio = fitScale * this.pdfZoomScale;
                                     newHolder = this.ImportImageNoMove2(current.FullName, fixRatio);
                                 }
                                 else
@@ -406,10 +406,10 @@ namespace ValdeFen
                                     // stay in order after the page that was current.
                                     if (PowerInkWindow.Instance.PivotSli != null)
                                     {
-                                        int num12 = this.getIndex(PowerInkWindow.Instance.PivotSli);
-                                        if ((-1 < num12) && (num12 < panel2.Children.Count))
+                                        int pivotIndex = this.getIndex(PowerInkWindow.Instance.PivotSli);
+                                        if ((-1 < pivotIndex) && (pivotIndex < panel2.Children.Count))
                                         {
-                                            panel2.Children.Insert(num12 + 1, newHolder);
+                                            panel2.Children.Insert(pivotIndex + 1, newHolder);
                                         }
                                         else
                                         {
@@ -455,8 +455,8 @@ namespace ValdeFen
                 {
                     // Any failure while building pages shows a single localized message, and pages
                     // already added stay in place.
-                    string str7 = (string)global::Localization.LocalizationManager.LocalizationProvider.GetValue("PageNaviWindow.imageFailed");
-                    Utils.MessageBoxShow(str7);
+                    string msg = (string)global::Localization.LocalizationManager.LocalizationProvider.GetValue("PageNaviWindow.imageFailed");
+                    Utils.MessageBoxShow(msg);
                 }
             }
             catch (Exception exception5)
@@ -609,54 +609,54 @@ namespace ValdeFen
                     {
                         Directory.CreateDirectory(destinationPath);
                     }
-                    int num3 = docPath.LastIndexOf('.');
-                    int num4 = docPath.LastIndexOf(Utils.SEPA);
+                    int dotIndex = docPath.LastIndexOf('.');
+                    int sepIndex = docPath.LastIndexOf(Utils.SEPA);
                     DateTime time = DateTime.Now;
                     this.baseTime = string.Format("{0}", time.Ticks);
-                    this.baseName = docPath.Substring(num4 + 1, (num3 - num4) - 1).Replace(".", "");
+                    this.baseName = docPath.Substring(sepIndex + 1, (dotIndex - sepIndex) - 1).Replace(".", "");
                     // The output folder pdf_<ticks> is kept in pdfDirPath for later steps.
-                    string str3 = string.Format("{0}" + Utils.SEPA + "{1}_{2}", destinationPath, "pdf", this.baseTime);
-                    this.pdfDirPath = str3;
-                    if (!Directory.Exists(str3))
+                    string pdfDir = string.Format("{0}" + Utils.SEPA + "{1}_{2}", destinationPath, "pdf", this.baseTime);
+                    this.pdfDirPath = pdfDir;
+                    if (!Directory.Exists(pdfDir))
                     {
-                        Directory.CreateDirectory(str3);
+                        Directory.CreateDirectory(pdfDir);
                     }
-                    bool flag = false;
+                    bool copiedToTemp = false;
                     try
                     {
                         using (PDFLibNet.PDFWrapper wrapper = new PDFLibNet.PDFWrapper())
                         {
                             // Paths with any non-ASCII character are loaded from a temporary copy;
-                            // flag records this so the copy is deleted after rendering.
+                            // copiedToTemp records this so the copy is deleted after rendering.
                             if (isUTF8(docPath))
                             {
                                 docPath = newDocPath(docPath);
-                                flag = true;
+                                copiedToTemp = true;
                             }
                             wrapper.LoadPDF(docPath);
-                            // str4 is a run of zeros as long as the page count's digits, used as a
+                            // pageNoFormat is a run of zeros as long as the page count's digits, used as a
                             // padding format; for 120 pages it is "000", so names sort in page
                             // order.
-                            string str4 = new string('0', wrapper.PageCount.ToString().Length);
-                            this.pdfPageNoFormat = str4;
+                            string pageNoFormat = new string('0', wrapper.PageCount.ToString().Length);
+                            this.pdfPageNoFormat = pageNoFormat;
                             this.pdfXpsPageCount = wrapper.PageCount;
                             strArray = new string[wrapper.PageCount];
                             // By default all pages, 1 to PageCount, are rendered.
                             int Index = 1;
-                            int num7 = wrapper.PageCount;
+                            int lastPage = wrapper.PageCount;
                             if (IsPdfPart)
                             {
                                 // A reversed range is swapped, so PartFrom 5 with PartTo 2 renders
                                 // pages 2 to 5 in ascending order.
                                 if (PartTo < PartFrom)
                                 {
-                                    num7 = PartFrom;
+                                    lastPage = PartFrom;
                                     Index = PartTo;
                                 }
                                 else
                                 {
                                     Index = PartFrom;
-                                    num7 = PartTo;
+                                    lastPage = PartTo;
                                 }
                             }
 
@@ -680,10 +680,10 @@ namespace ValdeFen
                             if (this.IsCombineDocument)
                                 dPI_ORIGINAL = dPI_ORIGINAL / 2;
 
-                            for (int pageNo = Index; pageNo <= num7; pageNo++)
+                            for (int pageNo = Index; pageNo <= lastPage; pageNo++)
                             {
-                                // With str4 "000", page 7 becomes 007.jpg in the output folder.
-                                string outputJPGFile = str3 + Utils.SEPA + string.Format("{0:" + str4 + "}", pageNo) + ".jpg";
+                                // With pageNoFormat "000", page 7 becomes 007.jpg in the output folder.
+                                string outputJPGFile = pdfDir + Utils.SEPA + string.Format("{0:" + pageNoFormat + "}", pageNo) + ".jpg";
                                 // The scale is computed once from the first page's size and reused
                                 // for every later page, even if those pages differ in size.
                                 if (pageNo == Index)
@@ -694,32 +694,32 @@ namespace ValdeFen
                                     // 5.05.
                                     if ((dPI_ORIGINAL < (wrapper.PageWidth * ratio)) || (dPI_ORIGINAL < (wrapper.PageHeight * ratio)))
                                     {
-                                        float num13 = 1;
-                                        float num14 = 1;
-                                        num13 = dPI_ORIGINAL / wrapper.PageWidth;
-                                        num14 = dPI_ORIGINAL / wrapper.PageHeight;
-                                        if (num13 < num14)
+                                        float scaleW = 1;
+                                        float scaleH = 1;
+                                        scaleW = dPI_ORIGINAL / wrapper.PageWidth;
+                                        scaleH = dPI_ORIGINAL / wrapper.PageHeight;
+                                        if (scaleW < scaleH)
                                         {
-                                            ratio = num13;
+                                            ratio = scaleW;
                                         }
                                         else
                                         {
-                                            ratio = num14;
+                                            ratio = scaleH;
                                         }
                                     }
                                     else
                                     {
-                                        float num15 = 1;
-                                        float num16 = 1;
-                                        num15 = dPI_ORIGINAL / wrapper.PageWidth;
-                                        num16 = dPI_ORIGINAL / wrapper.PageHeight;
-                                        if (num15 < num16)
+                                        float scaleW = 1;
+                                        float scaleH = 1;
+                                        scaleW = dPI_ORIGINAL / wrapper.PageWidth;
+                                        scaleH = dPI_ORIGINAL / wrapper.PageHeight;
+                                        if (scaleW < scaleH)
                                         {
-                                            ratio = num15;
+                                            ratio = scaleW;
                                         }
                                         else
                                         {
-                                            ratio = num16;
+                                            ratio = scaleH;
                                         }
                                     }
 
@@ -790,11 +790,11 @@ namespace ValdeFen
                                 // images; ImportHwpToXps also multiplies by it.
                                 this.pdfZoomScale = ratio;
                                 // Each page is exported on its own at RenderDPI times ratio.
-                                int num10 = wrapper.ExportJpg(outputJPGFile, pageNo, pageNo, wrapper.RenderDPI * ratio, 100);
+                                int exportResult = wrapper.ExportJpg(outputJPGFile, pageNo, pageNo, wrapper.RenderDPI * ratio, 100);
                                 // A zero result counts as success: the loop waits for the
                                 // background JPEG writer, polling every 100 ms, before recording
                                 // the path.
-                                if (num10 == 0)
+                                if (exportResult == 0)
                                 {
                                     while (wrapper.IsJpgBusy)
                                     {
@@ -823,14 +823,14 @@ namespace ValdeFen
                         }
                         // The temporary ASCII-path copy is deleted once the wrapper has been
                         // disposed.
-                        if (flag)
+                        if (copiedToTemp)
                         {
                             File.Delete(docPath);
                         }
                     }
                     catch (COMException exception1)
                     {
-                        if (flag)
+                        if (copiedToTemp)
                         {
                             File.Delete(docPath);
                         }
@@ -845,7 +845,7 @@ namespace ValdeFen
                     }
                     catch (Exception)
                     {
-                        if (flag)
+                        if (copiedToTemp)
                         {
                             File.Delete(docPath);
                         }
@@ -855,7 +855,7 @@ namespace ValdeFen
                     // otherwise the caller gets the paths to use itself.
                     if (!bShowDialogDocSel)
                     {
-                        this.ImportPdfAfterProcess(str3);
+                        this.ImportPdfAfterProcess(pdfDir);
                     }
                     return strArray;
                 }
