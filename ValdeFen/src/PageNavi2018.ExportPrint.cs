@@ -51,10 +51,10 @@ namespace ValdeFen
             if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 string path = dialog.SelectedPath;
-                string str3 = string.Format( "{0}" + Utils.SEPA + "{1}", path, this.PageDocuFileSubFolder);
-                if (!Directory.Exists(str3))
+                string outDir = string.Format( "{0}" + Utils.SEPA + "{1}", path, this.PageDocuFileSubFolder);
+                if (!Directory.Exists(outDir))
                 {
-                    Directory.CreateDirectory(str3);
+                    Directory.CreateDirectory(outDir);
                 }
                 Process aniGif = null;
                 aniGif = PowerInkWindow.playAniGif(aniGif);
@@ -95,7 +95,7 @@ namespace ValdeFen
                         bmp.Render(content1);
                         // The names are zero-based page indexes with no padding, so 0.tif, 1.tif
                         // and so on. File.Create overwrites any file with the same name.
-                        string filename = string.Format( "{0}" + Utils.SEPA + "{1}.tif", str3, iTempPageIndex);
+                        string filename = string.Format( "{0}" + Utils.SEPA + "{1}.tif", outDir, iTempPageIndex);
                         TiffBitmapEncoder encoder = new TiffBitmapEncoder();
                         encoder.Frames.Add(BitmapFrame.Create(bmp));
                         Stream stream = System.IO.File.Create(filename);
@@ -121,7 +121,7 @@ namespace ValdeFen
                 try
                 {
                     // The path is quoted so folders with spaces open correctly.
-                    Process.Start("explorer.exe", "\"" + str3 + "\"");
+                    Process.Start("explorer.exe", "\"" + outDir + "\"");
                     return;
                 }
                 catch (Exception exception1)
@@ -183,7 +183,7 @@ namespace ValdeFen
                     this.ExportToJpegAll(outputbasepath);
                     // One zero per digit of the page count. With 12 pages the pattern is "00" and
                     // page 3 is looked up as 03.png.
-                    string str5 = new string('0', string.Concat((object)content.Children.Count).Length);
+                    string pad = new string('0', string.Concat((object)content.Children.Count).Length);
                     aniGif = PowerInkWindow.playAniGif(aniGif);
                     int num = 0;
                     foreach (PageHolder holder in content.Children)
@@ -199,7 +199,7 @@ namespace ValdeFen
                             PdfPage page = new PdfPage();
                             document.Pages.Add(page);
                             XGraphics graphics = XGraphics.FromPdfPage(page);
-                            string path = string.Format("{0}" + Utils.SEPA + "{1:" + str5 + "}.png", outputbasepath, iPageDisplayNo);
+                            string path = string.Format("{0}" + Utils.SEPA + "{1:" + pad + "}.png", outputbasepath, iPageDisplayNo);
                             PowerInkCanvas canvas = XamlReader.Parse(holder.XamlCanvas) as PowerInkCanvas;
                             // The page is 20 units larger than the canvas. The image is drawn from
                             // 10 with size canvas + 10, so a 1920x1080 canvas fills 10..1940 on a
@@ -307,7 +307,7 @@ namespace ValdeFen
 
                     sFile = str;
                     ExportToJpegAll(baseTempPath);
-                    string str5 = new string('0', string.Concat((object)content.Children.Count).Length);
+                    string pad = new string('0', string.Concat((object)content.Children.Count).Length);
                     aniGif = PowerInkWindow.playAniGif(aniGif);
                     int num = 0;
                     foreach (PageHolder holder in content.Children)
@@ -322,7 +322,7 @@ namespace ValdeFen
                             PdfPage page = new PdfPage();
                             document.Pages.Add(page);
                             XGraphics graphics = XGraphics.FromPdfPage(page);
-                            string path = string.Format("{0}" + Utils.SEPA + "{1:" + str5 + "}.png", baseTempPath, iPageDisplayNo);
+                            string path = string.Format("{0}" + Utils.SEPA + "{1:" + pad + "}.png", baseTempPath, iPageDisplayNo);
                             PowerInkCanvas canvas = XamlReader.Parse(holder.XamlCanvas) as PowerInkCanvas;
                             page.Width = canvas.Width + 20.0;
                             page.Height = canvas.Height + 20.0;
@@ -427,7 +427,7 @@ namespace ValdeFen
                         Directory.CreateDirectory(destFolderSave);
                     }
                     string key = new string('0', 3);
-                    int num3 = 0;
+                    int exported = 0;
                     foreach (PageHolder holder in content.Children)
                     {
                         int iPageIndex = content.Children.IndexOf(holder) + 1;
@@ -484,10 +484,10 @@ namespace ValdeFen
                             stream.Close();
                             stream.Dispose();
                         }
-                        num3 = checked(num3 + 1);
+                        exported = checked(exported + 1);
                         array.Add(index++, filename);
                     }
-                    if (num3 < 1)
+                    if (exported < 1)
                     {
                         filename = "";
                         Utils.MessageBoxShow(LocalizationManager.LocalizationProvider.GetValue("saveNoPageExists") + "[Mail Send Error]");
@@ -583,7 +583,7 @@ namespace ValdeFen
                     double height = 0;
                     foreach (PageHolder holder in content.Children)
                     {
-                        int num3 = content.Children.IndexOf(holder);
+                        int pageIndex = content.Children.IndexOf(holder);
                         if (curPage == null || holder == curPage)
                         {
                             if (holder.XamlCanvas != null)
@@ -596,7 +596,7 @@ namespace ValdeFen
                                 }
                                 catch (Exception)
                                 {
-                                    Utils.MessageBoxShow(string.Format("fail to export page {0}", checked(num3 + 1)));
+                                    Utils.MessageBoxShow(string.Format("fail to export page {0}", checked(pageIndex + 1)));
                                     // A page that fails to parse stops the loop. Pages added
                                     // before it are still printed.
                                     break;
