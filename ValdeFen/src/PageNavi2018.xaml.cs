@@ -912,44 +912,44 @@ namespace ValdeFen
             double stroke_width = iwbToWidth(polygon_stroke_width, 0);
                     if (!string.IsNullOrEmpty(polygon_stroke_width) && stroke_width > 0)
                     {
-                        Stroke gg = null;
+                        Stroke stroke = null;
                         StylusPointCollection spc = null;
                         if (polygon_id.IndexOf("_NormalPenStroke_") > -1)
                         {
                             spc = stringArr2StylusPointCollection(polygon_points, ref poly_tranf, true);
-                            gg = new NormalPenStroke(spc);
+                            stroke = new NormalPenStroke(spc);
                         }
                         else if (polygon_id.IndexOf("_PressureStroke_") > -1)
                         {
                             spc = stringArr2StylusPointCollection(polygon_points, ref poly_tranf, true);
-                            gg = new PressureStroke(spc);
+                            stroke = new PressureStroke(spc);
                         }
                         else if (polygon_id.IndexOf("_HighlightPenStroke_") > -1)
                         {
                             spc = stringArr2StylusPointCollection(polygon_points, ref poly_tranf, true);
-                            gg = new HighlightPenStroke(spc);
+                            stroke = new HighlightPenStroke(spc);
 
                             polygon_stroke_opacity = "0.5";
-                            gg.DrawingAttributes.IsHighlighter = false;
+                            stroke.DrawingAttributes.IsHighlighter = false;
                         }
                         else
                         {
                             spc = stringArr2StylusPointCollection(polygon_points, ref poly_tranf, true);
-                            gg = new Stroke(spc);
+                            stroke = new Stroke(spc);
                         }
 
-                        gg.DrawingAttributes.Height = stroke_width;
-                        if (gg.DrawingAttributes.IsHighlighter)
+                        stroke.DrawingAttributes.Height = stroke_width;
+                        if (stroke.DrawingAttributes.IsHighlighter)
                         {
-                            gg.DrawingAttributes.Width = gg.DrawingAttributes.Height / 3;
+                            stroke.DrawingAttributes.Width = stroke.DrawingAttributes.Height / 3;
                         }
                         else
                         {
-                            gg.DrawingAttributes.Width = gg.DrawingAttributes.Height;
+                            stroke.DrawingAttributes.Width = stroke.DrawingAttributes.Height;
                         }
-                        gg.DrawingAttributes.Color = rgb2Color(polygon_stroke, polygon_stroke_opacity);
+                        stroke.DrawingAttributes.Color = rgb2Color(polygon_stroke, polygon_stroke_opacity);
 
-                        canvas.Strokes.Add(gg);
+                        canvas.Strokes.Add(stroke);
                     }
 
                     if (polygon_fill != "none" && !string.IsNullOrEmpty(polygon_fill))
@@ -993,7 +993,7 @@ namespace ValdeFen
             string line_stroke_opacity, string line_stroke_width, string line_transform, string line_x1,
             string line_x2, string line_y1, string line_y2)
         {
-            Stroke gg=null;
+            Stroke stroke=null;
             Point transf=getTransform(line_transform);
 
             if (line_id.IndexOf("_NormalPenStroke_") > -1)
@@ -1002,7 +1002,7 @@ namespace ValdeFen
                 spc.Add(new StylusPoint(CNativeWIN32.ToDouble(line_x1, 0)+transf.X, CNativeWIN32.ToDouble(line_y1, 0) + transf.Y));
                 spc.Add(new StylusPoint(CNativeWIN32.ToDouble(line_x2,0) + transf.X, CNativeWIN32.ToDouble(line_y2,0) + transf.Y));
 
-                gg= new NormalPenStroke(spc);
+                stroke= new NormalPenStroke(spc);
             }
             else if (line_id.IndexOf("_PressureStroke_") > -1)
             {
@@ -1010,7 +1010,7 @@ namespace ValdeFen
                 spc.Add(new StylusPoint(CNativeWIN32.ToDouble(line_x1, 0) + transf.X, CNativeWIN32.ToDouble(line_y1, 0) + transf.Y));
                 spc.Add(new StylusPoint(CNativeWIN32.ToDouble(line_x2, 0) + transf.X, CNativeWIN32.ToDouble(line_y2, 0) + transf.Y));
 
-                gg = new PressureStroke(spc);
+                stroke = new PressureStroke(spc);
             }
             else if (line_id.IndexOf("_HighlightPenStroke_") > -1)
             {
@@ -1018,7 +1018,7 @@ namespace ValdeFen
                 spc.Add(new StylusPoint(CNativeWIN32.ToDouble(line_x1, 0) + transf.X, CNativeWIN32.ToDouble(line_y1, 0) + transf.Y));
                 spc.Add(new StylusPoint(CNativeWIN32.ToDouble(line_x2, 0) + transf.X, CNativeWIN32.ToDouble(line_y2, 0) + transf.Y));
 
-                gg = new HighlightPenStroke(spc);
+                stroke = new HighlightPenStroke(spc);
             }
             else
             {
@@ -1026,11 +1026,11 @@ namespace ValdeFen
                 spc.Add(new StylusPoint(CNativeWIN32.ToDouble(line_x1, 0) + transf.X, CNativeWIN32.ToDouble(line_y1, 0) + transf.Y));
                 spc.Add(new StylusPoint(CNativeWIN32.ToDouble(line_x2, 0) + transf.X, CNativeWIN32.ToDouble(line_y2, 0) + transf.Y));
 
-                gg = new Stroke(spc);
+                stroke = new Stroke(spc);
             }
 
 
-            canvas.Strokes.Add(gg);
+            canvas.Strokes.Add(stroke);
         }
 
         void DoIwbImageProcess(ref PageHolder CurSli, ref PowerInkCanvas canvas, string image_id, 
@@ -1141,7 +1141,7 @@ namespace ValdeFen
             string ellipse_stroke_linecap, string ellipse_stroke_opacity, string ellipse_stroke_width,
             string ellipse_transform)
         {
-            Stroke gg = null;
+            Stroke stroke = null;
 
             StylusPointCollection spc = new StylusPointCollection();
             Point transf = getTransform(ellipse_transform);
@@ -1155,17 +1155,17 @@ namespace ValdeFen
             spc.Add(new StylusPoint(cx - rx, cy - ry));
             spc.Add(new StylusPoint(cx + rx, cy + ry));
 
-            gg = new Stroke(spc);
+            stroke = new Stroke(spc);
 
-            gg = PowerInkWindow.Instance.getGeoStroke_EllipseShapeBrush(ref gg);
+            stroke = PowerInkWindow.Instance.getGeoStroke_EllipseShapeBrush(ref stroke);
 
-            canvas.Strokes.Add(gg);
+            canvas.Strokes.Add(stroke);
 
 
             if (!string.IsNullOrEmpty(ellipse_fill))
             {
                 Color fillcolor = rgb2Color(ellipse_fill, ellipse_fill_opacity);
-                PointCollection pc = GetPointCollectionByStroke(gg);
+                PointCollection pc = GetPointCollectionByStroke(stroke);
 
                 canvas.AddPolygon(pc, fillcolor, CNativeWIN32.ToDouble(ellipse_fill_opacity, 1), angle);
             }
