@@ -623,19 +623,19 @@ namespace PenTouchA03
 		/// </summary>
 		private void timer_long_click_Tick(object sender, EventArgs e)
 		{
-			DispatcherTimer sen = sender as DispatcherTimer;
-			string tg = sen.Tag.ToString();
-			string[] Fms = tg.Split(new char[] { '|' });
+			DispatcherTimer timer = sender as DispatcherTimer;
+			string tag = timer.Tag.ToString();
+			string[] tagParts = tag.Split(new char[] { '|' });
 			// This branch is reached when the tag is already "-1" or the menu is hidden, so it
 			// stops the timer without acting.
-			if ((2 == Fms.Count()) && this.IsVisible)
+			if ((2 == tagParts.Count()) && this.IsVisible)
 			{
 				// For example, a press at 1000 and a tick at 1600 give 600. The press counts as
 				// long only once this exceeds LongClickMs.
-				int jokenchuu = Math.Abs(Convert.ToInt32(Fms[1]) - TickMillis32());
-				if (LongClickMs < jokenchuu)
+				int elapsed = Math.Abs(Convert.ToInt32(tagParts[1]) - TickMillis32());
+				if (LongClickMs < elapsed)
 				{
-					switch (Fms[0])
+					switch (tagParts[0])
 					{
 						case "WI":
 							// Calling the mouse-up handler with a null sender forces its
@@ -655,15 +655,15 @@ namespace PenTouchA03
 					
 					// Resetting the tag makes the real mouse-up that follows this long press find
 					// one part and do nothing. Without it, one press would act twice.
-					sen.Tag = "-1";
+					timer.Tag = "-1";
 					this.timer_long_click.Tag = "-1";
-					sen.Stop();
+					timer.Stop();
 					timer_long_click.Stop();
 				}
 			}
 			else
 			{
-				sen.Stop();
+				timer.Stop();
 				this.timer_long_click.Stop();
 			}
 		}
@@ -677,15 +677,15 @@ namespace PenTouchA03
 			}
 
 			int mouseUpTime = TickMillis32();
-			int jokenchuu = Math.Abs(mouseUpTime - mouseDownTimePT);
-			string tg = this.timer_long_click.Tag.ToString();
-			string[] Fms = tg.Split(new char[] { '|' });
+			int elapsed = Math.Abs(mouseUpTime - mouseDownTimePT);
+			string tag = this.timer_long_click.Tag.ToString();
+			string[] tagParts = tag.Split(new char[] { '|' });
 
-			if (2 == Fms.Count())
+			if (2 == tagParts.Count())
 			{
 				// A short press (real mouse-up within LongClickMs) picks window mode. A long
 				// press, or a call from the timer, picks write mode.
-				if(null != sender && jokenchuu < LongClickMs)
+				if(null != sender && elapsed < LongClickMs)
 				{
 					if (null != this.doWindowModeHandlers)
 					{
@@ -716,13 +716,13 @@ namespace PenTouchA03
 				return;
 			}
 			int mouseUpTime = TickMillis32();
-			int jokenchuu = Math.Abs(mouseUpTime - mouseDownTimeWR);
-			string tg = this.timer_long_click.Tag.ToString();
-			string[] Fms = tg.Split(new char[] { '|' });
+			int elapsed = Math.Abs(mouseUpTime - mouseDownTimeWR);
+			string tag = this.timer_long_click.Tag.ToString();
+			string[] tagParts = tag.Split(new char[] { '|' });
 
-			if (2 == Fms.Count())
+			if (2 == tagParts.Count())
 			{
-				if (null != sender && jokenchuu < LongClickMs)
+				if (null != sender && elapsed < LongClickMs)
 				{
 					if (null != this.doWindowModeHandlers)
 					{
@@ -751,13 +751,13 @@ namespace PenTouchA03
 				return;
 			}
 			int mouseUpTime = TickMillis32();
-			int jokenchuu = Math.Abs(mouseUpTime - mouseDownTimeWI);
-			string tg = this.timer_long_click.Tag.ToString();
-			string[] Fms = tg.Split(new char[]{ '|' });
+			int elapsed = Math.Abs(mouseUpTime - mouseDownTimeWI);
+			string tag = this.timer_long_click.Tag.ToString();
+			string[] tagParts = tag.Split(new char[]{ '|' });
 
-			if (2 == Fms.Count())
+			if (2 == tagParts.Count())
 			{
-				if (null != sender && jokenchuu < LongClickMs)
+				if (null != sender && elapsed < LongClickMs)
 				{
 					// chkScreenCapture.IsThreeState swaps the targets: short press gives window
 					// mode and long press gives write mode, otherwise short gives write mode and
