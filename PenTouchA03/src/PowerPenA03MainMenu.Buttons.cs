@@ -340,7 +340,7 @@ namespace PenTouchA03
 				searchByProcessName = false;
 				try
 				{
-					prc1 = Process.Start(new ProcessStartInfo(cboard_path_full) { UseShellExecute = true, WorkingDirectory = cboard_path });
+					cboardProcess = Process.Start(new ProcessStartInfo(cboard_path_full) { UseShellExecute = true, WorkingDirectory = cboard_path });
 				}
 				catch (Exception)
 				{
@@ -349,7 +349,7 @@ namespace PenTouchA03
 
 				if (null != Instance.rdoCBoardCheckedHandlers)
 				{
-					Instance.rdoCBoardCheckedHandlers(true, confArchName_w, 2 , prc1);
+					Instance.rdoCBoardCheckedHandlers(true, confArchName_w, 2 , cboardProcess);
 				}
 			}
 		}

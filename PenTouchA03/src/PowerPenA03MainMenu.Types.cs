@@ -25,7 +25,7 @@ namespace PenTouchA03
         public delegate void EvtApplyCustomBgColorHandler(System.Windows.Media.Color c);
         public delegate void IntEventHandler(int i);
 
-        private static Process prc1 = null;
+        private static Process cboardProcess = null;
       
         private static bool m_bFromLeftFix = true;
         private static bool m_bFromRightFix = true;
