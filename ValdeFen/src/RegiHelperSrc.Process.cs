@@ -19,7 +19,7 @@ namespace ValdeFen
     {
         /////////////////////////////////////////////////////////////////////////
 
-        internal void setDefault01()
+        internal void SetDefaults()
         {
             // Resets options to their defaults. Most options are cleared as a pair: the cached
             // field is set to null so the next get reloads it, and the registry value is removed
@@ -373,7 +373,7 @@ namespace ValdeFen
         }
 
         /// <summary>
-        /// Cached in mUsingTrayMode after the first read. setDefault01 clears the cache and deletes
+        /// Cached in mUsingTrayMode after the first read. SetDefaults clears the cache and deletes
         /// the registry value, so the next read falls back to the product default.
         /// </summary>
         public bool UsingTrayMode

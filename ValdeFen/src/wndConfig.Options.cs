@@ -292,7 +292,7 @@ namespace ValdeFen
 		private void btnSetDefault_Click(object sender, RoutedEventArgs e)
 		{
 			// The defaults must be written before the combo boxes read them back.
-			RegiHelperSrc.Instance.setDefault01();
+			RegiHelperSrc.Instance.SetDefaults();
 			comboBox1.SelectedIndex = RegiHelperSrc.ProgramMainArray_Static;
 
 			if (RegiHelperSrc.ProductMode == (RegHelperCom.enumProductMode.PROD_ZENITH_A04))
