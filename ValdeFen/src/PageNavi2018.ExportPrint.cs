@@ -934,27 +934,27 @@ namespace ValdeFen
                     }
                 }
 
-                // perfermPageCounterViewer is called with false when the count drops to zero and
+                // performPageCounterViewer is called with false when the count drops to zero and
                 // with true when it leaves zero.
                 if (m_PageCount == 0)
                 {
                     if (tmpPageCount != m_PageCount)
                     {
-                        perfermPageCounterViewer(false);
+                        performPageCounterViewer(false);
                     }
                 }
                 else
                 {
                     if (tmpPageCount == 0)
                     {
-                        perfermPageCounterViewer(true);
+                        performPageCounterViewer(true);
                     }
                 }
                 return m_PageCount;
             }
         }
 
-        private void perfermPageCounterViewer(bool p)
+        private void performPageCounterViewer(bool p)
         {
             if (this.pageCounterViewerHandlers != null)
             {
