@@ -227,7 +227,7 @@ namespace ValdeFen
 
                             myButton.Content = myStackPanelWrap;
 
-                            //defect#4 ラベルをつける分のカラム幅を確定する
+                            // ラベルをつける分のカラム幅を確定する
                             myStackPanelWrap.Children.Add(imgstrp);
                             myStackPanelWrap.Children.Add(txtstrp);
 
@@ -545,7 +545,7 @@ namespace ValdeFen
 
 								myButton.Content = myStackPanelWrap;
 
-								//defect#4 ラベルをつける分のカラム幅を確定する
+								// ラベルをつける分のカラム幅を確定する
 								myStackPanelWrap.Children.Add(imgstrp);
 								imgstrp.VerticalAlignment = VerticalAlignment.Center;
 
