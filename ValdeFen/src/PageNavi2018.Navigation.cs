@@ -25,9 +25,6 @@ using System.IO;
 using System.Windows.Markup;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
-// The canvas's brush type goes by two names (PI_BRUSH_TYPE where a page sets it, MyBrushTypes in
-// the settings and menus); they are one enum.
-using PI_BRUSH_TYPE = ValdeFen.MyBrushTypes;
 
 namespace ValdeFen
 {
@@ -801,7 +798,7 @@ namespace ValdeFen
             // The new page starts with a copy of the palette's pen, which the window then keeps as
             // the palette's (PowerInkWindow.InitCanvas), so the menus' later changes carry on.
             canvas.DefaultDrawingAttributes = PowerInkWindow.MainPaletteDrawingAttributes.Clone();
-            canvas.BrushType = (PI_BRUSH_TYPE)PowerInkWindow.MainPaletteBrushType;
+            canvas.BrushType = PowerInkWindow.MainPaletteBrushType;
 
             if (canvas.Background == null)
             {
