@@ -183,7 +183,7 @@ namespace ValdeFen
                     this.ExportToJpegAll(outputbasepath);
                     // One zero per digit of the page count. With 12 pages the pattern is "00" and
                     // page 3 is looked up as 03.png.
-                    string pad = new string('0', string.Concat((object)content.Children.Count).Length);
+                    string pad = new string('0', content.Children.Count.ToString().Length);
                     aniGif = PowerInkWindow.playAniGif(aniGif);
                     int num = 0;
                     foreach (PageHolder holder in content.Children)
@@ -307,7 +307,7 @@ namespace ValdeFen
 
                     sFile = str;
                     ExportToJpegAll(baseTempPath);
-                    string pad = new string('0', string.Concat((object)content.Children.Count).Length);
+                    string pad = new string('0', content.Children.Count.ToString().Length);
                     aniGif = PowerInkWindow.playAniGif(aniGif);
                     int num = 0;
                     foreach (PageHolder holder in content.Children)

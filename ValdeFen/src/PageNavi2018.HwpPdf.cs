@@ -160,8 +160,8 @@ namespace ValdeFen
                                 if (this.xpsPageIndex == (this.PartFrom - 1))
                                 {
                                     PowerInkCanvas canvas = new PowerInkCanvas();
-                                    ((FrameworkElement)canvas).Width = PowerInkWindow.SWidth();
-                                    ((FrameworkElement)canvas).Height = PowerInkWindow.SHeight();
+                                    canvas.Width = PowerInkWindow.SWidth();
+                                    canvas.Height = PowerInkWindow.SHeight();
                                     // A zero-opacity brush keeps the canvas transparent; otherwise
                                     // the page gets a white background.
                                     if (this.IsBackgroundOpacity)
@@ -354,7 +354,7 @@ namespace ValdeFen
                                     // The scale fits 90% of the full-screen width and is then
                                     // multiplied by pdfZoomScale; a 4000-pixel image on a
                                     // 1920-wide screen gives 0.432 times pdfZoomScale.
-                                    double fitScale = (m_FullScreenSize.Width / ((double)source.Width)) * 0.9;
+                                    double fitScale = (m_FullScreenSize.Width / source.Width) * 0.9;
                                     double fixRatio = fitScale * this.pdfZoomScale;
                                     newHolder = this.ImportImageNoMove2(current.FullName, fixRatio);
                                 }
@@ -805,7 +805,7 @@ namespace ValdeFen
                                     strArray[pageNo - 1] = outputJPGFile;
                                     // Progress is measured against the whole document, so page 3
                                     // of 12 reports 25 even when fewer pages are rendered.
-                                    this.progressPos = (100.0 * ((double)pageNo)) / ((double)wrapper.PageCount);
+                                    this.progressPos = (100.0 * pageNo) / wrapper.PageCount;
                                     if (this.progressedHandlers != null)
                                     {
                                         this.progressedHandlers(this, this.progressPos);

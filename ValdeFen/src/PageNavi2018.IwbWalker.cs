@@ -518,36 +518,36 @@ namespace ValdeFen
 							// navigator.canvasHeight, which an svg element earlier in the walk sets.
 							if (string.IsNullOrEmpty(page_width))
 							{
-								((FrameworkElement)canvas).Width = navigator.canvasWidth;
+								canvas.Width = navigator.canvasWidth;
 							}
 							else
 							{
-								((FrameworkElement)canvas).Width = CNativeWIN32.ToDouble(page_width);
+								canvas.Width = CNativeWIN32.ToDouble(page_width);
 							}
 							if (string.IsNullOrEmpty(page_height))
 							{
-								((FrameworkElement)canvas).Height = navigator.canvasHeight;
+								canvas.Height = navigator.canvasHeight;
 							}
 							else
 							{
-								((FrameworkElement)canvas).Height = CNativeWIN32.ToDouble(page_height);
+								canvas.Height = CNativeWIN32.ToDouble(page_height);
 							}
 							// The canvas is never smaller than PowerInkWindow.SWidth() by
 							// SHeight(). For example, if SWidth() returns 1280, a page width of
 							// 800 becomes 1280 and a width of 2000 stays 2000.
-							if (((FrameworkElement)canvas).Width < PowerInkWindow.SWidth())
+							if (canvas.Width < PowerInkWindow.SWidth())
 							{
-								((FrameworkElement)canvas).Width = PowerInkWindow.SWidth();
+								canvas.Width = PowerInkWindow.SWidth();
 							}
-							if (((FrameworkElement)canvas).Height < PowerInkWindow.SHeight())
+							if (canvas.Height < PowerInkWindow.SHeight())
 							{
-								((FrameworkElement)canvas).Height = PowerInkWindow.SHeight();
+								canvas.Height = PowerInkWindow.SHeight();
 							}
 							// Written for every page element, so after the walk these hold the
 							// size of the last page created, not the first. The mouse handlers
 							// that follow are attached to each new page holder.
-							navigator.first_page_width = ((FrameworkElement)canvas).Width;
-							navigator.first_page_height = ((FrameworkElement)canvas).Height;
+							navigator.first_page_width = canvas.Width;
+							navigator.first_page_height = canvas.Height;
 							((UIElement)CurSli).MouseLeftButtonDown += navigator.sli_MouseLeftButtonDown;
 							((UIElement)CurSli).MouseLeftButtonUp += navigator.sli_MouseLeftButtonUp;
 							break;

@@ -595,7 +595,7 @@ namespace ValdeFen
             }
             WrapPanel content = scrollview.Content as WrapPanel;
             PowerInkWindow.Instance.flushStrokesAll(null, null);
-            string pad = new string('0', string.Concat((object)content.Children.Count).Length);
+            string pad = new string('0', content.Children.Count.ToString().Length);
             foreach (PageHolder holder in content.Children)
             {
                 PowerInkCanvas c = pageCanvasForExport(holder);
