@@ -177,7 +177,7 @@ namespace ValdeFen
                                     canvas.Children.Add(element);
                                     PageHolder holder = new PageHolder();
                                     holder.CreateTime = DateTime.Now;
-                                    ((FrameworkElement)holder).Margin = new Thickness(1.0, 1.0, 1.0, 1.0);
+                                    holder.Margin = new Thickness(1.0, 1.0, 1.0, 1.0);
                                     // The holder stores a serialized XAML copy of the canvas, so
                                     // later changes to the live canvas do not reach this string.
                                     holder.XamlCanvas = XamlWriter.Save(canvas);
@@ -256,8 +256,8 @@ namespace ValdeFen
                                     {
                                         if (this.IsPdfPart)
                                         {
-                                            ((FrameworkElement)mainWindow.canvas).Height = PowerInkWindow.SHeight() * ((this.PartTo - this.PartFrom) + 1);
-                                            ((FrameworkElement)mainWindow.canvas).Width = PowerInkWindow.SWidth();
+                                            mainWindow.canvas.Height = PowerInkWindow.SHeight() * ((this.PartTo - this.PartFrom) + 1);
+                                            mainWindow.canvas.Width = PowerInkWindow.SWidth();
                                             // Worked example: with PartFrom 3, PartTo 5 and
                                             // SHeight 1080, the height is 3240, and page index 3
                                             // lands at Y = 10 + 1080 × 1 = 1090.
@@ -272,8 +272,8 @@ namespace ValdeFen
                                         }
                                         else
                                         {
-                                            ((FrameworkElement)mainWindow.canvas).Height = PowerInkWindow.SHeight() * (this.xpsPageIndex + 1);
-                                            ((FrameworkElement)mainWindow.canvas).Width = PowerInkWindow.SWidth();
+                                            mainWindow.canvas.Height = PowerInkWindow.SHeight() * (this.xpsPageIndex + 1);
+                                            mainWindow.canvas.Width = PowerInkWindow.SWidth();
                                             // Without a part range, page index 2 at SHeight 1080
                                             // gives height 3240 and Y = 10 + 2160 = 2170.
                                             mainWindow.inkPresenter.Height = PowerInkWindow.SHeight() * (this.xpsPageIndex + 1);
@@ -285,8 +285,8 @@ namespace ValdeFen
                                     }
                                     else if (this.IsPdfPart)
                                     {
-                                        ((FrameworkElement)mainWindow.canvas).Height = PowerInkWindow.SHeight();
-                                        ((FrameworkElement)mainWindow.canvas).Width = PowerInkWindow.SWidth() * ((this.PartTo - this.PartFrom) + 1);
+                                        mainWindow.canvas.Height = PowerInkWindow.SHeight();
+                                        mainWindow.canvas.Width = PowerInkWindow.SWidth() * ((this.PartTo - this.PartFrom) + 1);
                                         // For the side-by-side layout, PartFrom 1, PartTo 4 and
                                         // SWidth 1920 give width 7680, and page index 2 gets X =
                                         // 10 + 3840 = 3850.
@@ -298,8 +298,8 @@ namespace ValdeFen
                                     }
                                     else
                                     {
-                                        ((FrameworkElement)mainWindow.canvas).Height = PowerInkWindow.SHeight();
-                                        ((FrameworkElement)mainWindow.canvas).Width = PowerInkWindow.SWidth() * (this.xpsPageIndex + 1);
+                                        mainWindow.canvas.Height = PowerInkWindow.SHeight();
+                                        mainWindow.canvas.Width = PowerInkWindow.SWidth() * (this.xpsPageIndex + 1);
                                         // Without a part range, page index 1 at SWidth 1920 gives
                                         // width 3840 and X = 1930.
                                         mainWindow.inkPresenter.Height = PowerInkWindow.SHeight();
@@ -315,7 +315,7 @@ namespace ValdeFen
                                     if ((this.PartTo - 1) <= this.xpsPageIndex)
                                     {
                                         mainWindow.CurSli.CreateTime = DateTime.Now;
-                                        ((FrameworkElement)mainWindow.CurSli).Margin = new Thickness(1.0, 1.0, 1.0, 1.0);
+                                        mainWindow.CurSli.Margin = new Thickness(1.0, 1.0, 1.0, 1.0);
                                         mainWindow.CurSli.XamlCanvas = XamlWriter.Save(mainWindow.canvas);
                                         string subPath = RegiHelperSrc.Instance.AppRootPath;
                                         string fileName = null;
@@ -335,8 +335,8 @@ namespace ValdeFen
                                         mainWindow.CurSli.IconPath = this.MakePageIcon(fileName, 400.0, 225.0, mainWindow.CurSli.IconPath);
                                         // The recorded image size is the full grown canvas, not
                                         // one page.
-                                        mainWindow.CurSli.ImgHeight = ((FrameworkElement)mainWindow.canvas).Height;
-                                        mainWindow.CurSli.ImgWidth = ((FrameworkElement)mainWindow.canvas).Width;
+                                        mainWindow.CurSli.ImgHeight = mainWindow.canvas.Height;
+                                        mainWindow.CurSli.ImgWidth = mainWindow.canvas.Width;
                                     }
                                     source = null;
                                     group = null;
@@ -370,8 +370,8 @@ namespace ValdeFen
                                     element.RenderTransformOrigin = new System.Windows.Point(0.5, 0.5);
                                     element.IsHitTestVisible = false;
                                     PowerInkCanvas canvas2 = new PowerInkCanvas();
-                                    ((FrameworkElement)canvas2).Width = PowerInkWindow.SWidth();
-                                    ((FrameworkElement)canvas2).Height = PowerInkWindow.SHeight();
+                                    canvas2.Width = PowerInkWindow.SWidth();
+                                    canvas2.Height = PowerInkWindow.SHeight();
                                     if (this.IsBackgroundOpacity)
                                     {
                                         SolidColorBrush brush4 = new SolidColorBrush();
@@ -393,7 +393,7 @@ namespace ValdeFen
                                     element.Height = PowerInkWindow.SHeight() - 0.0;
                                     newHolder = new PageHolder();
                                     newHolder.CreateTime = DateTime.Now;
-                                    ((FrameworkElement)newHolder).Margin = new Thickness(1.0, 1.0, 1.0, 1.0);
+                                    newHolder.Margin = new Thickness(1.0, 1.0, 1.0, 1.0);
                                     // As in combine mode, the holder keeps a XAML snapshot of this
                                     // one-page canvas together with its icon and image size.
                                     newHolder.XamlCanvas = XamlWriter.Save(canvas2);

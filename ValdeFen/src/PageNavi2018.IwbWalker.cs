@@ -548,8 +548,8 @@ namespace ValdeFen
 							// that follow are attached to each new page holder.
 							navigator.first_page_width = canvas.Width;
 							navigator.first_page_height = canvas.Height;
-							((UIElement)CurSli).MouseLeftButtonDown += navigator.sli_MouseLeftButtonDown;
-							((UIElement)CurSli).MouseLeftButtonUp += navigator.sli_MouseLeftButtonUp;
+							CurSli.MouseLeftButtonDown += navigator.sli_MouseLeftButtonDown;
+							CurSli.MouseLeftButtonUp += navigator.sli_MouseLeftButtonUp;
 							break;
 						}
 						case "polygon":

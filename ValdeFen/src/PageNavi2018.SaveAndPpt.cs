@@ -324,7 +324,7 @@ namespace ValdeFen
 			// DoEvents lets pending rendering run so the thumbnail shows the latest strokes.
 			if (dc.IsModified)
 			{
-				((UIElement)dc).InvalidateVisual();
+				dc.InvalidateVisual();
 				System.Windows.Forms.Application.DoEvents();
 			}
 			// Effects on background images are removed before the snapshot and serialization;
