@@ -528,7 +528,6 @@ namespace PenTouchA03
             y = (PenTouchCommon.RegHelperCom.Instance.SHeight - this_ActualHeight() * this.scaleFactorH 
                 * PenTouchCommon.RegHelperCom.Instance.MenuSizeRatio2018 * this.subScale) / 2d;
 
-            Point e;
             // Only 1 (left) and 2 (right) set x. Any other value returns x = 0 with the centred y.
             switch (array)
             {
@@ -541,8 +540,7 @@ namespace PenTouchA03
                         * PenTouchCommon.RegHelperCom.Instance.MenuSizeRatio2018;
                     break;
             }
-            e = new Point(x, y);
-            return e;
+            return new Point(x, y);
         }
         public void setCircleColor(System.Windows.Media.Color c)
         {

@@ -461,14 +461,13 @@ namespace ValdeFen
                         Size constraint = new Size(content1.Width, content1.Height);
                         content1.Measure(constraint);
                         content1.Arrange(new Rect(constraint));
-                        double num5 = 1;
                         // Unlike the TIFF export, this bitmap uses the canvas size.
-                        double num6 = content1.Width * num5;
-                        double num7 = content1.Height * num5;
+                        double width = content1.Width;
+                        double height = content1.Height;
 
                         RenderTargetBitmap bmp = new RenderTargetBitmap(
-                            checked((int)num6),
-                            checked((int)num7),
+                            checked((int)width),
+                            checked((int)height),
                             0.0,
                             0.0, PixelFormats.Default);
                         bmp.Render(content1);

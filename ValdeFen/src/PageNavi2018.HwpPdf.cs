@@ -694,10 +694,8 @@ namespace ValdeFen
                                     // 5.05.
                                     if ((dPI_ORIGINAL < (wrapper.PageWidth * ratio)) || (dPI_ORIGINAL < (wrapper.PageHeight * ratio)))
                                     {
-                                        float scaleW = 1;
-                                        float scaleH = 1;
-                                        scaleW = dPI_ORIGINAL / wrapper.PageWidth;
-                                        scaleH = dPI_ORIGINAL / wrapper.PageHeight;
+                                        float scaleW = dPI_ORIGINAL / wrapper.PageWidth;
+                                        float scaleH = dPI_ORIGINAL / wrapper.PageHeight;
                                         if (scaleW < scaleH)
                                         {
                                             ratio = scaleW;
@@ -709,10 +707,8 @@ namespace ValdeFen
                                     }
                                     else
                                     {
-                                        float scaleW = 1;
-                                        float scaleH = 1;
-                                        scaleW = dPI_ORIGINAL / wrapper.PageWidth;
-                                        scaleH = dPI_ORIGINAL / wrapper.PageHeight;
+                                        float scaleW = dPI_ORIGINAL / wrapper.PageWidth;
+                                        float scaleH = dPI_ORIGINAL / wrapper.PageHeight;
                                         if (scaleW < scaleH)
                                         {
                                             ratio = scaleW;
