@@ -301,7 +301,7 @@ namespace PenTouchA03
                     // first. The tick handler stops the timer, so it fires only once.
                     DispatcherTimer tmpTimer = new DispatcherTimer();
                     tmpTimer.Tick += tmpTimer_Tick;
-                    tmpTimer.Interval = TimeSpan.FromMilliseconds(100);
+                    tmpTimer.Interval = TimeSpan.FromMilliseconds(ShortDelayMs);
                     tmpTimer.Start();
                 }
             }
@@ -854,7 +854,7 @@ namespace PenTouchA03
 				// click look like a repeat press in rdoFuncEraser_Click.
 				DispatcherTimer tmpEraserCheckTimer = new DispatcherTimer();
 				tmpEraserCheckTimer.Tick += tmpEraserCheckTimer_Tick;
-				tmpEraserCheckTimer.Interval = TimeSpan.FromMilliseconds(100);
+				tmpEraserCheckTimer.Interval = TimeSpan.FromMilliseconds(ShortDelayMs);
 				tmpEraserCheckTimer.Start();
 			}
         }
