@@ -492,7 +492,7 @@ namespace ValdeFen
                 PenTouchCommon.CNativeWIN32.getModuleList();
                 using (frmHwpCtrl ctrl = new frmHwpCtrl())
                 {
-                    string currentDirectory = PowerInkConfig.AppRootPath;
+                    string appDirectory = PowerInkConfig.AppRootPath;
                     // Registry.GetValue gives null when the key is absent and "Not Exist" when
                     // the key exists without the value. The first case writes the module path
                     // directly. In the second, FileInfo("Not Exist") does not exist, so the
@@ -500,7 +500,7 @@ namespace ValdeFen
                     object currentUserModule = Registry.GetValue(@"HKEY_Current_User\Software\HNC\HwpCtrl\Modules", "FilePathCheckerModuleExample", "Not Exist");
                     if (currentUserModule == null)
                     {
-                        Registry.SetValue(@"HKEY_Current_User\Software\HNC\HwpCtrl\Modules", "FilePathCheckerModuleExample", currentDirectory + Utils.SEPA + "FilePathCheckerModuleExample.dll");
+                        Registry.SetValue(@"HKEY_Current_User\Software\HNC\HwpCtrl\Modules", "FilePathCheckerModuleExample", appDirectory + Utils.SEPA + "FilePathCheckerModuleExample.dll");
                     }
                     else
                     {
@@ -508,7 +508,7 @@ namespace ValdeFen
                         {
                             FileInfo fileInfo = new FileInfo(currentUserModule.ToString());
                             if (!fileInfo.Exists)
-                                Registry.SetValue(@"HKEY_Current_User\Software\HNC\HwpCtrl\Modules", "FilePathCheckerModuleExample", currentDirectory + Utils.SEPA + "FilePathCheckerModuleExample.dll");
+                                Registry.SetValue(@"HKEY_Current_User\Software\HNC\HwpCtrl\Modules", "FilePathCheckerModuleExample", appDirectory + Utils.SEPA + "FilePathCheckerModuleExample.dll");
                         }
                         catch (Exception) { }
                     }
