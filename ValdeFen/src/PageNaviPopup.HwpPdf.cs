@@ -292,7 +292,7 @@ namespace ValdeFen
                                         m_selectedPageHolder.IsSelected = false;
                                     }
                                     m_selectedPageHolder = mPageHolder;
-                                    gy.Invoke(m_selectedPageHolder);
+                                    pageChangedHandlers.Invoke(m_selectedPageHolder);
                                     m_selectedPageHolder.IsSelected = true;
                                 }
                                 else
@@ -480,7 +480,7 @@ namespace ValdeFen
                                         m_selectedPageHolder.IsSelected = false;
                                     }
                                     m_selectedPageHolder = mPageHolder;
-                                    gy.Invoke(m_selectedPageHolder);
+                                    pageChangedHandlers.Invoke(m_selectedPageHolder);
                                     m_selectedPageHolder.IsSelected = true;
                                 }
                             }                            
@@ -509,15 +509,15 @@ namespace ValdeFen
                     gifProc = PowerInkWindow.gifPlay_Program_Kill(gifProc);
                 }
             }
-            // gr receives whether the current page equals PageCount, and is called only when there
-            // are pages. gu always receives whether the current page is 1 or below.
-            if ((gr != null) && (this.PageCount > 0))
+            // isLastPageHandlers receives whether the current page equals PageCount, and is called only when there
+            // are pages. isFirstPageHandlers always receives whether the current page is 1 or below.
+            if ((isLastPageHandlers != null) && (this.PageCount > 0))
             {
-                gr(this, Convert.ToInt32(this.GetValue(currentPageProperty).ToString()) == this.PageCount);
+                isLastPageHandlers(this, Convert.ToInt32(this.GetValue(currentPageProperty).ToString()) == this.PageCount);
             }
-            if (gu != null)
+            if (isFirstPageHandlers != null)
             {
-                gu(this, (Convert.ToInt32(this.GetValue(currentPageProperty).ToString()) <= 1));
+                isFirstPageHandlers(this, (Convert.ToInt32(this.GetValue(currentPageProperty).ToString()) <= 1));
             }
         }
 
@@ -551,9 +551,9 @@ namespace ValdeFen
                             if (dialog.ShowDialog() != true)
                             {
                                 dialog = null;
-                                if (gt != null)
+                                if (progressedHandlers != null)
                                 {
-                                    gt(this, 100);
+                                    progressedHandlers(this, 100);
                                 }
                                 var work = new Action(() =>
                                 {
@@ -823,9 +823,9 @@ namespace ValdeFen
                                         // Progress is measured against the whole document, not the
                                         // chosen range. Pages 3 to 5 of 10 report 30, 40 and 50.
                                         this.progressPos = (100.0 * i) / (wrapper.PageCount);
-                                        if (gt != null)
+                                        if (progressedHandlers != null)
                                         {
-                                            gt(this, this.progressPos);
+                                            progressedHandlers(this, this.progressPos);
                                             System.Windows.Forms.Application.DoEvents();
                                         }
                                     }
@@ -865,9 +865,9 @@ namespace ValdeFen
                     }
                     catch (Exception ex)
                     {
-                        if (gt != null)
+                        if (progressedHandlers != null)
                         {
-                            gt(this, 100);
+                            progressedHandlers(this, 100);
                         }
                         if (gifProc != null)
                         {
@@ -877,9 +877,9 @@ namespace ValdeFen
                     }
                     finally
                     {
-                        if (gt != null)
+                        if (progressedHandlers != null)
                         {
-                            gt(this, 100);
+                            progressedHandlers(this, 100);
                         }
                     }
                 }

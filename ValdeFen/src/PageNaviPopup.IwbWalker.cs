@@ -26,7 +26,7 @@ namespace ValdeFen
 {
     public partial class PageNaviPopup : UserControl, INotifyPropertyChanged, IPageNaviPopup
     {
-        private sealed partial class ab
+        private sealed partial class IwbWalker
         {
             /// <summary>
             /// Reads each element in childList in document order, starting pages and drawing onto
@@ -34,7 +34,7 @@ namespace ValdeFen
             /// canvas, pageIdx and the per-type attribute fields live on the instance, so their
             /// values carry from one element to the next.
             /// </summary>
-            public void td()
+            public void Walk()
             {
                 // m and t are scratch values used by the page and svg cases.
                 int m;
@@ -78,8 +78,8 @@ namespace ValdeFen
                                     }
                                 }
 
-                                // No style values from tc.gg_* apply to this element.
-                                tc.DoIwbAProcess(ref CurSli, ref canvas, a_id, a_requiredExtensions, a_href);
+                                // No style values from navigator.gg_* apply to this element.
+                                navigator.DoIwbAProcess(ref CurSli, ref canvas, a_id, a_requiredExtensions, a_href);
                             }
                             break;
                         case "circle":
@@ -146,29 +146,29 @@ namespace ValdeFen
                                     }
                                 }
                                 // Any style still empty after the attribute loop takes the
-                                // matching tc.gg_* value, and transform falls back the same way.
+                                // matching navigator.gg_* value, and transform falls back the same way.
                                 // The empty string, not null, marks a value as unset, since every
                                 // field was reset to "" above.
                                 if (circle_fill.Equals(""))
-                                    circle_fill = tc.gg_fill;
+                                    circle_fill = navigator.gg_fill;
                                 if (circle_fill_opacity.Equals(""))
-                                    circle_fill_opacity = tc.gg_fill_opacity;
+                                    circle_fill_opacity = navigator.gg_fill_opacity;
                                 if (circle_stroke.Equals(""))
-                                    circle_stroke = tc.gg_stroke;
+                                    circle_stroke = navigator.gg_stroke;
                                 if (circle_stroke_dasharray.Equals(""))
-                                    circle_stroke_dasharray = tc.gg_stroke_dasharray;
+                                    circle_stroke_dasharray = navigator.gg_stroke_dasharray;
                                 if (circle_stroke_linecap.Equals(""))
-                                    circle_stroke_linecap = tc.gg_stroke_linecap;
+                                    circle_stroke_linecap = navigator.gg_stroke_linecap;
                                 if (circle_stroke_opacity.Equals(""))
-                                    circle_stroke_opacity = tc.gg_stroke_opacity;
+                                    circle_stroke_opacity = navigator.gg_stroke_opacity;
                                 if (circle_stroke_width.Equals(""))
-                                    circle_stroke_width = tc.gg_stroke_width;
+                                    circle_stroke_width = navigator.gg_stroke_width;
                                 if (circle_transform.Equals(""))
-                                    circle_transform = tc.gg_transform;
+                                    circle_transform = navigator.gg_transform;
 
                                 // With ref the callee may replace CurSli and canvas, and later
                                 // elements use whatever values it leaves.
-                                tc.DoIwbCircleProcess(ref CurSli, ref canvas, circle_cx, circle_cy, circle_fill, circle_fill_opacity, circle_id, circle_r, circle_stroke, circle_stroke_dasharray, circle_stroke_linecap, circle_stroke_opacity, circle_stroke_width, circle_transform);
+                                navigator.DoIwbCircleProcess(ref CurSli, ref canvas, circle_cx, circle_cy, circle_fill, circle_fill_opacity, circle_id, circle_r, circle_stroke, circle_stroke_dasharray, circle_stroke_linecap, circle_stroke_opacity, circle_stroke_width, circle_transform);
                             }
                             break;
                         case "ellipse":
@@ -234,31 +234,31 @@ namespace ValdeFen
                                             break;
                                     }
                                 }
-                                // Same fallback to tc.gg_* as for the circle.
+                                // Same fallback to navigator.gg_* as for the circle.
                                 if (ellipse_fill.Equals(""))
-                                    ellipse_fill = tc.gg_fill;
+                                    ellipse_fill = navigator.gg_fill;
                                 if (ellipse_fill_opacity.Equals(""))
-                                    ellipse_fill_opacity = tc.gg_fill_opacity;
+                                    ellipse_fill_opacity = navigator.gg_fill_opacity;
                                 if (ellipse_stroke.Equals(""))
-                                    ellipse_stroke = tc.gg_stroke;
+                                    ellipse_stroke = navigator.gg_stroke;
                                 if (ellipse_stroke_dasharray.Equals(""))
-                                    ellipse_stroke_dasharray = tc.gg_stroke_dasharray;
+                                    ellipse_stroke_dasharray = navigator.gg_stroke_dasharray;
                                 if (ellipse_stroke_linecap.Equals(""))
-                                    ellipse_stroke_linecap = tc.gg_stroke_linecap;
+                                    ellipse_stroke_linecap = navigator.gg_stroke_linecap;
                                 if (ellipse_stroke_opacity.Equals(""))
-                                    ellipse_stroke_opacity = tc.gg_stroke_opacity;
+                                    ellipse_stroke_opacity = navigator.gg_stroke_opacity;
                                 if (ellipse_stroke_width.Equals(""))
-                                    ellipse_stroke_width = tc.gg_stroke_width;
+                                    ellipse_stroke_width = navigator.gg_stroke_width;
                                 if (ellipse_transform.Equals(""))
-                                    ellipse_transform = tc.gg_transform;
+                                    ellipse_transform = navigator.gg_transform;
 
-                                tc.DoIwbEllipseProcess(ref CurSli, ref canvas, ellipse_cx, ellipse_cy, ellipse_fill, ellipse_fill_opacity, ellipse_id, ellipse_rx, ellipse_ry, ellipse_stroke, ellipse_stroke_dasharray, ellipse_stroke_linecap, ellipse_stroke_opacity, ellipse_stroke_width, ellipse_transform);
+                                navigator.DoIwbEllipseProcess(ref CurSli, ref canvas, ellipse_cx, ellipse_cy, ellipse_fill, ellipse_fill_opacity, ellipse_id, ellipse_rx, ellipse_ry, ellipse_stroke, ellipse_stroke_dasharray, ellipse_stroke_linecap, ellipse_stroke_opacity, ellipse_stroke_width, ellipse_transform);
                             }
                             break;
                         case "g":
                             {
                                 // Group values are passed on as read, with no fallback from
-                                // tc.gg_*. A fill of "none" is emptied here just as it is for
+                                // navigator.gg_*. A fill of "none" is emptied here just as it is for
                                 // shapes.
                                 g_fill = "";
                                 g_fill_opacity = "";
@@ -306,7 +306,7 @@ namespace ValdeFen
                                     }
                                 }
 
-                                tc.DoIwbGProcess(ref CurSli, ref canvas, g_fill, g_fill_opacity, g_stroke, g_stroke_dasharray, g_stroke_linecap, g_stroke_linejoin, g_stroke_opacity, g_stroke_width, g_transform);
+                                navigator.DoIwbGProcess(ref CurSli, ref canvas, g_fill, g_fill_opacity, g_stroke, g_stroke_dasharray, g_stroke_linecap, g_stroke_linejoin, g_stroke_opacity, g_stroke_width, g_transform);
                             }
                             break;
                         case "image":
@@ -360,12 +360,12 @@ namespace ValdeFen
                                     }
                                 }
 
-                                tc.DoIwbImageProcess(ref CurSli, ref canvas, image_id, image_fill_opacity, image_height, image_href, image_requiredExtension, image_transform, image_width, image_x, image_y);
+                                navigator.DoIwbImageProcess(ref CurSli, ref canvas, image_id, image_fill_opacity, image_height, image_href, image_requiredExtension, image_transform, image_width, image_x, image_y);
                             }
                             break;
                         case "line":
                             {
-                                // The line takes no fill and no fallback from tc.gg_*. Stroke
+                                // The line takes no fill and no fallback from navigator.gg_*. Stroke
                                 // values that are absent reach DoIwbLineProcess as empty strings.
                                 line_id = "";
                                 line_x1 = "";
@@ -420,7 +420,7 @@ namespace ValdeFen
                                     }
                                 }
 
-                                tc.DoIwbLineProcess(ref CurSli, ref canvas, line_id, line_stroke, line_stroke_dasharray, line_stroke_linecap, line_stroke_opacity, line_stroke_width, line_transform, line_x1, line_x2, line_y1, line_y2);
+                                navigator.DoIwbLineProcess(ref CurSli, ref canvas, line_id, line_stroke, line_stroke_dasharray, line_stroke_linecap, line_stroke_opacity, line_stroke_width, line_transform, line_x1, line_x2, line_y1, line_y2);
                             }
                             break;
                         case "page":
@@ -459,14 +459,14 @@ namespace ValdeFen
                                 pageCnt++;
                                 // The current pageIdx is passed and then incremented, so
                                 // afterwards pageIdx - 1 is the index intended for the new page.
-                                tc.AddEmplyPage(pageIdx++);
-                                m = ((WrapPanel)tc.scrollview.Content).Children.Count;
+                                navigator.AddEmplyPage(pageIdx++);
+                                m = ((WrapPanel)navigator.scrollview.Content).Children.Count;
                                 // Clamps pageIdx to the number of pages present so that
                                 // Children[pageIdx - 1] stays in range. Example: pageIdx 5 with 3
                                 // children becomes 3, and the third child becomes the current
                                 // page.
                                 if (m <= (pageIdx - 1)) pageIdx = m;
-                                CurSli = (PageHolder)((WrapPanel)tc.scrollview.Content).Children[pageIdx - 1];
+                                CurSli = (PageHolder)((WrapPanel)navigator.scrollview.Content).Children[pageIdx - 1];
                                 sliList.Add(CurSli);
 
                                 // Each page element gets a fresh canvas, and every element read
@@ -479,10 +479,10 @@ namespace ValdeFen
                                 // Set page size
                                 if (String.IsNullOrEmpty(page_width))
                                 {
-                                    // A page without a width uses tc.canvasWidth, which the svg
+                                    // A page without a width uses navigator.canvasWidth, which the svg
                                     // element sets from its width or viewbox. Height follows the
                                     // same rule below.
-                                    canvas.Width = tc.canvasWidth;
+                                    canvas.Width = navigator.canvasWidth;
                                 }
                                 else
                                 {
@@ -490,7 +490,7 @@ namespace ValdeFen
                                 }
                                 if (String.IsNullOrEmpty(page_height))
                                 {
-                                    canvas.Height = tc.canvasHeight;
+                                    canvas.Height = navigator.canvasHeight;
                                 }
                                 else
                                 {
@@ -510,11 +510,11 @@ namespace ValdeFen
 
                                 // These are written for every page element, so they hold the size
                                 // of the most recently created page, after the minimum-size step.
-                                tc.first_page_width = canvas.Width;
-                                tc.first_page_height = canvas.Height;
+                                navigator.first_page_width = canvas.Width;
+                                navigator.first_page_height = canvas.Height;
 
-                                CurSli.MouseLeftButtonDown += tc.sli_MouseLeftButtonDown;
-                                CurSli.MouseLeftButtonUp += tc.sli_MouseLeftButtonUp;
+                                CurSli.MouseLeftButtonDown += navigator.sli_MouseLeftButtonDown;
+                                CurSli.MouseLeftButtonUp += navigator.sli_MouseLeftButtonUp;
                             }
                             break;
                         case "polygon":
@@ -580,23 +580,23 @@ namespace ValdeFen
                                 // Same fallback as the circle. stroke-linejoin is passed on as
                                 // read.
                                 if (polygon_fill.Equals(""))
-                                    polygon_fill = tc.gg_fill;
+                                    polygon_fill = navigator.gg_fill;
                                 if (polygon_fill_opacity.Equals(""))
-                                    polygon_fill_opacity = tc.gg_fill_opacity;
+                                    polygon_fill_opacity = navigator.gg_fill_opacity;
                                 if (polygon_stroke.Equals(""))
-                                    polygon_stroke = tc.gg_stroke;
+                                    polygon_stroke = navigator.gg_stroke;
                                 if (polygon_stroke_dasharray.Equals(""))
-                                    polygon_stroke_dasharray = tc.gg_stroke_dasharray;
+                                    polygon_stroke_dasharray = navigator.gg_stroke_dasharray;
                                 if (polygon_stroke_linecap.Equals(""))
-                                    polygon_stroke_linecap = tc.gg_stroke_linecap;
+                                    polygon_stroke_linecap = navigator.gg_stroke_linecap;
                                 if (polygon_stroke_opacity.Equals(""))
-                                    polygon_stroke_opacity = tc.gg_stroke_opacity;
+                                    polygon_stroke_opacity = navigator.gg_stroke_opacity;
                                 if (polygon_stroke_width.Equals(""))
-                                    polygon_stroke_width = tc.gg_stroke_width;
+                                    polygon_stroke_width = navigator.gg_stroke_width;
                                 if (polygon_transform.Equals(""))
-                                    polygon_transform = tc.gg_transform;
+                                    polygon_transform = navigator.gg_transform;
 
-                                tc.DoIwbPolygonProcess(ref CurSli, ref canvas, polygon_fill, polygon_fill_opacity, polygon_id, polygon_points, polygon_stroke, polygon_stroke_dasharray, polygon_stroke_linecap, polygon_stroke_linejoin, polygon_stroke_opacity, polygon_stroke_width, polygon_transform);
+                                navigator.DoIwbPolygonProcess(ref CurSli, ref canvas, polygon_fill, polygon_fill_opacity, polygon_id, polygon_points, polygon_stroke, polygon_stroke_dasharray, polygon_stroke_linecap, polygon_stroke_linejoin, polygon_stroke_opacity, polygon_stroke_width, polygon_transform);
                             }
                             break;
                         case "polyline":
@@ -659,22 +659,22 @@ namespace ValdeFen
                                 // The fallback covers stroke values and transform only. A polyline
                                 // reads no fill attribute.
                                 if (polyline_stroke.Equals(""))
-                                    polyline_stroke = tc.gg_stroke;
+                                    polyline_stroke = navigator.gg_stroke;
                                 if (polyline_stroke_dasharray.Equals(""))
-                                    polyline_stroke_dasharray = tc.gg_stroke_dasharray;
+                                    polyline_stroke_dasharray = navigator.gg_stroke_dasharray;
                                 if (polyline_stroke_linecap.Equals(""))
-                                    polyline_stroke_linecap = tc.gg_stroke_linecap;
+                                    polyline_stroke_linecap = navigator.gg_stroke_linecap;
                                 if (polyline_stroke_opacity.Equals(""))
-                                    polyline_stroke_opacity = tc.gg_stroke_opacity;
+                                    polyline_stroke_opacity = navigator.gg_stroke_opacity;
                                 if (polyline_stroke_width.Equals(""))
-                                    polyline_stroke_width = tc.gg_stroke_width;
+                                    polyline_stroke_width = navigator.gg_stroke_width;
                                 if (polyline_transform.Equals(""))
-                                    polyline_transform = tc.gg_transform;
+                                    polyline_transform = navigator.gg_transform;
                                 if (polyline_pressures.Equals(""))
                                     polyline_pressures = "";
 
                                 // pressures is passed by ref, so the callee may replace it.
-                                tc.DoIwbPolylineProcess(ref CurSli, ref canvas, polyline_id, polyline_points, polyline_stroke, polyline_stroke_dasharray, polyline_stroke_linecap, polyline_stroke_linejoin, polyline_stroke_opacity, polyline_stroke_width, polyline_transform, ref polyline_pressures);
+                                navigator.DoIwbPolylineProcess(ref CurSli, ref canvas, polyline_id, polyline_points, polyline_stroke, polyline_stroke_dasharray, polyline_stroke_linecap, polyline_stroke_linejoin, polyline_stroke_opacity, polyline_stroke_width, polyline_transform, ref polyline_pressures);
                             }
                             break;
                         case "rect":
@@ -744,31 +744,31 @@ namespace ValdeFen
                                             break;
                                     }
                                 }
-                                // Same fallback to tc.gg_* as the circle. stroke-linejoin is
+                                // Same fallback to navigator.gg_* as the circle. stroke-linejoin is
                                 // passed on as read.
                                 if (rect_fill.Equals(""))
-                                    rect_fill = tc.gg_fill;
+                                    rect_fill = navigator.gg_fill;
                                 if (rect_fill_opacity.Equals(""))
-                                    rect_fill_opacity = tc.gg_fill_opacity;
+                                    rect_fill_opacity = navigator.gg_fill_opacity;
                                 if (rect_stroke.Equals(""))
-                                    rect_stroke = tc.gg_stroke;
+                                    rect_stroke = navigator.gg_stroke;
                                 if (rect_stroke_dasharray.Equals(""))
-                                    rect_stroke_dasharray = tc.gg_stroke_dasharray;
+                                    rect_stroke_dasharray = navigator.gg_stroke_dasharray;
                                 if (rect_stroke_linecap.Equals(""))
-                                    rect_stroke_linecap = tc.gg_stroke_linecap;
+                                    rect_stroke_linecap = navigator.gg_stroke_linecap;
                                 if (rect_stroke_opacity.Equals(""))
-                                    rect_stroke_opacity = tc.gg_stroke_opacity;
+                                    rect_stroke_opacity = navigator.gg_stroke_opacity;
                                 if (rect_stroke_width.Equals(""))
-                                    rect_stroke_width = tc.gg_stroke_width;
+                                    rect_stroke_width = navigator.gg_stroke_width;
                                 if (rect_transform.Equals(""))
-                                    rect_transform = tc.gg_transform;
+                                    rect_transform = navigator.gg_transform;
 
-                                tc.DoIwbRectProcess(ref CurSli, ref canvas, rect_fill, rect_fill_opacity, rect_height, rect_id, rect_stroke, rect_stroke_dasharray, rect_stroke_linecap, rect_stroke_linejoin, rect_stroke_opacity, rect_stroke_width, rect_transform, rect_width, rect_x, rect_y);
+                                navigator.DoIwbRectProcess(ref CurSli, ref canvas, rect_fill, rect_fill_opacity, rect_height, rect_id, rect_stroke, rect_stroke_dasharray, rect_stroke_linecap, rect_stroke_linejoin, rect_stroke_opacity, rect_stroke_width, rect_transform, rect_width, rect_x, rect_y);
                             }
                             break;
                         case "svg":
-                            // The svg element sets only the default page size in tc.canvasWidth
-                            // and tc.canvasHeight. Pages read afterwards use it when they lack a
+                            // The svg element sets only the default page size in navigator.canvasWidth
+                            // and navigator.canvasHeight. Pages read afterwards use it when they lack a
                             // width or height.
                             foreach (var attribute in action.Attributes())
                             {
@@ -786,35 +786,35 @@ namespace ValdeFen
                                         // empty entry that shifts the positions. Example: "0 0
                                         // 1024 768" gives 1024 by 768.
                                         t = vvalue.Split(' ');
-                                        tc.canvasWidth = (int)(CNativeWIN32.ToDouble(t[2]) - CNativeWIN32.ToDouble(t[0]));
-                                        tc.canvasHeight = (int)(CNativeWIN32.ToDouble(t[3]) - CNativeWIN32.ToDouble(t[1]));
+                                        navigator.canvasWidth = (int)(CNativeWIN32.ToDouble(t[2]) - CNativeWIN32.ToDouble(t[0]));
+                                        navigator.canvasHeight = (int)(CNativeWIN32.ToDouble(t[3]) - CNativeWIN32.ToDouble(t[1]));
                                         break;
                                     case "width":
                                         // The cast truncates toward zero, so 1023.7 becomes 1023.
                                         // Each attribute overwrites the size, so whichever of
                                         // width, height and viewbox comes later in the element
                                         // wins.
-                                        tc.canvasWidth = (int)CNativeWIN32.ToDouble(vvalue);
+                                        navigator.canvasWidth = (int)CNativeWIN32.ToDouble(vvalue);
                                         break;
                                     case "height":
-                                        tc.canvasHeight = (int)CNativeWIN32.ToDouble(vvalue);
+                                        navigator.canvasHeight = (int)CNativeWIN32.ToDouble(vvalue);
                                         break;
                                 }
                             }
                             break;
                         case "tbreak":
                             {
-                                // Resets the text state kept on tc: position back to 0,0, font
+                                // Resets the text state kept on navigator: position back to 0,0, font
                                 // size 12, and opaque black (alpha 255, red, green and blue 0).
-                                tc.textPropertyX = 0;
-                                tc.textPropertyY = 0;
-                                tc.textPropertyFontSize = 12;
-                                tc.textPropertyFontColor = Color.FromArgb(255, 0, 0, 0);
+                                navigator.textPropertyX = 0;
+                                navigator.textPropertyY = 0;
+                                navigator.textPropertyFontSize = 12;
+                                navigator.textPropertyFontColor = Color.FromArgb(255, 0, 0, 0);
                             }
                             break;
                         case "text":
                             {
-                                // Text elements take no fallback from tc.gg_*. Attributes that are
+                                // Text elements take no fallback from navigator.gg_*. Attributes that are
                                 // absent stay empty strings.
                                 text_id = "";
                                 text_x = "";
@@ -868,7 +868,7 @@ namespace ValdeFen
 
                                 // The element itself is passed so the callee can read its content.
                                 // Its child elements are also read by the call after the switch.
-                                tc.DoIwbTextProcess(ref CurSli, ref canvas, text_fill, text_font_family, text_font_size, text_font_stretch, text_font_style, text_font_weight, text_id, text_transform, text_x, text_y, action);
+                                navigator.DoIwbTextProcess(ref CurSli, ref canvas, text_fill, text_font_family, text_font_size, text_font_stretch, text_font_style, text_font_weight, text_id, text_transform, text_x, text_y, action);
                             }
                             break;
                         case "textarea":
@@ -915,7 +915,7 @@ namespace ValdeFen
 
                                 // As with text, the element is passed along with its attributes,
                                 // and its children are still read after the switch.
-                                tc.DoIwbTextareaProcess(ref CurSli, ref canvas, textarea_fill, textarea_font_family, textarea_font_size, textarea_font_stretch, textarea_font_style, textarea_font_weight, textarea_height, textarea_id, textarea_text_align, textarea_text_decoration, textarea_transform, textarea_width, textarea_x, textarea_y, action);
+                                navigator.DoIwbTextareaProcess(ref CurSli, ref canvas, textarea_fill, textarea_font_family, textarea_font_size, textarea_font_stretch, textarea_font_style, textarea_font_weight, textarea_height, textarea_id, textarea_text_align, textarea_text_decoration, textarea_transform, textarea_width, textarea_x, textarea_y, action);
                             }
                             break;
                         case "tspan":
@@ -958,7 +958,7 @@ namespace ValdeFen
 
                                 // The tspan element is passed in the same way, and it is also read
                                 // by the call after the switch.
-                                tc.DoIwbTspanProcess(ref CurSli, ref canvas, tspan_fill, tspan_font_family, tspan_font_size, tspan_font_stretch, tspan_font_style, tspan_font_weight, tspan_id, tspan_text_align, tspan_text_decoration, tspan_transform, action, tspan_x, tspan_y);
+                                navigator.DoIwbTspanProcess(ref CurSli, ref canvas, tspan_fill, tspan_font_family, tspan_font_size, tspan_font_stretch, tspan_font_style, tspan_font_weight, tspan_id, tspan_text_align, tspan_text_decoration, tspan_transform, action, tspan_x, tspan_y);
                             }
                             break;
                         case "video":
@@ -1006,7 +1006,7 @@ namespace ValdeFen
 
                                 // iwb_dirfull is passed in addition to the href already resolved
                                 // against it.
-                                tc.DoIwbVidesProcess(ref CurSli, ref canvas, video_height, video_href, video_id, video_requiredExtension, video_transform, video_width, video_x, video_y, iwb_dirfull);
+                                navigator.DoIwbVidesProcess(ref CurSli, ref canvas, video_height, video_href, video_id, video_requiredExtension, video_transform, video_width, video_x, video_y, iwb_dirfull);
                             }
                             break;
                     }
@@ -1017,7 +1017,7 @@ namespace ValdeFen
                     childList = action.Elements();
                     if (callback == null)
                     {
-                        // The delegate is built once per td call and reused for every element. It
+                        // The delegate is built once per Walk call and reused for every element. It
                         // captures only this, so it sees childList as it is when the call is made.
                         callback = () =>
                         {

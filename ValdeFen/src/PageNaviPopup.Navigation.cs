@@ -427,7 +427,7 @@ namespace ValdeFen
             if (mw.CurSli != m_selectedPageHolder)
             {
                 mw.CurSli = m_selectedPageHolder;
-                this.gy(m_selectedPageHolder); // CurSli를 새로운 페이지로 지정하고 여기서 호출. --> 1페이지에서 줌상태에서 바로 다른 페이지로 이동하여 필기시 좌표 틀어짐 방지
+                this.pageChangedHandlers(m_selectedPageHolder); // CurSli를 새로운 페이지로 지정하고 여기서 호출. --> 1페이지에서 줌상태에서 바로 다른 페이지로 이동하여 필기시 좌표 틀어짐 방지
             }
         }
 
@@ -505,14 +505,14 @@ namespace ValdeFen
                 i = 0;
             }
 
-            // On the last page the selection stays there and gy is not called. The returned index
+            // On the last page the selection stays there and pageChangedHandlers is not called. The returned index
             // is the position of the page now selected.
             if (i < wp.Children.Count - 1)
             {
                 m_selectedPageHolder = wp.Children[++i] as PageHolder;
 
                 m_selectedPageHolder.IsSelected = true;
-                this.gy(m_selectedPageHolder);
+                this.pageChangedHandlers(m_selectedPageHolder);
             }
             else
             {
@@ -658,7 +658,7 @@ namespace ValdeFen
                 }
             }
 
-            this.gy(m_selectedPageHolder);
+            this.pageChangedHandlers(m_selectedPageHolder);
 
             PowerInkWindow.Instance.PolygonBrushInit();
         }
@@ -692,13 +692,13 @@ namespace ValdeFen
 
             if (wp.Children.Count > 0)
             {
-                // On the first page the selection stays there and gy is not called.
+                // On the first page the selection stays there and pageChangedHandlers is not called.
                 if (i > 0)
                 {
                     m_selectedPageHolder = wp.Children[--i] as PageHolder;
 
                     m_selectedPageHolder.IsSelected = true;
-                    this.gy(m_selectedPageHolder);
+                    this.pageChangedHandlers(m_selectedPageHolder);
                 }
                 else
                 {
@@ -975,7 +975,7 @@ namespace ValdeFen
             if (wp.Children.Count > 0)
             {
                 m_selectedPageHolder = wp.Children[0] as PageHolder;
-                this.gy(m_selectedPageHolder);
+                this.pageChangedHandlers(m_selectedPageHolder);
                 m_selectedPageHolder.IsSelected = true;
             }
 
@@ -986,7 +986,7 @@ namespace ValdeFen
 
         public void doSelect1Page()
         {
-            // Only the field changes; IsSelected and gy are left as they are.
+            // Only the field changes; IsSelected and pageChangedHandlers are left as they are.
             WrapPanel wp = scrollview.Content as WrapPanel;
             if (wp.Children.Count > 0)
             {

@@ -142,14 +142,14 @@ namespace ValdeFen {
 						myGifPlay = PowerInkWindow.gifPlay_Program_Kill(myGifPlay);
 					}
 					// A "Class not registered" failure retries registration and then restarts the
-					// conversion through gv; this call then quits its office instance and returns "".
+					// conversion through importPptToXpsHandlers; this call then quits its office instance and returns "".
 					if (-1 < Ex.Message.IndexOf("8002801D")) {	// Class not registered
 						// Class not registered 되어 있는 dll 들 전체 다시 등록하기.
 						if (CPPTMake.repair8002801d(0) == false) {
 							office2XpsErrorProcess(Ex.Message);
 						} else {
-							if (gv != null) {
-								gv.Invoke(docPath);
+							if (importPptToXpsHandlers != null) {
+								importPptToXpsHandlers.Invoke(docPath);
 							}
 						}
 					} else {

@@ -468,7 +468,7 @@ namespace ValdeFen
 				mw.PrepareCanvasToStart(mw.canvas);
 			}));
 
-			gy(m_selectedPageHolder);
+			pageChangedHandlers(m_selectedPageHolder);
 		}
 
 		public void SaveToFile()
@@ -487,14 +487,14 @@ namespace ValdeFen
         
 		public delegate void PageChangedHandler(PageHolder sli);
 		public event PageChangedHandler PageChanged {
-			add { gy += value; }
-			remove { gy -= value; }
+			add { pageChangedHandlers += value; }
+			remove { pageChangedHandlers -= value; }
 		}
 
 		public delegate void PageImportHandler(bool bFirstPage);
 		public event PageImportHandler PageImporting {
-			add { gz += value; }
-			remove { gz -= value; }
+			add { pageImportingHandlers += value; }
+			remove { pageImportingHandlers -= value; }
 		}
 
 		private void btnClose_Click(object sender, System.Windows.RoutedEventArgs e)
@@ -533,8 +533,8 @@ namespace ValdeFen
 					// Only the cache entry is dropped; the thumbnail file itself is left on disk.
 					dictIconFileThumbList.Remove(m_selectedPageHolder.IconPath);
 
-					if (m_selectedPageHolder.tail_ptscreen != "" && gs != null) {
-						gs(m_selectedPageHolder.tail_ptscreen);
+					if (m_selectedPageHolder.tail_ptscreen != "" && removedTailPtscreenHandlers != null) {
+						removedTailPtscreenHandlers(m_selectedPageHolder.tail_ptscreen);
 					}
 
 					pages.Children.Remove(m_selectedPageHolder);
@@ -548,9 +548,9 @@ namespace ValdeFen
 						m_selectedPageHolder = (PageHolder)pages.Children[idx];
 						m_selectedPageHolder.IsSelected = true;
 
-						gy(m_selectedPageHolder);
+						pageChangedHandlers(m_selectedPageHolder);
 					} else {
-						gy(null);
+						pageChangedHandlers(null);
 					}
 
 					NotifyPropertyChanged("PageCount");

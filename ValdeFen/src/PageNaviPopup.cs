@@ -63,12 +63,12 @@ namespace ValdeFen
                 {
                     // 0. 모듈 변수 준비(UI 갱신은 나중으로)
                     xpsPageIndex++;
-                    if (gt != null)
+                    if (progressedHandlers != null)
                     {
                         // Integer percent done before this page. With 4 files it reports 0, 25,
                         // 50, 75, so 100 is never sent from the loop. An empty folder never enters
                         // the loop, so there is no division by zero.
-                        gt(this, ((xpsPageIndex * 100) / xpsPageCount));
+                        progressedHandlers(this, ((xpsPageIndex * 100) / xpsPageCount));
                         // Pumps the message queue so the progress change can be drawn while this
                         // loop holds the UI thread.
                         System.Windows.Forms.Application.DoEvents();
@@ -153,7 +153,7 @@ namespace ValdeFen
                             if (m_selectedPageHolder != null)
                                 m_selectedPageHolder.IsSelected = false;
                             m_selectedPageHolder = sli;
-                            gy(m_selectedPageHolder);
+                            pageChangedHandlers(m_selectedPageHolder);
                             m_selectedPageHolder.IsSelected = true;
                             // The first page ends its iteration here, so it goes into a new canvas
                             // of its own rather than pW.canvas. The stacking and final-save code
@@ -296,7 +296,7 @@ namespace ValdeFen
                             if (m_selectedPageHolder != null)
                                 m_selectedPageHolder.IsSelected = false;
                             m_selectedPageHolder = sli;
-                            gy(m_selectedPageHolder);
+                            pageChangedHandlers(m_selectedPageHolder);
                             m_selectedPageHolder.IsSelected = true;
                         }
                     }
@@ -626,7 +626,7 @@ namespace ValdeFen
                         if (m_selectedPageHolder != null)
                             m_selectedPageHolder.IsSelected = false;
                         m_selectedPageHolder = sli;
-                        gy(m_selectedPageHolder);
+                        pageChangedHandlers(m_selectedPageHolder);
                         m_selectedPageHolder.IsSelected = true;
                     }
                     NotifyPropertyChanged("PageCount");

@@ -584,7 +584,7 @@ namespace ValdeFen
 
                     if (content.Children.Count > 0)
                     {
-                        gy((PageHolder)content.Children[0]);
+                        pageChangedHandlers((PageHolder)content.Children[0]);
                         currentPage = 1;
                     }
                     this.PageDocuFile = fileName;
