@@ -817,19 +817,9 @@ namespace ValdeFen
                                 break;
                             }
                         }
-                        // The temporary ASCII-path copy is deleted once the wrapper has been
-                        // disposed.
-                        if (copiedToTemp)
-                        {
-                            File.Delete(docPath);
-                        }
                     }
                     catch (COMException exception1)
                     {
-                        if (copiedToTemp)
-                        {
-                            File.Delete(docPath);
-                        }
                         // A COM error from PDFLibNet is shown and the paths rendered so far are
                         // returned, without ImportPdfAfterProcess.
                         if (findPowerEditBoard != null)
@@ -839,13 +829,14 @@ namespace ValdeFen
                         Utils.MessageBoxShowError(exception1);
                         return strArray;
                     }
-                    catch (Exception)
+                    finally
                     {
+                        // The temporary ASCII-path copy is deleted once the wrapper has been
+                        // disposed.
                         if (copiedToTemp)
                         {
                             File.Delete(docPath);
                         }
-                        throw;
                     }
                     // Pages are built from the folder only when bShowDialogDocSel is false;
                     // otherwise the caller gets the paths to use itself.
