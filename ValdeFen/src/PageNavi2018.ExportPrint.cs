@@ -432,10 +432,14 @@ namespace ValdeFen
                     {
                         int iPageIndex = content.Children.IndexOf(holder) + 1;
                         // As in the other exports, only the selected page without saved XAML
-                        // takes the live canvas.
+                        // takes the live canvas. Other pages without XAML are skipped.
                         if ((holder.XamlCanvas == null) && holder.IsSelected)
                         {
                             holder.XamlCanvas = System.Windows.Markup.XamlWriter.Save(PowerInkWindow.Instance.canvas);
+                        }
+                        if (holder.XamlCanvas == null)
+                        {
+                            continue;
                         }
                         // Three-digit page number with a timestamp in invariant culture, such as
                         // 007_<yyyyMMdd_HHmmss>.jpg for page 7. Pages past 999 get more digits.
