@@ -98,7 +98,7 @@ namespace ValdeFen
                     
                     try
                     {
-                        string strPath = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
+                        string strPath = PowerInkConfig.AppRootPath;
                         // GetValue returns null only when the key itself is missing. A missing
                         // value returns "Not Exist", which the file check below treats as a path
                         // and rewrites when no such file exists. In both cases the value ends up
