@@ -476,9 +476,9 @@ namespace ValdeFen
 
 			// The working file name and the clip art file name are refused, and the dialog is
 			// shown again until another name is chosen or the user cancels.
-			while (dlg.FileName.IndexOf("\\tmp.bdf") > -1 || dlg.FileName.IndexOf("\\@ClipArt.bdf") > -1)
+			while (dlg.FileName.IndexOf("\\tmp.bdf") > -1)
 			{
-				String tmp = (string)LocalizationManager.LocalizationProvider.GetValue(dlg.FileName.IndexOf("\\tmp.bdf") > -1 ? "Save.BDFfileNameWrong" : "Save.BDFfileNameError");
+				String tmp = (string)LocalizationManager.LocalizationProvider.GetValue("Save.BDFfileNameWrong");
 				Utils.MessageBoxShow(tmp);
 				if (dlg.ShowDialog(PowerInkWindow.Instance) != true)
 				{
@@ -486,9 +486,9 @@ namespace ValdeFen
 					return;
 				}
 			}
-			while (dlg.FileName.IndexOf("\\@ClipArt.bdf") > -1)
+			while (dlg.FileName.IndexOf("\\tmp.bdf") > -1 || dlg.FileName.IndexOf("\\@ClipArt.bdf") > -1)
 			{
-				String tmp = (string)LocalizationManager.LocalizationProvider.GetValue("Save.BDFfileNameError");
+				String tmp = (string)LocalizationManager.LocalizationProvider.GetValue(dlg.FileName.IndexOf("\\tmp.bdf") > -1 ? "Save.BDFfileNameWrong" : "Save.BDFfileNameError");
 				Utils.MessageBoxShow(tmp);
 				if (dlg.ShowDialog(PowerInkWindow.Instance) != true)
 				{

@@ -417,8 +417,8 @@ namespace ValdeFen
 
 			// tmp.bdf and @ClipArt.bdf are reserved names, so the dialog is shown again until
 			// another name is chosen or it is cancelled.
-			while(dlg.FileName.IndexOf(@"\tmp.bdf") > -1 || dlg.FileName.IndexOf(@"\@ClipArt.bdf") > -1) {
-				string s = (string)Localization.LocalizationManager.LocalizationProvider.GetValue(dlg.FileName.IndexOf(@"\tmp.bdf") > -1 ? "Save.BDFfileNameWrong" : "Save.BDFfileNameError");
+			while(dlg.FileName.IndexOf(@"\tmp.bdf") > -1) {
+				string s = (string)Localization.LocalizationManager.LocalizationProvider.GetValue("Save.BDFfileNameWrong");
 				Utils.MessageBoxShow(s);
 
 				if((dlg.ShowDialog(PowerInkWindow.Instance) != true)) {
@@ -426,8 +426,8 @@ namespace ValdeFen
 				}
 			}
 
-			while(dlg.FileName.IndexOf(@"\@ClipArt.bdf") > -1) {
-				string s = (string)Localization.LocalizationManager.LocalizationProvider.GetValue("Save.BDFfileNameError");
+			while(dlg.FileName.IndexOf(@"\tmp.bdf") > -1 || dlg.FileName.IndexOf(@"\@ClipArt.bdf") > -1) {
+				string s = (string)Localization.LocalizationManager.LocalizationProvider.GetValue(dlg.FileName.IndexOf(@"\tmp.bdf") > -1 ? "Save.BDFfileNameWrong" : "Save.BDFfileNameError");
 				Utils.MessageBoxShow(s);
 
 				if((dlg.ShowDialog(PowerInkWindow.Instance) != true)) {
