@@ -17,14 +17,14 @@ namespace ValdeFen
         }
 
         /// <summary>
-        /// Only a checked button gives back its parameter string. An unchecked one gives null. A
-        /// value that is not a bool makes the cast throw.
+        /// Only a checked button gives back its parameter string. An unchecked one leaves the source
+        /// as it is. A value that is not a bool makes the cast throw.
         /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             // To know if the RadioButton is checked, just return if its checked or not
             if ((bool)value == false)
-                return null;
+                return Binding.DoNothing;
             else
                 return parameter.ToString();
         }
