@@ -691,8 +691,7 @@ namespace ValdeFen
                     value = "3"; // 기본값
                     k.SetValue("PageExplorer_total_fade_milisec", value);
                 }
-                // Convert.ToInt32 throws on non-numeric text. The setter writes an Int32, which
-                // the (string) cast above would then fail on.
+                // Convert.ToInt32 throws on non-numeric text.
                 int r = Convert.ToInt32(value);
 
                 bool isCorrect = false;
@@ -722,7 +721,7 @@ namespace ValdeFen
                     k = Registry.CurrentUser.CreateSubKey(strKey);
                 }
 
-                k.SetValue("PageExplorer_total_fade_milisec", value);
+                k.SetValue("PageExplorer_total_fade_milisec", value.ToString());
                 NotifyPropertyChanged("PageExplorer_total_fade_milisec");
             }
         }
