@@ -112,8 +112,7 @@ namespace ValdeFen
 
             switch (idesc.ContentType)
             {
-                // LABEL and TEXTBOX share ControlItemProxy, although its Text property casts to
-                // Label only.
+                // LABEL and TEXTBOX share ControlItemProxy, whose Text property reads either.
                 case ItemDesc.CONTENT_TYPE.LABEL:
                     return new ControlItemProxy(di);
                 case ItemDesc.CONTENT_TYPE.TEXTBOX:
@@ -297,13 +296,14 @@ namespace ValdeFen
         {
             get
             {
-                // Casts to Label, so for a TextBox item this throws; it also throws if the content
-                // is not a string.
+                // A Label's content must be a string, else the cast throws.
+                if (component is TextBox) return ((TextBox)component).Text;
                 return (string)(component as Label).GetValue(ContentControl.ContentProperty);
             }
             set
             {
-                (component as Label).SetValue(ContentControl.ContentProperty, value);
+                if (component is TextBox) ((TextBox)component).Text = value;
+                else (component as Label).SetValue(ContentControl.ContentProperty, value);
             }
         }
 
