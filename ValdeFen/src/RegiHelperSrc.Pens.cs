@@ -461,9 +461,9 @@ namespace ValdeFen
                    ProductMode == PenTouchCommon.RegHelperCom.enumProductMode.PenTouchLiteA03 
                     )
                 {
-                    // In these product modes the position goes to the Lite key, while the getter
-                    // below always reads the main key. Both names are raised so bindings on either
-                    // one re-read.
+                    // In these product modes the position goes to the Lite key, which the getter
+                    // below reads back in the same modes. Both names are raised so bindings on
+                    // either one re-read.
                     reg.SetValue("ProgramMainArray_Lite", value);
                     reg.Close();
                     NotifyPropertyChanged("ProgramMainArray_Lite"); //S.B.
@@ -482,8 +482,13 @@ namespace ValdeFen
                 if (reg == null)
                     reg = Registry.CurrentUser.CreateSubKey(strKey);//레지스트리 키생성.
 
-                // Always the main key, whatever the product mode.
-                string v = (string)reg.GetValue("ProgramMainArray", mProgramMainArray);
+                // The key the setter writes in the current product mode.
+                string v = (ProductMode == PenTouchCommon.RegHelperCom.enumProductMode.PenTouchA01 ||
+                    ProductMode == PenTouchCommon.RegHelperCom.enumProductMode.PenTouchA02 ||
+                    ProductMode == PenTouchCommon.RegHelperCom.enumProductMode.PenTouchA03 ||
+                    ProductMode == PenTouchCommon.RegHelperCom.enumProductMode.PenTouchLiteA03)
+                    ? (string)reg.GetValue("ProgramMainArray_Lite", mProgramMainArray_Lite)
+                    : (string)reg.GetValue("ProgramMainArray", mProgramMainArray);
                 reg.Close();
                 return v;
             }
