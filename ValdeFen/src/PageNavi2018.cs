@@ -28,6 +28,8 @@ namespace ValdeFen
         {
             string retPath = docPath;
             System.Diagnostics.Process process = null;
+            // Whether PowerPoint was already running (the user's own) when this conversion began.
+            bool pptWasRunning = false;
             try
             {
                 // 프로세스 플레이.
@@ -132,6 +134,7 @@ namespace ValdeFen
                 }
 
                 //64비트 오피스 워드 2013 버젼에서 아래와 같이 해결.
+                pptWasRunning = System.Diagnostics.Process.GetProcessesByName("POWERPNT").Count() > 0;
                 PowerPointApi.Application objPPT = new Microsoft.Office.Interop.PowerPoint.ApplicationClass();
                 Presentations objPresSet = null;
                 try
@@ -350,8 +353,9 @@ namespace ValdeFen
                         objPPT.Quit();
                         if (Marshal.IsComObject(objPPT)) Marshal.ReleaseComObject(objPPT);
 
-                        // Quit can leave a POWERPNT process behind. This ends the first one found.
-                        Kill_Presentation2();
+                        // Quit can leave a POWERPNT process behind. This ends the first one found,
+                        // unless PowerPoint was running before, as the user's own.
+                        if (!pptWasRunning) Kill_Presentation2();
                     }
                 }
                 else
@@ -405,8 +409,8 @@ namespace ValdeFen
                 }
 
                 // After a COM failure, a leftover PowerPoint process is ended so the next attempt
-                // starts fresh.
-                Kill_Presentation2();
+                // starts fresh, unless it is the user's own, which holds their presentations.
+                if (!pptWasRunning) Kill_Presentation2();
 
                 // An empty string tells callers the export failed, the same as the early returns.
                 retPath = ""; //내보내기 실패

@@ -39,6 +39,8 @@ namespace ValdeFen {
 			// declines, office cannot start or open the file, or a COM error escapes.
 			string sTargetPath = docPath;
 			Process myGifPlay = null;
+			// Whether PowerPoint was already running (the user's own) when this conversion began.
+			bool pptWasRunning = false;
 			try {
 				myGifPlay = PowerInkWindow.playAniGif(myGifPlay);
 				int nFileExt = docPath.LastIndexOf('.');
@@ -113,6 +115,7 @@ namespace ValdeFen {
 					}
 				}
 
+				pptWasRunning = Process.GetProcessesByName("POWERPNT").Count() > 0;
 				PowerPoint.Application ppApp = new Microsoft.Office.Interop.PowerPoint.ApplicationClass();
 				PowerPoint.Presentations ppPres = null;
 				try {
@@ -266,7 +269,8 @@ namespace ValdeFen {
 				}
 
 				// With no presentation of CPPTMake running, this call owns the office instance and
-				// quits it when no windows remain, then kills the first POWERPNT process.
+				// quits it when no windows remain, then kills the first POWERPNT process unless
+				// PowerPoint was running before, as the user's own.
 				if (CPPTMake.objApp == null) {  //1개짜리 시작할 때의 로직.
 					ppTargetPres.Close();
 					Marshal.ReleaseComObject(ppTargetPres);
@@ -274,7 +278,7 @@ namespace ValdeFen {
 						// 오피스 종료
 						ppApp.Quit();
 						Marshal.ReleaseComObject(ppApp);
-						Kill_Presentation2();
+						if (!pptWasRunning) Kill_Presentation2();
 					}
 				} else
 				{
@@ -314,7 +318,7 @@ namespace ValdeFen {
 					office2XpsErrorProcess(e.Message);
 				}
 				
-				Kill_Presentation2();
+				if (!pptWasRunning) Kill_Presentation2();
 				
 				sTargetPath = "";
 			}
