@@ -337,8 +337,8 @@ hasError = true;
                   // SIZE is in bytes. It is rounded up to whole MB, then 5 MB is kept free, plus
                   // another 5 MB for smtp.gmail.com. Example: SIZE 35882577 is about 34.2 MB,
                   // which rounds up to 35 and is stored as 30, or 25 for Gmail. A SIZE of 5 MB or
-                  // less gives a limit of zero or below.
-                  int _updateAttachLimit = Convert.ToInt32(Math.Ceiling(_getSize / 1024d / 1024d)) - 5 - (_structSMTPHost.Value.strHost == "smtp.gmail.com" ? 5 : 0); // smtp서버 용량에서 5MB 깜..구글은 추가 5MB깜.
+                  // less, or SIZE 0 (no limit), is stored as 0, the value for no limit.
+                  int _updateAttachLimit = Math.Max(0, Convert.ToInt32(Math.Ceiling(_getSize / 1024d / 1024d)) - 5 - (_structSMTPHost.Value.strHost == "smtp.gmail.com" ? 5 : 0)); // smtp서버 용량에서 5MB 깜..구글은 추가 5MB깜.
 
                   txtSMTPattachLimit.Text = _updateAttachLimit.ToString();
                 }
